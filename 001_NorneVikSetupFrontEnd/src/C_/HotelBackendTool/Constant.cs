@@ -1,0 +1,166 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.IO;
+
+namespace HotelBackendTool
+{
+    class Constant
+    {
+
+        /// <summary>
+        /// This property will return Current version number from version text
+        /// </summary>
+        public static string VersionNumber
+        {
+            get
+            {
+                string versionNumber = string.Empty;
+                try
+                {
+                    string append = string.Empty;
+                    string exePath = Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
+                    string exeFolder = Path.GetDirectoryName(exePath);
+                    append = exeFolder + "\\Configuration\\Version.txt";
+                    versionNumber = File.ReadAllText(append);
+                }
+                catch
+                {
+
+                }
+                return versionNumber.Trim();
+            }
+        }
+
+        /// <summary>
+        /// To return succeed message
+        /// </summary>
+        public static string ExecutionSucceed
+        {
+            get
+            {
+                return "0" + " : " + "Execution Succeeded";
+            }
+        }
+
+        /// <summary>
+        /// To return failed message
+        /// </summary>
+        public static string ExecutionFailed
+        {
+            get
+            {
+                return "1" + " : " + "Execution Failed";
+            }
+        }
+
+        internal const string cCommandOperation = "CommandOperation";
+        internal const string cCommandDescription = "Description";
+        internal const string cOptionalParam = "OptionalParam";
+        internal const string cCommandValue = "Value";
+        internal const string cCommandArgsDataTable = "CommandArgs";
+        internal const string cCommandParameterName = "ParameterName";
+        internal const string cCommandDisplayOrderNo = "OrderNO";
+        internal const string cCommandPathParameter = "PathParameter";
+        internal const string cOption = "Option";
+        internal const string cCommandComponenet = "Componenet";
+
+        internal const string cEqual = "=";
+        internal const string CAsc = "ASC";
+        internal const string cSpaceString = " ";
+        internal const string cDoubleQuote = "\"";
+        internal const string cSingleQuote = "'";
+        internal const string CAnd = "AND";
+
+        internal const string cInputOption = "-i";
+        internal const string cOutputOption = "-o";
+        internal const string cRegionOption = "-r";        
+        internal const string cSeriesOption = "-s";
+        internal const string cModelOption = "-m";
+        internal const string cSwNameOption = "-n";
+        internal const string cYearOption = "-y";
+        internal const string cGroupIDOption = "-g";
+        internal const string cVersionIDOption = "-v";
+        internal const string cIPGProviderOption = "-p";
+        internal const string cIPGTypeOption = "-e";
+        internal const string cItemIncludedOption = "-x";
+
+        internal const string cHelp = "help";
+        internal const string cHelpQuestion = "?";
+        internal const int CPadValue = 15;
+        internal const char CSpaceSplit = ' ';
+        internal const string CRegionHelp = "Region of TV.";
+        internal const string CRegionParam = "<region>";
+
+        internal const string CYearHelp = "Year.";
+        internal const string CYearParam = "<year>";
+        
+        internal const string CModelHelp = "Model Number of TV.";
+        internal const string CModelParam = "<model>";
+        internal const string CFolderHelp = "Folder path where the TV Configuration is loaded.";
+        internal const string CFolderParam = "<folder>";
+        internal const string CXMLHelp = "XML file that contains all the TV Configuration information  about the specified TV model.";
+        internal const string CXMLParam = "<xml file>";
+        internal const string CSeriesParam = "<series>";
+        internal const string CSeriesHelp = "Series of TV.";
+        internal const string CSWNameParam = "<sw name>";
+        internal const string CSWHelp = "S/W Name of TV.";
+        internal const string COutPutFileParam = "<output file>";
+        internal const string CGroupIDParam = "<groupId>";
+        internal const string CVersionIDParam = "<version>";
+        internal const string CIPGProviderParam = "<Provider>";
+        internal const string CIPGTypeParam = "<IPG_type>";
+        internal const string cItemIncludeParam = "<Item>";
+        internal const string cGroupIDHelp  = "group Id for controlling update in TV";
+        internal const string cVersionIDHelp = "version ID is used in Factory Data update in TV";
+        internal const string CIPGProviderHelp = "version ID is used in Factory Data update in TV";
+        internal const string COutPutFileHelp = "Binary file containing the TV Configuration ready to be broadcasted over the air, generated by the Tool.";
+        internal const string CInputFolderParam = "<input folder>";
+        internal const string CInputFolderHelp = "Binary file containing the TV Firmware ready to be broadcasted over the air, generated by the Tool.";
+        internal const string CCombinationArgsString = "The following combination of arguments in the command line must be used:";
+        internal const string CAllowsLoadingTVConfg = "Allows loading the TV Configuration of a specified TV model.";
+        internal const string CAllowssavingTVConfg = "Allows saving the TV Configuration of a specified TV model.";
+        internal const string CAllowsRetrivingProp = "Allows retrieving the set of properties of a specified TV model.";
+        internal const string CAllowsgeneratingTVConfg = "Allows generating a file containing the whole TV Configuration in order to be broadcasted over the air.";
+        internal const string CAllowsSaveIPG = "Allows saving IPG (Interactive Program Guide) contained into a XML File into the TV Configuration, updating the channel map.";
+        internal const string CIPG = "ipg";
+        internal const string CSave = "save";
+        internal const string CTVConfg = "tvconf";
+        internal const string CLoad = "load";
+        internal const string CProperties = "properties";
+        internal const string CGenerate = "generate";
+        internal const string CTVFirm = "tvfirm";
+        internal const string CGeneralHelp = "For more information on a specific command, type Operation-name Component-name help.";
+        internal const string COpenBrac = "[";
+        internal const string CCloseBrac = "]";
+        internal const string CName = "name";
+        internal const string COperation = "operation";
+        internal const string CInput = "input";
+        internal const string COutput = "output";
+        internal const string CRegion = "region";
+        internal const string CSeries = "series";
+        internal const string CModel = "model";
+        internal const string CSWName = "sw name";
+        internal const string CYear = "year";
+
+        internal const string CNameDescription = "Identifies the component involved in the operation that is being performed.";
+        internal const string CNameInterpretation = "The names that are interpreted are defined as follows:";
+        internal const string CTVConfgDetail = "TV Configuration (Cloning Data).";
+        internal const string TVFirmDetails = "TV Firmware.";
+        internal const string CIPGDetails = "Interactive Program Guide Information (only for ATSC models).";
+        internal const string COPerationDescription = "Identifies the type of operation that is being performed.";
+        internal const string COperationInterpretation = "The Operation that are interpreted are defined as follows:";
+        internal const string CLoadDetails = "Loads the information from binary format into XML format.";
+        internal const string CSaveDetails = "Saves the information from XML format into binary format.";
+        internal const string CGenerateDetails = "Generates binary information from an input.";
+        internal const string CPropertiesDetails = "Provides the properties in XML format.";
+        internal const string CArgumentDesc = "Parameters for operation and command are defined as follows:";
+        internal const string CInputDetails = "The input of the command. It may be a file path or a folder path depending on the name and operation to perform.";
+        internal const string COutputDetails = "The output of the command. It may be a file path or a folder path depending on the name and operation to perform.";
+        internal const string CRegionDetails = "TV region. This argument can be only used in conjunction with name tvconf and operation properties.";
+        internal const string CSeriesDetails = "TV series. This argument can be only used in conjunction with name tvconf and operation properties.";
+        internal const string CModelDetails = "TV model. This argument can be only used in conjunction with name tvconf and operation properties.";
+        internal const string CSWNameDetails = "TV S/W Name. This argument can be only used in conjunction with name tvconf and operation properties.";
+        internal const string CYearDetails  = "Year.";
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+
+namespace HotelBackendTool
+{
+    public class Program
+    {
+        public static int Main(string[] args)
+        {
+            int isSuccess = 0;
+
+            string strVersionNo = Constant.VersionNumber;
+            Console.WriteLine("IXVEREN HotelBackendTool Version : " + strVersionNo);
+
+            if (args.Length != 0)
+            {
+                FrameworkFactory fm = new FrameworkFactory(args);
+                Parameters param = fm.VerifyArgs();
+
+                IFramework ifm = fm.ClassObject(param.InputFilePath, param);
+                isSuccess = ifm.DoCommandOperation(args, param);
+            }
+            if (isSuccess == 0)
+            {
+                Console.WriteLine(Constant.ExecutionSucceed);
+            }
+            else
+            {
+                Console.WriteLine(Constant.ExecutionFailed);
+            }
+            return isSuccess;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.IO;
+using System.Web;
+
+namespace Hotel_TV_Request_Handler
+{
+    internal class WSRMCommandRequest : IRequestStrategy
+    {
+        public WSRMCommandRequest()
+        {
+            Log.__LogString(typeof(WSRMCommandRequest).Name, "WSRMCommandRequest constructor");
+        }
+
+        public void Process(HttpApplication application)
+        {
+            string text = new StreamReader(application.Context.Request.InputStream).ReadToEnd();
+            EmptyResponseStrategy responseStrategy = new EmptyResponseStrategy(application);
+            if (!string.IsNullOrEmpty(text))
+            {
+                Log.__LogString(typeof(WSRMCommandRequest).Name, string.Format("WSRMCommandRequest data: \n{0}", (object)text));
+                CommandFactory.Run(text);
+            }
+            else
+            {
+                Log.__LogString(typeof(WSRMCommandRequest).Name, "WSRMCommandRequest empty request");
+            }
+            responseStrategy.Response();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace HotelBackendTool.BLL
+{
+    public class Class1
+    {
+    }
+}

@@ -1,0 +1,5 @@
+namespace HotelBackendTool.BLL.Tickers
+{
+    public enum TickerContentType { Text, Image };
+
+}

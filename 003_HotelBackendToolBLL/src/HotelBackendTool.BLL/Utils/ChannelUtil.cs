@@ -1,0 +1,9 @@
+namespace HotelBackendTool.BLL.Utils
+{
+    public class ChannelUtil
+    {
+        public ChannelUtil()
+        {
+        }
+    }
+}
