@@ -1,18 +1,13 @@
 using HotelBackendTool.BLL.Exceptions;
-using HotelBackendTool.BLL.Parsers.Clone;
-using HotelBackendTool.BLL.Service;
 using HotelBackendTool.BLL.Utils;
 using HotelBackendTool.Entity;
 using HotelBackendTool.Entity.Channel;
 using System;
 using System.IO;
 using System.Linq;
-using HotelBackendTool.BLL.CloneFileTransfer;
-using HotelBackendTool.Entity.MDIParameter;
 using System.Collections.Generic;
 using System.Collections;
 using System.Data;
-using HotelBackendTool.Entity.JMMB;
 
 namespace HotelBackendTool.BLL.Parser.Channel
 {

@@ -24,7 +24,12 @@ namespace HotelBackendTool.BLL
 
         public enum SatelliteModelSeries :int
         {
-            HE690, HE690U, HE890U, HE890W
+            HE690, HE690U, HE890U, HE890W, HE692
+        }
+
+        public enum ModelType : int
+        {
+            ATSC, DVB
         }
         
         public enum Region : int
@@ -124,14 +129,25 @@ namespace HotelBackendTool.BLL
                 providerOthers = value;
             }
         }
-        public const string FADAT = "\\FADAT";
-        public const string NEW_FADAT = "\\NEW_FADAT";
+        public const string FADAT = "/FADAT";
+        public const string NEW_FADAT = "/NEW_FADAT";
         public const string SEC_PWD_FILE = "\\SecurityPassword.dat";
         public const string CableModemStatusFile = "\\CableModemStatus";
 
         public const int MAX_BMP_SIZE = 1555268;
         public const string AIRTEL = "SES 7/SES 9 108.2E";
         public const int SAT_AIRTEL = 61;
+        public const string swModelForMST9AUSCB = "T-MST9AUSCB";
+        public const string swModelForMST9AUSCP = "T-MST9AUSCP";
+        public const string swModelForMST10PAUSCB = "T-MST10PAUSCB";
+        public const string swModelForMST10PAUSCP = "T-MST10PAUSCP";
+        public const string swModelForMST10PDEUCB = "T-MST10PDEUCB";
+        public const string swModelForNVTE4AUSCB = "T-NVTE4AUSCB";
+        public const string swModelForNVTF6AKUCB = "T-NVTF6AKUCB";
+        public const string swModelForMST12AKUCB = "T-MST12AKUCB";
+        public const string swModelForNT14LAKUCB = "T-NT14LAKUCB";
+        public const string swModelForNT14LAKUCP = "T-NT14LAKUCP";
+        public const string swModelForMST14AKUCB = "T-MST14AKUCB";
 
     }
 

@@ -3,10 +3,8 @@ using System.IO;
 using System.Xml;
 
 using HotelBackendTool.BLL.Exceptions;
-using HotelBackendTool.BLL.Factory;
 using HotelBackendTool.Entity;
 using HotelBackendTool.BLL.Utils;
-using HotelBackendTool.LogHelper;
 
 namespace HotelBackendTool.BLL.Formatter
 {

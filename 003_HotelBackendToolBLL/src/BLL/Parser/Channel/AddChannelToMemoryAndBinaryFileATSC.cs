@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows;
 using HotelBackendTool.Entity;
 using HotelBackendTool.Entity.Channel;
-using HotelBackendTool.BLL.Helper;
-using HotelBackendTool.BLL.Service;
 using System.Globalization;
 namespace HotelBackendTool.BLL.Parser.Channel
 {

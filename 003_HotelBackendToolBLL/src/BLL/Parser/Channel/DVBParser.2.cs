@@ -181,7 +181,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     data[index++] = (byte)(tempItemAirD.t_refreshRate & 0x00FF);
                     data[index++] = (byte)((tempItemAirD.t_refreshRate & 0xFF00) >> 8);
                     data[index++] = tempItemAirD.t_adultService;
-                    tempItemAirD.crc = BLL.Parser.ParseBinaryFile.CalculateCRC(data, uiACTTDigitalMemoryItemDVBSize);
+                    tempItemAirD.crc = BLL.Parser.Channel.ParseBinaryFile.CalculateCRC(data, uiACTTDigitalMemoryItemDVBSize);
                     data[index++] = tempItemAirD.crc;
                     if (index == uiACTTDigitalMemoryItemDVBSize)
                     {
@@ -308,7 +308,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     if (tempItemAirA.t_eliminate == (byte)EDisplayChannelEliminate.DISPLAY_CHANNEL_DONT_SHOW_LIST)
                         continue;
 
-                    byte crc = BLL.Parser.ParseBinaryFile.CalculateCRC(data, uiTTAnalogMemoryItemDVBSize);
+                    byte crc = BLL.Parser.Channel.ParseBinaryFile.CalculateCRC(data, uiTTAnalogMemoryItemDVBSize);
                     if (crc != tempItemAirA.crc)
                     {
                         throw new TVAppException("Error: DVB Channel File data is not valid");
@@ -443,7 +443,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     data[k++] = (tempItemAirA.t_serviceType);
 
                     //Leave 1 byte for t_crc
-                    tempItemAirA.crc = BLL.Parser.ParseBinaryFile.CalculateCRC(data, uiTTAnalogMemoryItemDVBSize);
+                    tempItemAirA.crc = BLL.Parser.Channel.ParseBinaryFile.CalculateCRC(data, uiTTAnalogMemoryItemDVBSize);
                     data[k++] = (tempItemAirA.crc);
                     if (k == uiTTAnalogMemoryItemDVBSize)
                     {

@@ -2,18 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using HotelBackendTool.Entity.TVConfig.XmlHelper.Setup;
 using HotelBackendTool.Entity.TVConfig;
-using HotelBackendTool.Entity.Ext;
 using HotelBackendTool.Entity;
-using HotelBackendTool.Annotation.Spec;
-using HotelBackendTool.Entity.Enum;
 using HotelBackendTool.Entity.Channel;
 
-using HotelBackendTool.BLL.AntennaChannelSetting;
 
-using HotelBackendTool.BLL.Helper;
-using HotelBackendTool.CommonFiles;
 
 
 namespace HotelBackendTool.BLL.Parser.Channel

@@ -4,7 +4,6 @@ using System.Linq;
 using HotelBackendTool.Entity.Hospitality;
 using System.IO;
 using System.Xml;
-using System.Windows;
 using System.Xml.Serialization;
 using System.Xml.Linq;
 using HotelBackendTool.Entity;
@@ -609,7 +608,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             }
             foreach (HotelBackendTool.Entity.Channel.ChannelInfo tempInfo in StaticMembers._ChannelInfoList)
             {
-                ChannelList = this.GetChanelListObject(ModelType, tempInfo);
+                ChannelList = GetChanelListObject(ModelType, tempInfo);
                 HotelBackendTool.Entity.TVConfig.Channel channel = null;
                 if (tempInfo.antennaType == (int)Entity.Channel.EAntennaType.External)
                 {

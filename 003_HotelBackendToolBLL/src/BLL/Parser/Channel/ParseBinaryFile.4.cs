@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Threading;
 using System.Collections.Generic;
 
 using System.IO;
@@ -8,13 +7,8 @@ using System.IO.Compression;
 using System.Xml;
 
 
-using HotelBackendTool.DAL;
 using HotelBackendTool.Entity;
 using HotelBackendTool.Entity.Channel;
-using HotelBackendTool.DAL.Common;
-using HotelBackendTool.BLL.Factory;
-using HotelBackendTool.BLL.Constant;
-using HotelBackendTool.LogHelper;
 
 namespace HotelBackendTool.BLL.Parser.Channel
 {

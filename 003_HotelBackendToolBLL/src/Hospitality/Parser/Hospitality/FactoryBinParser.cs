@@ -8,6 +8,7 @@ using System.Text;
 using HotelBackendTool.Entity;
 using HotelBackendTool.Entity.Hospitality;
 using HotelBackendTool.Entity.Channel;
+using TVMasterInfo = HotelBackendTool.Entity.TVMasterInfo;
 
 namespace HotelBackendTool.BLL.Parser.Hospitality
 {

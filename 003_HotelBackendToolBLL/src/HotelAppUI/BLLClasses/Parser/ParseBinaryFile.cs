@@ -3,16 +3,9 @@ using System.Data;
 using System.Linq;
 using System.Xml.Serialization;
 using HotelBackendTool.BLL.Exceptions;
-using HotelBackendTool.BLL.Services;
 using HotelBackendTool.Entity.Channel;
 using HotelBackendTool.Entity.TVConfig;
-using HotelBackendTool.Entity.TVExceptions;
 using HotelBackendTool.Entity;
-using HotelBackendTool.UI.Controls;
-using HotelAppUI.BLLClasses.Services;
-using HotelBackendTool.DAO.Services.BLL.Services;
-using Extension.Resource;
-using ProvisioningDatabase;
 
 namespace HotelBackendTool.BLL.Parser.Channel
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.IO;
-using HotelBackendTool.BLL.IDataManagers;
 using System.Resources;
 using HotelBackendTool.Entity;
 using HotelBackendTool.BLL.Parser;

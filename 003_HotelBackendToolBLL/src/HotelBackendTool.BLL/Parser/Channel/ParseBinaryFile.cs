@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Windows;
 
 using HotelBackendTool.BLL.Exceptions;
 using HotelBackendTool.BLL.Formatter;
@@ -11,13 +10,7 @@ using HotelBackendTool.BLL.Utils;
 using HotelBackendTool.Entity;
 using HotelBackendTool.Entity.Channel;
 using HotelBackendTool.Entity.Hospitality;
-using HotelBackendTool.Entity.KMLayout;
-using HotelBackendTool.Entity.Logging;
-using HotelBackendTool.Entity.Common;
 using HotelBackendTool.Entity.TVConfig;
-using HotelBackendTool.BLL.MenuControl;
-using HotelBackendTool.Entity.MenuControl;
-using HotelBackendTool.BLL.PromotionalVideo;
 
 
 
@@ -99,7 +92,6 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
         #endregion
         // List of hotelfactorydataitems containg the entire file.
-        private readonly List<HospitalityFactoryItem> fileData;
 
         // Path where hotel logo is present
         private string m_HotelLogoPath;
@@ -190,7 +182,6 @@ namespace HotelBackendTool.BLL.Parser.Channel
         }
 
 
-        private decimal tunerType = -1;  //This is to be changed if there are multiple tuners supported in one panel like dvbt/t2/c
         protected Dictionary<KeyValuePair<string, string>, int> dictChannelType = null;
         protected Dictionary<KeyValuePair<string, string>, int> dictChannelSource = null;
         protected Dictionary<KeyValuePair<string, string>, int> dictChannelTunner = null;

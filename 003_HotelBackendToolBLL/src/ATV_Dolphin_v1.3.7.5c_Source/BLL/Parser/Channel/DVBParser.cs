@@ -4,11 +4,8 @@ using System.Linq;
 using HotelBackendTool.Entity;
 using HotelBackendTool.Entity.Channel;
 using HotelBackendTool.BLL.Exceptions;
-using HotelBackendTool.BLL.Parser.FileWraper;
 using HotelBackendTool.BLL.Utils;
-using HotelBackendTool.BLL.UserManager;
 using System.Security.Cryptography;
-using System.Windows;
 
 namespace HotelBackendTool.BLL.Parser.Channel
 {
@@ -24,7 +21,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
               
                     fileStream = new FileStream(sPath + "\\UserTransponderDataBase.dat", FileMode.Create);
 
-                    if (fileStream.CanWrite == false || list_UserTransponderDB.Count > (ParseBinaryFile.MAX_PROGRAM_COUNT + 2000))
+                    if (fileStream.CanWrite == false || list_UserTransponderDB.Count > (MAX_PROGRAM_COUNT + 2000))
                     {
                         throw new TVAppException(ErrorCodes.ER_WRITE_FAILED_MAP_AIRD);
                     }
@@ -147,7 +144,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
                 fileStream = new FileStream(sPath + "\\TransponderDataBase.dat", FileMode.Create);
 
-                if (fileStream.CanWrite == false || list_UserTransponderDB.Count > (ParseBinaryFile.MAX_PROGRAM_COUNT + 2000))
+                if (fileStream.CanWrite == false || list_UserTransponderDB.Count > (MAX_PROGRAM_COUNT + 2000))
                 {
                     throw new TVAppException(ErrorCodes.ER_WRITE_FAILED_MAP_AIRD);
                 }

@@ -4,7 +4,6 @@ using System.IO;
 using HotelBackendTool.Entity.Channel;
 using HotelBackendTool.Entity;
 using HotelBackendTool.BLL.Utils;
-using HotelBackendTool.BLL.LogFile;
 namespace HotelBackendTool.BLL.Parser.Channel
 {
     partial class DVBParser : ParseBinaryFile

@@ -4,7 +4,6 @@ using HotelBackendTool.Entity.Hospitality;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using HotelBackendTool.Entity.Common;
 using HotelBackendTool.Entity.TVConfig;
 using System.Globalization;
 using HotelBackendTool.BLL.Exceptions;
@@ -18,18 +17,8 @@ namespace HotelBackendTool.BLL.Parser.Channel
     {
         #region local variabled
 
-        protected List<TTDigitalMemoryItemSat> list_for_ui_Sat;
-        protected List<ACTTDigitalMemoryItemDVB> list_for_ui_AirD;
-        protected List<ACTTDigitalMemoryItemDVB> list_for_ui_CableD;
-        protected List<TTDigitalMemoryItemATSC> List_AirDigital_ATSC_UI;
-        protected List<TTDigitalMemoryItemATSC> List_CableDigital_ATSC_UI;
         private readonly List<HospitalityFactoryItem> fileData = new List<HospitalityFactoryItem>();
-        protected List<int> roomTypeList = new List<int>();
 
-        protected static List<TTPtcStorageElement> file_PTCAir = new List<TTPtcStorageElement>();
-        protected static List<TTPtcStorageElement> file_PTCCable = new List<TTPtcStorageElement>();
-        protected static List<TTPtcStorageElement> file_PTCAir_TV = new List<TTPtcStorageElement>();
-        protected static List<TTPtcStorageElement> file_PTCCable_TV = new List<TTPtcStorageElement>();
         #endregion local variabled
 
         #region UI

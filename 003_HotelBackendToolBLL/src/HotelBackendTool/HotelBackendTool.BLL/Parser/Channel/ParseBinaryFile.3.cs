@@ -11,18 +11,11 @@ using HotelBackendTool.BLL.Exceptions;
 #endregion
 namespace HotelBackendTool.BLL.Parser.Channel
 {
-    internal class ParseBinaryFile
+    internal partial class ParseBinaryFile
     {
         #region GLOBALS
-        protected List<TTExtSourceMemoryItem> list_for_ui_AirEx;
-        protected List<TTExtSourceMemoryItem> list_for_ui_CableEx;
-        public List<GenreTv> list_GenreChannel;
-        internal int chNumber { get; set; }
         private decimal tunerType = decimal.Zero;
 
-        protected Dictionary<KeyValuePair<string, string>, int> dictChannelType;
-        protected Dictionary<KeyValuePair<string, string>, int> dictChannelSource;
-        protected Dictionary<KeyValuePair<string, string>, int> dictChannelTunner;
         #endregion
         #region METHODS
         #region PopulateDictorAsperyear
@@ -726,12 +719,6 @@ namespace HotelBackendTool.BLL.Parser.Channel
         #endregion
 
         #region ATTRIBUTES
-        protected static List<TTPtcStorageElement> file_PTCAir;  // orignal PTC file bytes DO NOT CHANGE
-        protected static List<TTPtcStorageElement> file_PTCCable;
-        protected static List<TTPtcStorageElement> file_PTCATV_Chi;// orignal  PTC file after add Chi  REGION) bytes DO NOT CHANGE channel 
-        protected static List<TTPtcStorageElement> file_PTCAir_TV;
-        protected static List<TTPtcStorageElement> file_PTCCable_TV;
-        private ushort uiTTPtcStorageElementSize = 12;  // Unsigned value, DO NOT CHANGE IT.
         #endregion
     }
 }

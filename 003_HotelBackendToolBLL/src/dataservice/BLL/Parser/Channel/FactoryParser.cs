@@ -4,14 +4,14 @@ using System.Linq;
 using HotelBackendTool.Entity;
 using HotelBackendTool.BLL.Parser.Hospitality;
 using System.Xml.Linq;
-using Microsoft.SqlServer.Server;
 using HotelBackendTool.Entity.Channel;
 using HotelBackendTool.BLL.Exceptions;
 using HotelBackendTool.Entity.TVConfig;
-using TVConfig = HotelBackendTool.Entity.TVConfig;
+using HotelBackendTool.Entity.Hospitality;
 
 namespace HotelBackendTool.BLL.Parser.Channel
 {
+    using TVConfig = HotelBackendTool.Entity.TVConfig;
     partial class ParseBinaryFile
     {
         #region Private Methods

@@ -4,7 +4,6 @@ using System.Xml;
 using System.Collections.Generic;
 using HotelBackendTool.Entity.Channel;
 using HotelBackendTool.Entity.EPG;
-using HotelBackendTool.Entity.ProductCloneID;
 using System.IO;
 using System.Linq;
 using HotelBackendTool.BLL.Utils;
