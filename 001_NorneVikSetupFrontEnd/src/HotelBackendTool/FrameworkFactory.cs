@@ -10,8 +10,8 @@ namespace HotelBackendTool
 {
     public class FrameworkFactory
     {
-        public const string ConfigurationFolder = @"\Configuration\";
-        public const string TizenConfigurationFolder = @"\TizenConfiguration\";
+        public const string ConfigurationFolder = @"/Configuration/";
+        public const string TizenConfigurationFolder = @"/TizenConfiguration/";
         private string[] commandArgs;
         public const string ModelInfoFile = "ModelInfo.xml";
         public const string TizenModelInfoFile = "ModelInfoTizen.xml";
@@ -40,7 +40,7 @@ namespace HotelBackendTool
                         throw new TVAppException(BLL.ErrorCodes.INVALID_INPUT_PATH);
                 }
             }
-            else
+            else if (!commandArgs.Contains(Constant.cHelp, StringComparer.CurrentCultureIgnoreCase) && !commandArgs.Contains(Constant.cHelpQuestion))
             {
                 throw new TVAppException(BLL.ErrorCodes.INVALID_OPERATION_PARAMETER);
             }

@@ -69,6 +69,10 @@ namespace HotelBackendTool
                     {
                         TVConfig.PropertiesTVFirmWare(param.SwName, param.OutPutFilePath);
                     }
+                    else if (param.Operation == EnumData.Operation.Generate && param.Component == EnumData.Components.Tvfirm) //Generate TVFirmware
+                    {
+                        TVConfig.GenerateTVFirmWare(param.InputFilePath, param.OutPutFilePath);
+                    }
                     else if (param.Operation == EnumData.Operation.Save && param.Component == EnumData.Components.IPG) //SaveChannels
                     {
                         tvConfg = new TVConfig();
@@ -79,6 +83,7 @@ namespace HotelBackendTool
                 else if (args.ToList().Contains(Constant.cHelp, StringComparer.CurrentCultureIgnoreCase) || args.ToList().Contains(Constant.cHelpQuestion, StringComparer.CurrentCultureIgnoreCase))
                 {
                     string message = Help.DoHelpOperation(args);
+                    ((IFramework)this).WriteHelp(message);
                 }
                 else
                 {

@@ -21,7 +21,7 @@ namespace HotelBackendTool
                     string append = string.Empty;
                     string exePath = Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
                     string exeFolder = Path.GetDirectoryName(exePath);
-                    append = exeFolder + "\\Configuration\\Version.txt";
+                    append = exeFolder + "/Configuration/Version.txt";
                     versionNumber = File.ReadAllText(append);
                 }
                 catch

@@ -497,7 +497,25 @@ namespace HotelBackendTool.BLL
         ER_FILE_READ_FAILED_MAP_AIRTELCHANNEL = 613,
 
         [Description("File Write Failed : 'map-AirtelD'")]
-        ER_FILE_WRITE_FAILED_map_AirtelD = 614
+        ER_FILE_WRITE_FAILED_map_AirtelD = 614,
+
+        [Description("Success.")]
+        ERR_SUCCESS = 700,
+
+        [Description("Error Number 701 : Wrong number of arguments entered in the command line.")]
+        ERR_INVALID_ARGUMENT_LENGTH = 701,
+
+        [Description("Error Number 702 : Error in the arguments.")]
+        ERR_ARGUMENT_ERROR = 702,
+
+        [Description("Error Number 703 : Unhandled exception.")]
+        ERR_UNHANDLED_EXCEPTION = 703,
+
+        [Description("Error Number 704 : Incorrect input: the input folder does not exist or holds more than one folder.")]
+        INVALID_INPUT_PATH = 704,
+
+        [Description("Error Number 705 : Unknown component or operation in the command line.")]
+        INVALID_OPERATION_PARAMETER = 705
     }
 
 }

@@ -1,4 +1,5 @@
 using System;
+using HotelBackendTool.BLL.Exceptions;
 
 namespace HotelBackendTool
 {
@@ -13,11 +14,19 @@ namespace HotelBackendTool
 
             if (args.Length != 0)
             {
-                FrameworkFactory fm = new FrameworkFactory(args);
-                Parameters param = fm.VerifyArgs();
+                try
+                {
+                    FrameworkFactory fm = new FrameworkFactory(args);
+                    Parameters param = fm.VerifyArgs();
 
-                IFramework ifm = fm.ClassObject(param.InputFilePath, param);
-                isSuccess = ifm.DoCommandOperation(args, param);
+                    IFramework ifm = fm.ClassObject(param.InputFilePath, param);
+                    isSuccess = ifm.DoCommandOperation(args, param);
+                }
+                catch (TVAppException exp)
+                {
+                    isSuccess = -1;
+                    Console.WriteLine(ErrorMessage.GetErrorMessage(exp.ErrorCode));
+                }
             }
             if (isSuccess == 0)
             {
