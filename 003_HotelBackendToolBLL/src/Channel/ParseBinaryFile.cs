@@ -45,12 +45,12 @@ namespace HotelBackendTool.BLL.Parser.Channel
             String file_Name;
             if (bIsAir)
             {
-                file_Name = "\\PTCAIR";
+                file_Name = "/PTCAIR";
                 file_PTCAir_TV.Clear();
             }
             else
             {
-                file_Name = "\\PTCCABLE";
+                file_Name = "/PTCCABLE";
                 file_PTCCable_TV.Clear();
             }
 
@@ -167,12 +167,12 @@ namespace HotelBackendTool.BLL.Parser.Channel
             if (bType == (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIR_EXTSRC"))
             {
                 list_for_ui_AirEx.Clear();
-                file_Name = "\\map-AirE";
+                file_Name = "/map-AirE";
             }
             else if (bType == (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CABLE_EXTSRC"))
             {
                 list_for_ui_CableEx.Clear();
-                file_Name = "\\map-CableE";
+                file_Name = "/map-CableE";
             }
             else
             {
@@ -183,7 +183,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             FileStream file_toread = null;
             try
             {
-                if (System.IO.File.Exists(sPath + "\\" + file_Name))
+                if (System.IO.File.Exists(sPath + "/" + file_Name))
                 {
                     file_toread = new FileStream(sPath + file_Name, FileMode.Open, FileAccess.Read);
 
@@ -317,13 +317,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
             List<TTExtSourceMemoryItem> list_for_ui = new List<TTExtSourceMemoryItem>();
             if (bType == (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIR_EXTSRC"))
             {
-                file_Name = "\\map-AirE";
+                file_Name = "/map-AirE";
                 list_for_ui = list_for_ui_AirEx;
             }
 
             else if (bType == (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CABLE_EXTSRC"))
             {
-                file_Name = "\\map-CableE";
+                file_Name = "/map-CableE";
                 list_for_ui = list_for_ui_CableEx;
             }
             else
@@ -532,7 +532,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
         {
             string strToPath = string.Empty;
             FileUtils.getPathLocation(ref strToPath);
-            strToPath += "\\Clone Data\\" + StaticMembers.swModel + "\\Clone";
+            strToPath += "/Clone Data/" + StaticMembers.swModel + "/Clone";
 
             //To avaoid being the same folder
             if (strPath.ToUpper() != strToPath.ToUpper())
@@ -542,129 +542,129 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     System.IO.Directory.CreateDirectory(strToPath);
                 }
 
-                String filename = "\\EPG.dat";
+                String filename = "/EPG.dat";
                 if (System.IO.File.Exists(strPath + filename))
                 {
-                    System.IO.File.Copy(strPath + filename, strToPath + "\\EPG.dat", true);
+                    System.IO.File.Copy(strPath + filename, strToPath + "/EPG.dat", true);
                 }
 
-                filename = "\\EPG.xml";
+                filename = "/EPG.xml";
                 if (System.IO.File.Exists(strPath + filename))
                 {
-                    System.IO.File.Copy(strPath + filename, strToPath + "\\EPG.xml", true);
+                    System.IO.File.Copy(strPath + filename, strToPath + "/EPG.xml", true);
                 }
 
-                filename = "\\map-AirA";
-                if (System.IO.File.Exists(strPath + filename))
-                {
-                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
-                }
-
-                filename = "\\map-AirA_Public";
+                filename = "/map-AirA";
                 if (System.IO.File.Exists(strPath + filename))
                 {
                     System.IO.File.Copy(strPath + filename, strToPath + filename, true);
                 }
 
-                filename = "\\map-AirA_Roomtype3";
+                filename = "/map-AirA_Public";
                 if (System.IO.File.Exists(strPath + filename))
                 {
                     System.IO.File.Copy(strPath + filename, strToPath + filename, true);
                 }
 
-                filename = "\\map-AirD";
+                filename = "/map-AirA_Roomtype3";
                 if (System.IO.File.Exists(strPath + filename))
                 {
                     System.IO.File.Copy(strPath + filename, strToPath + filename, true);
                 }
 
-                filename = "\\map-AirD_Public";
+                filename = "/map-AirD";
                 if (System.IO.File.Exists(strPath + filename))
                 {
                     System.IO.File.Copy(strPath + filename, strToPath + filename, true);
                 }
 
-                filename = "\\map-AirD_Roomtype3";
-                if (System.IO.File.Exists(strPath + filename))
-                {
-                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
-                }
-                filename = "\\map-CableA";
-                if (System.IO.File.Exists(strPath + filename))
-                {
-                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
-                }
-                filename = "\\map-CableA_Public";
-                if (System.IO.File.Exists(strPath + filename))
-                {
-                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
-                }
-                filename = "\\map-CableA_Roomtype3";
-                if (System.IO.File.Exists(strPath + filename))
-                {
-                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
-                }
-                filename = "\\map-CableD";
-                if (System.IO.File.Exists(strPath + filename))
-                {
-                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
-                }
-                filename = "\\map-CableD_Public";
-                if (System.IO.File.Exists(strPath + filename))
-                {
-                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
-                }
-                filename = "\\map-CableD_Roomtype3";
-                if (System.IO.File.Exists(strPath + filename))
-                {
-                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
-                }
-                filename = "\\map-AirE";
-                if (System.IO.File.Exists(strPath + filename))
-                {
-                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
-                }
-                filename = "\\map-CableE";
-                if (System.IO.File.Exists(strPath + filename))
-                {
-                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
-                }
-                filename = "\\Clone.dat";
-                if (System.IO.File.Exists(strPath + filename))
-                {
-                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
-                }
-                filename = "\\FADAT";
+                filename = "/map-AirD_Public";
                 if (System.IO.File.Exists(strPath + filename))
                 {
                     System.IO.File.Copy(strPath + filename, strToPath + filename, true);
                 }
 
-                filename = "\\ProductCloneInfo";
+                filename = "/map-AirD_Roomtype3";
+                if (System.IO.File.Exists(strPath + filename))
+                {
+                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
+                }
+                filename = "/map-CableA";
+                if (System.IO.File.Exists(strPath + filename))
+                {
+                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
+                }
+                filename = "/map-CableA_Public";
+                if (System.IO.File.Exists(strPath + filename))
+                {
+                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
+                }
+                filename = "/map-CableA_Roomtype3";
+                if (System.IO.File.Exists(strPath + filename))
+                {
+                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
+                }
+                filename = "/map-CableD";
+                if (System.IO.File.Exists(strPath + filename))
+                {
+                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
+                }
+                filename = "/map-CableD_Public";
+                if (System.IO.File.Exists(strPath + filename))
+                {
+                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
+                }
+                filename = "/map-CableD_Roomtype3";
+                if (System.IO.File.Exists(strPath + filename))
+                {
+                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
+                }
+                filename = "/map-AirE";
+                if (System.IO.File.Exists(strPath + filename))
+                {
+                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
+                }
+                filename = "/map-CableE";
+                if (System.IO.File.Exists(strPath + filename))
+                {
+                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
+                }
+                filename = "/Clone.dat";
+                if (System.IO.File.Exists(strPath + filename))
+                {
+                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
+                }
+                filename = "/FADAT";
                 if (System.IO.File.Exists(strPath + filename))
                 {
                     System.IO.File.Copy(strPath + filename, strToPath + filename, true);
                 }
 
-                filename = "\\map-SateD";
+                filename = "/ProductCloneInfo";
                 if (System.IO.File.Exists(strPath + filename))
                 {
                     System.IO.File.Copy(strPath + filename, strToPath + filename, true);
                 }
 
-                filename = "\\UserTransponderDataBase.dat";
+                filename = "/map-SateD";
                 if (System.IO.File.Exists(strPath + filename))
                 {
                     System.IO.File.Copy(strPath + filename, strToPath + filename, true);
                 }
 
-                filename = "\\HotelCh";
+                filename = "/UserTransponderDataBase.dat";
                 if (System.IO.File.Exists(strPath + filename))
                 {
                     System.IO.File.Copy(strPath + filename, strToPath + filename, true);
                 }
 
-                filename = "\\map-AirtelD";
+                filename = "/HotelCh";
+                if (System.IO.File.Exists(strPath + filename))
+                {
+                    System.IO.File.Copy(strPath + filename, strToPath + filename, true);
+                }
+
+                filename = "/map-AirtelD";
                 if (System.IO.File.Exists(strPath + filename))
                 {
                     System.IO.File.Copy(strPath + filename, strToPath + filename, true);

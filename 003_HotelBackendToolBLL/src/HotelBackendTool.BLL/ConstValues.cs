@@ -50,8 +50,8 @@ namespace HotelBackendTool.BLL
         public const int SUCCESS = 0;
         public const int FAILURE = -1;
         public const char NULL_CHAR = '\0';
-        public const string CLONE_DATA = "\\Clone Data\\";
-        public const string CLONE = "\\Clone";
+        public const string CLONE_DATA = "/Clone Data/";
+        public const string CLONE = "/Clone";
 
         public const string TICKER_FILE_NAME = "ticker.xml";
         public static string File_TickerXML
@@ -131,8 +131,8 @@ namespace HotelBackendTool.BLL
         }
         public const string FADAT = "/FADAT";
         public const string NEW_FADAT = "/NEW_FADAT";
-        public const string SEC_PWD_FILE = "\\SecurityPassword.dat";
-        public const string CableModemStatusFile = "\\CableModemStatus";
+        public const string SEC_PWD_FILE = "/SecurityPassword.dat";
+        public const string CableModemStatusFile = "/CableModemStatus";
 
         public const int MAX_BMP_SIZE = 1555268;
         public const string AIRTEL = "SES 7/SES 9 108.2E";
@@ -246,7 +246,7 @@ namespace HotelBackendTool.BLL
                     {
                         if (obj1.SSDAT != null && obj1.SSDAT != string.Empty)
                         {
-                            StaticMembers.SSDATPath = obj1.SSDAT.Substring(0, obj1.SSDAT.LastIndexOf("\\"));
+                            StaticMembers.SSDATPath = obj1.SSDAT.Substring(0, obj1.SSDAT.LastIndexOf("/"));
                         }
                         Init(StaticMembers.TVModelName, StaticMembers.Region);
                         instanceBinary = getBinParserInstance();

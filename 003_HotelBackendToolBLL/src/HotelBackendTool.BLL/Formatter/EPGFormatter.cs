@@ -278,7 +278,7 @@ namespace HotelBackendTool.BLL.Formatter
             int iMeta = 0;
             //File Operation    
             FileStream fs = null;
-            string filepath = sPath + "\\EPG.dat";
+            string filepath = sPath + "/EPG.dat";
             try
             {
                 //删除EPG.DAT文件
@@ -585,7 +585,7 @@ namespace HotelBackendTool.BLL.Formatter
             int iMeta = 0;
             //File Operation    
             FileStream fs = null;
-            string filepath = sPath + "\\EPG.dat";
+            string filepath = sPath + "/EPG.dat";
             try
             {
                 //删除EPG.DAT文件
@@ -886,7 +886,7 @@ namespace HotelBackendTool.BLL.Formatter
             int num = 0;
             //File Operation    
             FileStream fs = null;
-            string filepath = sPath + "\\EPG.xml";
+            string filepath = sPath + "/EPG.xml";
             try
             {
                 //删除EPG.xml文件
@@ -916,7 +916,7 @@ namespace HotelBackendTool.BLL.Formatter
                 settings.OmitXmlDeclaration = false;
 
 
-                using (XmlWriter writer = XmlWriter.Create(sPath + "\\EPG.xml", settings))
+                using (XmlWriter writer = XmlWriter.Create(sPath + "/EPG.xml", settings))
                 {
                     // write the document
 
@@ -1059,7 +1059,7 @@ namespace HotelBackendTool.BLL.Formatter
             UInt16 u16Count = 0;
             int num = 0;
             
-            string filepath = sPath + "\\EPG.xml";
+            string filepath = sPath + "/EPG.xml";
             try
             {
                 //删除EPG.xml文件
@@ -1089,7 +1089,7 @@ namespace HotelBackendTool.BLL.Formatter
                 settings.OmitXmlDeclaration = false;
 
 
-                using (XmlWriter writer = XmlWriter.Create(sPath + "\\EPG.xml", settings))
+                using (XmlWriter writer = XmlWriter.Create(sPath + "/EPG.xml", settings))
                 {
                     // write the document
 

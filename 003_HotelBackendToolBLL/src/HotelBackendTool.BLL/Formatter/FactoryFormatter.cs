@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using HotelBackendTool.BLL.Exceptions;
@@ -40,16 +41,19 @@ namespace HotelBackendTool.BLL.Formatter
                     WriteText(fadatFile, StaticMembers.m_extractedModel, ConstValues.MODEL_LEN);
                     WriteText(fadatFile, StaticMembers.m_Panel, ConstValues.PANEL_LEN);
 
-                    ushort dataLength = (ushort)(StaticMembers.fADATEntity.fileData.Count * 8);
+                    // Only numeric values have a FADAT form; the others ("hh-mm", "") are the XML's own.
+                    int value;
+                    List<HospitalityFactoryItem> items = StaticMembers.fADATEntity.fileData.FindAll(item => int.TryParse(item.iValue, out value));
+                    ushort dataLength = (ushort)(items.Count * 8);
                     byte[] byDataLength = BitConverter.GetBytes(dataLength);
                     fadatFile.Write(byDataLength, 0, byDataLength.Length);
                     byte crc = (byte)(byDataLength[0] + byDataLength[1]);
 
                     byte[] byValue = new byte[9];
-                    foreach (HospitalityFactoryItem item in StaticMembers.fADATEntity.fileData)
+                    foreach (HospitalityFactoryItem item in items)
                     {
                         BitConverter.GetBytes(item.uiSpecialId).CopyTo(byValue, 0);
-                        BitConverter.GetBytes(Convert.ToInt32(item.iValue)).CopyTo(byValue, 4);
+                        BitConverter.GetBytes(int.Parse(item.iValue)).CopyTo(byValue, 4);
                         fadatFile.Write(byValue, 0, 8);
                         crc += StaticMembers.CalculateCRC(byValue, (ushort)byValue.Length);
                     }

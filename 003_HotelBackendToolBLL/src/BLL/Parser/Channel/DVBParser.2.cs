@@ -18,13 +18,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
             List<ACTTDigitalMemoryItemDVB> list = new List<ACTTDigitalMemoryItemDVB>();
             if (bType == (byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_DTV")))
             {
-                sFilename = "\\map-AirD";
+                sFilename = "/map-AirD";
                 list = list_for_ui_AirD;
                 bAntenna = (byte)EDTVChType.DTV_ANTENNA;
             }
             else
             {
-                sFilename = "\\map-CableD";
+                sFilename = "/map-CableD";
                 list = list_for_ui_CableD;
                 bAntenna = (byte)EDTVChType.DTV_CABLE;
             }
@@ -228,12 +228,12 @@ namespace HotelBackendTool.BLL.Parser.Channel
             if (bType == (byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_ATV")))
             {
                 list_for_ui_AirA.Clear();
-                sFilename = "\\map-AirA";
+                sFilename = "/map-AirA";
             }
             else
             {
                 list_for_ui_CableA.Clear();
-                sFilename = "\\map-CableA";
+                sFilename = "/map-CableA";
             }
             FileStream fileStream = null;
             try
@@ -363,12 +363,12 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 List<TTAnalogMemoryItemDVB> list = new List<TTAnalogMemoryItemDVB>();
                 if (bType == (byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_ATV")))
                 {
-                    sFilename = "\\map-AirA";
+                    sFilename = "/map-AirA";
                     list = list_for_ui_AirA;
                 }
                 else
                 {
-                    sFilename = "\\map-CableA";
+                    sFilename = "/map-CableA";
                     list = list_for_ui_CableA;
                 }
                 fileStream = new FileStream(sPath + sFilename, FileMode.Create);

@@ -24,7 +24,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 uiTTDigitalMemoryItemSatSize = 168;
 
                 //////////////////////读取DVB频道信息//////////////////////
-                fs = new FileStream(sPath + "\\map-SateD", FileMode.Open, FileAccess.Read);
+                fs = new FileStream(sPath + "/map-SateD", FileMode.Open, FileAccess.Read);
                 TTDigitalMemoryItemSat mem_item_struct = new TTDigitalMemoryItemSat();
                 byte[] btDigitalMemItemBuf = new byte[uiTTDigitalMemoryItemSatSize];
 
@@ -221,17 +221,17 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 if (null != list_SatalliteDB)
                     list_SatalliteDB.Clear();
 
-                if (StaticMembers.ClonePath != null && StaticMembers.ClonePath != String.Empty && File.Exists(StaticMembers.ClonePath + "\\" + StaticMembers.swModel + "\\Clone\\SatDataBase.dat"))
+                if (StaticMembers.ClonePath != null && StaticMembers.ClonePath != String.Empty && File.Exists(StaticMembers.ClonePath + "/" + StaticMembers.swModel + "/Clone/SatDataBase.dat"))
                 {
                     basepath = StaticMembers.ClonePath;
-                    basepath = basepath + "\\" + StaticMembers.swModel + "\\Clone";
+                    basepath = basepath + "/" + StaticMembers.swModel + "/Clone";
                 }
                 else
                 {
                     basepath = sPath;
                 }
 
-                fs = new FileStream(basepath +"\\SatDataBase.dat", FileMode.Open, FileAccess.Read);
+                fs = new FileStream(basepath +"/SatDataBase.dat", FileMode.Open, FileAccess.Read);
                 TTSatInfo satInfo = new TTSatInfo();
                 byte[] btSatelliteBuf = new byte[uiTTSatInfoSize];
 
@@ -308,20 +308,20 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     if (list_TransponderDB != null)
                         list_TransponderDB.Clear();
 
-                    filename = "\\TransponderDataBase.dat";
+                    filename = "/TransponderDataBase.dat";
                 }
                 else
                 {
                     if (list_UserTransponderDB != null)
                         list_UserTransponderDB.Clear();
 
-                    filename = "\\UserTransponderDataBase.dat";
+                    filename = "/UserTransponderDataBase.dat";
                 }
 
-                if (StaticMembers.ClonePath != null && StaticMembers.ClonePath != String.Empty && File.Exists(StaticMembers.ClonePath + "\\" + StaticMembers.swModel + "\\Clone" + filename))
+                if (StaticMembers.ClonePath != null && StaticMembers.ClonePath != String.Empty && File.Exists(StaticMembers.ClonePath + "/" + StaticMembers.swModel + "/Clone" + filename))
                 {
                     basepath = StaticMembers.ClonePath;
-                    basepath = basepath + "\\" + StaticMembers.swModel + "\\Clone";
+                    basepath = basepath + "/" + StaticMembers.swModel + "/Clone";
                 }
                 else
                 {
@@ -455,17 +455,17 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 if (null != list_ServiceProvider)
                     list_ServiceProvider.Clear();
 
-                if (StaticMembers.ClonePath != null && StaticMembers.ClonePath != string.Empty && File.Exists(StaticMembers.ClonePath + "\\" + StaticMembers.swModel + "\\Clone\\ServiceProviders"))
+                if (StaticMembers.ClonePath != null && StaticMembers.ClonePath != string.Empty && File.Exists(StaticMembers.ClonePath + "/" + StaticMembers.swModel + "/Clone/ServiceProviders"))
                 {
                     basepath = StaticMembers.ClonePath;
-                    basepath = basepath + "\\" + StaticMembers.swModel + "\\Clone";
+                    basepath = basepath + "/" + StaticMembers.swModel + "/Clone";
                 }
                 else
                 {
                     basepath = sPath;
                 }
 
-                fs = new FileStream(basepath + "\\ServiceProviders", FileMode.Open, FileAccess.Read);
+                fs = new FileStream(basepath + "/ServiceProviders", FileMode.Open, FileAccess.Read);
                 TTServiceProviderInfo mem_item_struct = new TTServiceProviderInfo();
                 byte[] btServiceProdBuf = new byte[uiTTServiceProviderInfoSize];
 
@@ -533,7 +533,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 uiTTDigitalMemoryItemSatSize = 168;
 
-                fs = new FileStream(sPath + "\\map-SateD", FileMode.Create);
+                fs = new FileStream(sPath + "/map-SateD", FileMode.Create);
 
                 // OutPut File Check
                 if (true != fs.CanWrite

@@ -63,36 +63,36 @@ namespace HotelBackendTool.BLL.Parser.Channel
             this.SetStructSize();
 
             Load_DafaultPTCFreq();
-            if (File.Exists(DAFAULT_PATH + "\\map-AirA"))
+            if (File.Exists(DAFAULT_PATH + "/map-AirA"))
             {
                 Load_Default_Channel_List((Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_ATV")));
             }
-            if (File.Exists(DAFAULT_PATH + "\\map-CableA"))
+            if (File.Exists(DAFAULT_PATH + "/map-CableA"))
             {
                 Load_Default_Channel_List((Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CATV")));
             }
-            if (File.Exists(DAFAULT_PATH + "\\map-AirE"))
+            if (File.Exists(DAFAULT_PATH + "/map-AirE"))
             {
                 LoadFile_ExternalMemory(DAFAULT_PATH, (Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIR_EXTSRC")));
             }
-            if (File.Exists(DAFAULT_PATH + "\\map-CableE"))
+            if (File.Exists(DAFAULT_PATH + "/map-CableE"))
             {
                 LoadFile_ExternalMemory(DAFAULT_PATH, (Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CABLE_EXTSRC")));
             }
-            if (File.Exists(DAFAULT_PATH + "\\SatDataBase.dat"))
+            if (File.Exists(DAFAULT_PATH + "/SatDataBase.dat"))
             {
                 LoadFile_SatelliteDB(DAFAULT_PATH);
             }
-            if (File.Exists(DAFAULT_PATH + "\\ServiceProviders"))
+            if (File.Exists(DAFAULT_PATH + "/ServiceProviders"))
             {
                 LoadFile_ServiceProviderDB(DAFAULT_PATH);
             }
-            if (File.Exists(DAFAULT_PATH + "\\TransponderDataBase.dat"))
+            if (File.Exists(DAFAULT_PATH + "/TransponderDataBase.dat"))
             {
                 LoadFile_TransponderDB(DAFAULT_PATH, false);
             }
             CheckExternalPTCDefault();
-            if (File.Exists(DAFAULT_PATH + "\\HotelCh"))
+            if (File.Exists(DAFAULT_PATH + "/HotelCh"))
             {
                 if (Convert.ToInt16(StaticMembers.Year) == 2016)
                 {
@@ -161,13 +161,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 if (StaticMembers.Year == "2018")
                 {
                     if ((StaticMembers.Region == "EU") && (StaticMembers.swModel.Contains("T-NT17LDEUCB")))
-                        this.DAFAULT_PATH = _sModulePath + "\\Default\\EUNT172018\\";
+                        this.DAFAULT_PATH = _sModulePath + "/Default/EUNT172018/";
                     else if ((StaticMembers.Region == "ASIA" || StaticMembers.Region == "PHI") && (StaticMembers.swModel.Contains("T-NT17LDEUCB")))
-                        this.DAFAULT_PATH = _sModulePath + "Default\\ASIANT172018\\";
+                        this.DAFAULT_PATH = _sModulePath + "Default/ASIANT172018/";
                     else if ((StaticMembers.Region == "CHI") && (StaticMembers.swModel.Contains("T-NT17LDEUCB")))
-                        this.DAFAULT_PATH = _sModulePath + "Default\\CNNT172018\\";
+                        this.DAFAULT_PATH = _sModulePath + "Default/CNNT172018/";
                     else
-                        this.DAFAULT_PATH = _sModulePath + "\\Default\\EUNT172018\\";
+                        this.DAFAULT_PATH = _sModulePath + "/Default/EUNT172018/";
 
                 }
                 else if (StaticMembers.Year == "2016" || StaticMembers.Year == "2017")
@@ -178,27 +178,27 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     {
                         if (Utils.Utils.GetSatEnable2016Models() == false)
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_FHDX16\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX16/";
                         }
                         else
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_FHDX16_SAT\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX16_SAT/";
                         }
                     }
                     else if (_sSwVersion1.Contains("T-N14U"))
                     {
                         if (Utils.Utils.GetSatEnable2016Models() == false)
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_NOVTKEU16\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NOVTKEU16/";
                         }
                         else
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_NOVTKEU16_SAT\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NOVTKEU16_SAT/";
                         }
                     }
                     else if (_sSwVersion1.Contains("T-NT"))
                     {
-                        this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_NT16U\\";
+                        this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NT16U/";
                     }
                     else if (_sSwVersion1.Contains("T-N14LKIBRCB"))
                     {
@@ -210,11 +210,11 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     {
                         if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_FHDX15\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX15/";
                         }
                         else
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_FHDX15_SAT\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX15_SAT/";
                         }
                     }
 
@@ -222,17 +222,17 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     {
                         if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_NOVTKEU\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NOVTKEU/";
                         }
                         else
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_NOVTKEU_SAT\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NOVTKEU_SAT/";
                         }
                     }
 
                     else if (StaticMembers.swModel.Contains("T-NT14U"))
                     {
-                        this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_NT15U\\";
+                        this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NT15U/";
                     }
                     else
                     {
@@ -244,20 +244,20 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     {
                         if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_HD\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_HD/";
                         }
                         else
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_HD_SAT\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_HD_SAT/";
                         }
                     }
                     else if (StaticMembers.swModel == "T-MST10PDEUCB")
                     {
-                        this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_FHDX10\\";
+                        this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX10/";
                     }
                     else
                     {
-                        this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_HD\\";
+                        this.DAFAULT_PATH = _sModulePath + "/Default/DVB_HD/";
                     }
                 }
                 else if (StaticMembers.Year == "2013" || StaticMembers.Year == "2014")
@@ -266,29 +266,29 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     {
                         if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_FHDX12\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX12/";
                         }
                         else
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_FHDX12_SAT\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX12_SAT/";
                         }
                     }
                     else if (StaticMembers.swModel == "T-MST14UABCB")
                     {
                         if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_FHDX14\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX14/";
                         }
                     }
                     else if (StaticMembers.swModel == "T-NVTF6DEUCB" || StaticMembers.swModel == "T-NT14LDEUCB")
                     {
                         if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_NOVTKEU\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NOVTKEU/";
                         }
                         else
                         {
-                            this.DAFAULT_PATH = _sModulePath + "\\Default\\DVB_NOVTKEU_SAT\\";
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NOVTKEU_SAT/";
                         }
                     }
                     else
@@ -344,12 +344,12 @@ namespace HotelBackendTool.BLL.Parser.Channel
             if (bIsAir)
             {
                 list_for_ui_AirD.Clear();
-                fName = "\\map-AirD";
+                fName = "/map-AirD";
             }
             else
             {
                 list_for_ui_CableD.Clear();
-                fName = "\\map-CableD";
+                fName = "/map-CableD";
             }
             try
             {

@@ -429,14 +429,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
             #region for SecurityPassword2 Value in ADAT
 
-            if (Hospitality.ItemList != null && File.Exists(sbinPath + "\\" + "SecurityPassword.dat"))
+            if (Hospitality.ItemList != null && File.Exists(sbinPath + "/" + "SecurityPassword.dat"))
             {
                 StreamReader stream = null;
                 try
                 {
                     string strContents = string.Empty;
                     HotelBackendTool.Entity.TVConfig.Item tempItem = new HotelBackendTool.Entity.TVConfig.Item();
-                    stream = new StreamReader(sbinPath + "\\" + "SecurityPassword.dat");
+                    stream = new StreamReader(sbinPath + "/" + "SecurityPassword.dat");
                     string hexaString = string.Empty;
                     while (stream.Peek() != -1)
                     {
@@ -498,7 +498,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
             #region for CableModem
 
-            if (StaticMembers.Year == "2015" && StaticMembers.Region == "US" && StaticMembers.ModelName.Contains("694") && File.Exists(sbinPath + "\\" + "CableModemStatus"))
+            if (StaticMembers.Year == "2015" && StaticMembers.Region == "US" && StaticMembers.ModelName.Contains("694") && File.Exists(sbinPath + "/" + "CableModemStatus"))
             {
                 StreamReader stream = null;
                 try
@@ -513,7 +513,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     string strContents = string.Empty;
 
                     int? init = 0;
-                    stream = new StreamReader(sbinPath + "\\" + "CableModemStatus");
+                    stream = new StreamReader(sbinPath + "/" + "CableModemStatus");
                     while (stream.Peek() != -1)
                     {
                         strContents = stream.ReadLine();
@@ -672,7 +672,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             TVConfig.PTCCable = PTCCableList;
 
 
-            fileName = sbinPath + "\\ticker.xml";
+            fileName = sbinPath + "/ticker.xml";
 
             byte bTicker = Convert.ToByte(File.Exists(fileName));
             if (bTicker == 1)
@@ -680,7 +680,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 TVConfig.Ticker = fileName;
             }
 
-            fileName = sbinPath + "\\PLDAT";
+            fileName = sbinPath + "/PLDAT";
 
             byte bPLDAT = Convert.ToByte(File.Exists(fileName));
             if (bPLDAT == 1)
@@ -688,7 +688,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 TVConfig.PLDAT = fileName;
             }
 
-            fileName = sbinPath + "\\SSDAT";
+            fileName = sbinPath + "/SSDAT";
 
             byte bSSDAT = Convert.ToByte(File.Exists(fileName));
             if (bSSDAT == 1)
@@ -697,7 +697,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             }
 
 
-            fileName = sbinPath + "\\EPG.dat";
+            fileName = sbinPath + "/EPG.dat";
 
             byte bIPG = Convert.ToByte(File.Exists(fileName));
             if (bIPG == 1)
@@ -705,7 +705,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 TVConfig.IPG = fileName;
             }
 
-            fileName = sbinPath + "\\EPG.xml";
+            fileName = sbinPath + "/EPG.xml";
 
             byte bIPGXML = Convert.ToByte(File.Exists(fileName));
             if (bIPGXML == 1)
@@ -713,7 +713,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 TVConfig.IPGXML = fileName;
             }
 
-            fileName = sbinPath + "\\quavilor.bmp";
+            fileName = sbinPath + "/quavilor.bmp";
 
             byte bLogo = Convert.ToByte(File.Exists(fileName));
 
@@ -725,17 +725,17 @@ namespace HotelBackendTool.BLL.Parser.Channel
             #region  Adding ServerIPSettings and ServerHMSSettings to the XML
 
 
-            if (File.Exists(sbinPath + "\\" + cHotelServerIPSettings))
+            if (File.Exists(sbinPath + "/" + cHotelServerIPSettings))
             {
-                using (StreamReader hServerIPSetting = new StreamReader(sbinPath + "\\" + cHotelServerIPSettings))
+                using (StreamReader hServerIPSetting = new StreamReader(sbinPath + "/" + cHotelServerIPSettings))
                 {
                     TVConfig.ServerIPSetting = hServerIPSetting.ReadLine();
                 }
             }
 
-            if (File.Exists(sbinPath + "\\" + cHotelServerHMSSettings))
+            if (File.Exists(sbinPath + "/" + cHotelServerHMSSettings))
             {
-                using (StreamReader hServerHMSSetting = new StreamReader(sbinPath + "\\" + cHotelServerHMSSettings))
+                using (StreamReader hServerHMSSetting = new StreamReader(sbinPath + "/" + cHotelServerHMSSettings))
                 {
                     TVConfig.ServerHMSSetting = hServerHMSSetting.ReadLine();
                 }

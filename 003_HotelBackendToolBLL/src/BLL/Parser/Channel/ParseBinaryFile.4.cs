@@ -22,8 +22,8 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
             int headerLen = 4;
             UInt16 records = 45;
-            string binaryFile = "\\TransponderDataBase.dat";
-            string binarypath = transOutPutPath + "\\" + StaticMembers.swModel + "\\Clone" + binaryFile;
+            string binaryFile = "/TransponderDataBase.dat";
+            string binarypath = transOutPutPath + "/" + StaticMembers.swModel + "/Clone" + binaryFile;
 
             try
             {
@@ -117,8 +117,8 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
             int headerLen = 4;
             UInt16 records = 45;
-            string binaryFile = "\\UserTransponderDataBase.dat";
-            string binarypath = transOutPutPath + "\\" + StaticMembers.swModel + "\\Clone" + binaryFile;
+            string binaryFile = "/UserTransponderDataBase.dat";
+            string binarypath = transOutPutPath + "/" + StaticMembers.swModel + "/Clone" + binaryFile;
 
             try
             {

@@ -22,7 +22,7 @@ namespace HotelBackendTool.BLL.Parser.Hospitality
         /// <summary>
         /// Config folder constant
         /// </summary>
-        private string configFolder = @"\Configuration\";
+        private string configFolder = @"/Configuration/";
 
         /// <summary>
         /// Xml extension

@@ -268,10 +268,10 @@ namespace HotelBackendTool.BLL.Parser.Hospitality
             try
             {
                 string fileName = string.Empty;
-                if (StaticMembers.Year == "2015" && File.Exists(sPath + "\\NEW_FADAT"))
-                    fileName = sPath + "\\NEW_FADAT";
+                if (StaticMembers.Year == "2015" && File.Exists(sPath + "/NEW_FADAT"))
+                    fileName = sPath + "/NEW_FADAT";
                 else
-                    fileName = sPath + "\\FADAT";
+                    fileName = sPath + "/FADAT";
                 if (!File.Exists(fileName))
                 {
                   throw new TVAppException(ErrorCodes.ER_INPUT_FADAT_NOT_FOUND);
@@ -336,7 +336,7 @@ namespace HotelBackendTool.BLL.Parser.Hospitality
                 try
                 {
 
-                    string sPassword = sPath + "\\SecurityPassword.dat";
+                    string sPassword = sPath + "/SecurityPassword.dat";
                     String hexStr = string.Empty;
                     if (File.Exists(sPassword))
                     {
@@ -418,7 +418,7 @@ namespace HotelBackendTool.BLL.Parser.Hospitality
 
             try
             {
-                string fileName = sPath + "\\FADAT";
+                string fileName = sPath + "/FADAT";
                 if (!File.Exists(fileName))
                 {
                     pModelValue = null;
@@ -429,7 +429,7 @@ namespace HotelBackendTool.BLL.Parser.Hospitality
                     throw new TVAppException(ErrorCodes.ER_INPUT_FILE_NOT_FOUND);
                 }
 
-                binFile = new FileStream(sPath + "\\FADAT", FileMode.Open, FileAccess.Read);
+                binFile = new FileStream(sPath + "/FADAT", FileMode.Open, FileAccess.Read);
 
                 byte[] byteArray = new byte[25];
                 binFile.Read(byteArray, gReadIndex, 25);

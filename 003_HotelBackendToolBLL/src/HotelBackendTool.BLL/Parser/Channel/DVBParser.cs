@@ -317,7 +317,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             FileStream fsHotelCh = null;
             try
             {
-                fsHotelCh = new FileStream(sPath + "\\HotelCh", FileMode.Open, FileAccess.Read);
+                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.Open, FileAccess.Read);
                 GenreTv graTv = new GenreTv();
                 byte[] readBuffer = new byte[uiSizeGenreTv];
                 UInt16 uiIndex = 0;
@@ -380,7 +380,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             try
             {
                 ushort HOTELCH_SIZE_2016 = 66;
-                fsHotelCh = new FileStream(sPath + "\\HotelCh", FileMode.Open, FileAccess.Read);
+                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.Open, FileAccess.Read);
                 GenreTv graTv = new GenreTv();
                 byte[] readBuffer = new byte[HOTELCH_SIZE_2016];
                 UInt16 uiIndex = 0;
@@ -443,7 +443,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             try
             {
                 ushort HOTELCH_SIZE_2017 = 116;
-                fsHotelCh = new FileStream(sPath + "\\HotelCh", FileMode.Open, FileAccess.Read);
+                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.Open, FileAccess.Read);
                 GenreTv graTv = new GenreTv();
                 byte[] readBuffer = new byte[HOTELCH_SIZE_2017];
                 UInt16 uiIndex = 0;
@@ -507,13 +507,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 if (list_GenreChannel.Count <= 0)
                 {
-                    if (File.Exists(sPath + "\\HotelCh"))
+                    if (File.Exists(sPath + "/HotelCh"))
                     {
-                        File.Delete(sPath + "\\HotelCh");
+                        File.Delete(sPath + "/HotelCh");
                     }
                     return true;
                 }
-                fsHotelCh = new FileStream(sPath + "\\HotelCh", FileMode.Create);
+                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.Create);
 
                 if ((fsHotelCh.CanWrite == false) || (list_GenreChannel.Count > (Int32)(MAX_PROGRAM_COUNT) * 5))
                 {
@@ -611,13 +611,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 ushort HOTELCH_SIZE_2016 = 66;
                 if (list_GenreChannel.Count <= 0)
                 {
-                    if (File.Exists(sPath + "\\HotelCh"))
+                    if (File.Exists(sPath + "/HotelCh"))
                     {
-                        File.Delete(sPath + "\\HotelCh");
+                        File.Delete(sPath + "/HotelCh");
                     }
                     return true;
                 }
-                fsHotelCh = new FileStream(sPath + "\\HotelCh", FileMode.Create);
+                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.Create);
 
                 if ((fsHotelCh.CanWrite == false) || (list_GenreChannel.Count > (Int32)(MAX_PROGRAM_COUNT) * 5))
                 {

@@ -304,14 +304,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 string path = sPath;
                 //create destination directory
                 string sModel_path = path;
-                sModel_path = sModel_path + "\\";
+                sModel_path = sModel_path + "/";
                 // first copy folder to hard-disk and agar on time se jyda hua to
                 // copy the latest folder to original.
                 string PTCAIRLoadPath = string.Empty;
                 FileUtils.getPathLocation(ref PTCAIRLoadPath);
                 string actLoadPath = PTCAIRLoadPath;   // forming the exact path
-                PTCAIRLoadPath = PTCAIRLoadPath + "\\Clone Data\\" + StaticMembers.swModel + "\\Clone";
-                string temp_cloneFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\temp_clone";
+                PTCAIRLoadPath = PTCAIRLoadPath + "/Clone Data/" + StaticMembers.swModel + "/Clone";
+                string temp_cloneFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "/temp_clone";
 
                 // if clone path is set to default (i.e. save)
                 if (StaticMembers.Load_path != null)
@@ -322,14 +322,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
                         throw new TVAppException(ErrorCodes.ER_CLONE_FOLDER_NOT_FOUND);
                     }
 
-                    path = System.IO.Path.Combine(path, StaticMembers.m_Version.Substring(0)) + "\\Clone";          // considering full version name is saved in the clone folder name only (for backward compatibility)
+                    path = System.IO.Path.Combine(path, StaticMembers.m_Version.Substring(0)) + "/Clone";          // considering full version name is saved in the clone folder name only (for backward compatibility)
                 }
 
                 // only if the saving location is different than the clone selected location 
                 // set the value of sModel
                 if (path != StaticMembers.Load_path)
                 {
-                    sModel_path = System.IO.Path.Combine(sModel_path, StaticMembers.m_Version.Substring(0)) + "\\Clone";
+                    sModel_path = System.IO.Path.Combine(sModel_path, StaticMembers.m_Version.Substring(0)) + "/Clone";
 
                     // if directory already exist delete the files under it and then recreate it
                     if (System.IO.Directory.Exists(sModel_path) && sModel_path != PTCAIRLoadPath)
@@ -376,15 +376,15 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     }
 
                     chkSaveFormatter = Save_Channel_Files(sModel_path, false);
-                    Save_PTCAIRFile(sModel_path, "\\PTCAIR");
-                    Save_PTCCABLEFile(sModel_path, "\\PTCCABLE");
+                    Save_PTCAIRFile(sModel_path, "/PTCAIR");
+                    Save_PTCCABLEFile(sModel_path, "/PTCCABLE");
                 }
                 //copy the EPG file if present
                 if (hotelDataSet.IPG != null)
                 {
                     if (File.Exists(hotelDataSet.IPG))
                     {
-                        File.Copy(hotelDataSet.IPG, sModel_path + "\\EPG.dat", true);
+                        File.Copy(hotelDataSet.IPG, sModel_path + "/EPG.dat", true);
                     }
                 }
                 //copy the EPG xml if present
@@ -392,7 +392,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (File.Exists(hotelDataSet.IPGXML))
                     {
-                        File.Copy(hotelDataSet.IPGXML, sModel_path + "\\EPG.xml", true);
+                        File.Copy(hotelDataSet.IPGXML, sModel_path + "/EPG.xml", true);
                     }
                 }
 
@@ -401,7 +401,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (File.Exists(hotelDataSet.Logo))
                     {
-                        File.Copy(hotelDataSet.Logo, sModel_path + "\\quavilor.bmp", true);
+                        File.Copy(hotelDataSet.Logo, sModel_path + "/quavilor.bmp", true);
                     }
                 }
 
@@ -410,7 +410,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     //Copy the XMl
                     if (File.Exists(hotelDataSet.Ticker))
                     {
-                        File.Copy(hotelDataSet.Ticker, sModel_path + "\\ticker.xml", true);
+                        File.Copy(hotelDataSet.Ticker, sModel_path + "/ticker.xml", true);
                         string TickerPath = System.IO.Path.GetDirectoryName(hotelDataSet.Ticker);
                         //Copy all the flash text files if the text files is present
                         if (File.Exists(Path.Combine(TickerPath, "TickerFilesList.txt")))
@@ -437,11 +437,11 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (hotelDataSet.ServerIPSetting != null)
                     {
-                        if (File.Exists(sModel_path + "\\" + cHotelServerIPSettings))
+                        if (File.Exists(sModel_path + "/" + cHotelServerIPSettings))
                         {
-                            File.Delete(sModel_path + "\\" + cHotelServerIPSettings);
+                            File.Delete(sModel_path + "/" + cHotelServerIPSettings);
                         }
-                        fs = new FileStream(sModel_path + "\\" + cHotelServerIPSettings, FileMode.Create);
+                        fs = new FileStream(sModel_path + "/" + cHotelServerIPSettings, FileMode.Create);
                         using (StreamWriter writer = new StreamWriter(fs))
                         {
                             writer.Write(hotelDataSet.ServerIPSetting);
@@ -464,11 +464,11 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (hotelDataSet.ServerHMSSetting != null)
                     {
-                        if (File.Exists(sModel_path + "\\" + cHotelServerHMSSettings))
+                        if (File.Exists(sModel_path + "/" + cHotelServerHMSSettings))
                         {
-                            File.Delete(sModel_path + "\\" + cHotelServerHMSSettings);
+                            File.Delete(sModel_path + "/" + cHotelServerHMSSettings);
                         }
-                        fs = new FileStream(sModel_path + "\\" + cHotelServerHMSSettings, FileMode.Create);
+                        fs = new FileStream(sModel_path + "/" + cHotelServerHMSSettings, FileMode.Create);
                         using (StreamWriter writer = new StreamWriter(fs))
                         {
                             writer.Write(hotelDataSet.ServerHMSSetting);
@@ -488,14 +488,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 //copy that logo if present
                 if (m_HotelLogoPath != null)
                 {
-                    if (m_HotelLogoPath != Path.GetFullPath(sModel_path + "\\..\\..\\quavilor.bmp"))
+                    if (m_HotelLogoPath != Path.GetFullPath(sModel_path + "/../../quavilor.bmp"))
                     {
-                        File.Copy(m_HotelLogoPath, sModel_path + "\\..\\..\\quavilor.bmp", true);//copy bmp to USB folder also so that it can restore back
+                        File.Copy(m_HotelLogoPath, sModel_path + "/../../quavilor.bmp", true);//copy bmp to USB folder also so that it can restore back
                     }
-                    File.Copy(m_HotelLogoPath, sModel_path + "\\quavilor.bmp", true);             // to save logo to local
+                    File.Copy(m_HotelLogoPath, sModel_path + "/quavilor.bmp", true);             // to save logo to local
 
                     // to set the cener logo to hard disk( to be a default one)
-                    File.Copy(m_HotelLogoPath, PTCAIRLoadPath + "\\quavilor.bmp", true);
+                    File.Copy(m_HotelLogoPath, PTCAIRLoadPath + "/quavilor.bmp", true);
                 }
 
                 /******************************DATA_struct********************************** */
@@ -545,13 +545,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     // move this code if required
                     tickerbl.CreateTickerXML(StaticMembers.TickerMain, sModel_path);
                     // Copy the data to hard disk
-                    this.Save_CloneDat((actLoadPath + "\\" + PTCAIRPath), sModel_path);
-                    Save_CloneImageFile((actLoadPath + "\\" + PTCAIRPath), sModel_path);
+                    this.Save_CloneDat((actLoadPath + "/" + PTCAIRPath), sModel_path);
+                    Save_CloneImageFile((actLoadPath + "/" + PTCAIRPath), sModel_path);
                     
                 }
                 else
                 {
-                    string tempPath = System.IO.Path.Combine((actLoadPath + "\\Clone Data\\"), StaticMembers.swModel) + "\\Clone";
+                    string tempPath = System.IO.Path.Combine((actLoadPath + "/Clone Data/"), StaticMembers.swModel) + "/Clone";
                     if (tempPath == sModel_path)
                         tempPath = StaticMembers.Load_path;
                     TickerBL tickerbl = new TickerBL();
@@ -650,8 +650,8 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 string fileStr;
 
                 // Files to be kept in Airports folder while saving, not to be modified while save
-                String[] FilesToKeepInAirports = { "\\SatDataBase.dat", "\\TransponderDataBase.dat", "\\UserTransponderDataBase.dat",
-                                                "\\ServiceProviders","\\map-SateD"};
+                String[] FilesToKeepInAirports = { "/SatDataBase.dat", "/TransponderDataBase.dat", "/UserTransponderDataBase.dat",
+                                                "/ServiceProviders","/map-SateD"};
 
                 //  If Sat file is not read, Clone_Sat.dat should not be copied to clone folder.
                 //  If not condition is not handled, Clone.dat would be overwritten with empty Clone_sat.dat
@@ -659,7 +659,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 bool bSatFileRead = IsSatFileRead();
                 for (int i = 0; i < files.Length; i++)
                 {
-                    fileStr = "\\" + Path.GetFileName(files[i]);
+                    fileStr = "/" + Path.GetFileName(files[i]);
 
                     bool BelongsToAirports = FilesToKeepInAirports.Contains(fileStr);
 
@@ -670,12 +670,12 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     }
                     else if (BelongsToAirports == false) // else stuff that gets copied to clone folder always
                     {
-                        if (fileStr == "\\Clone_Sat.dat" && bSatFileRead) // while copying Clone_Sat.dat to clone folder (if sat was read)
+                        if (fileStr == "/Clone_Sat.dat" && bSatFileRead) // while copying Clone_Sat.dat to clone folder (if sat was read)
                         {
-                            fileStr = "\\Clone.dat";  // replace Clone.dat with Clone_Sat.dat
+                            fileStr = "/Clone.dat";  // replace Clone.dat with Clone_Sat.dat
                             File.Copy(files[i], tgtDir + fileStr, true); // replace Clone.dat with file from Clone_Sat.dat
                         }
-                        else if (fileStr != "\\Clone.dat") // dont overwrite clone.dat with Empty Clone_Sat.dat (if sat was not read)
+                        else if (fileStr != "/Clone.dat") // dont overwrite clone.dat with Empty Clone_Sat.dat (if sat was not read)
                         {
                             File.Copy(files[i], tgtDir + fileStr, true); //  overwrite clone.dat with file from CoreData (if not sat file - for every other files normally ) 
                         }
@@ -716,7 +716,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 String imagepath = String.Empty;
                 string str = String.Empty;
-                imagepath = "\\HotelMenu.xml";
+                imagepath = "/HotelMenu.xml";
                 str = "/mtd_rwarea/HotelMenu.xml";
 
                 UInt32 uiPtcStorageElementSize = 256;
@@ -724,7 +724,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 string[] files;
                 files = System.IO.Directory.GetFileSystemEntries(targetDir);
 
-                fs = new System.IO.FileStream(targetDir + "\\Clone.dat", System.IO.FileMode.Append);
+                fs = new System.IO.FileStream(targetDir + "/Clone.dat", System.IO.FileMode.Append);
 
                 if (!(fs.CanWrite) || (files.Length > 380))  // Why 380?
                 {
@@ -744,7 +744,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     }
                     fs.Write(strdata, 0, (int)uiPtcStorageElementSize);
                 }
-                if (files.Contains(targetDir + "\\EPG.dat"))
+                if (files.Contains(targetDir + "/EPG.dat"))
                 {
                     str = "/mtd_rwarea/EPG.dat";
                     for (int i = 0; i < uiPtcStorageElementSize; i++)
@@ -756,7 +756,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     }
                     fs.Write(strdata, 0, (int)uiPtcStorageElementSize);
                 }
-                if (files.Contains(targetDir + "\\EPG.xml"))
+                if (files.Contains(targetDir + "/EPG.xml"))
                 {
                     str = "/mtd_rwarea/EPG.xml";
                     for (int i = 0; i < uiPtcStorageElementSize; i++)
@@ -787,7 +787,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     String strPath = "/mtd_rwarea/";
                     string srcStr = files[i];
-                    int lastIndex = srcStr.LastIndexOf("\\");
+                    int lastIndex = srcStr.LastIndexOf("/");
                     string sourcePath = srcStr.Substring(lastIndex + 1);
                     int idx = sourcePath.IndexOf(".png");
                     if (idx < 0)          // to check .bmp file whether it is existing or not
@@ -856,7 +856,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 string PTCAIRLoadPath = string.Empty;
                 FileUtils.getPathLocation(ref PTCAIRLoadPath);
-                string temp_LoadPath = "\\Clone Data\\" + StaticMembers.swModel + "\\Clone";
+                string temp_LoadPath = "/Clone Data/" + StaticMembers.swModel + "/Clone";
 
                 PTCAIRLoadPath += temp_LoadPath;
                 if (!Directory.Exists(PTCAIRLoadPath)) return false;
@@ -868,11 +868,11 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     // To handle the case where user selects the load path and
                     //  save the file to same directory where loaded
-                    fs = new System.IO.FileStream(tgtDir + "\\Clone_back.dat", System.IO.FileMode.Create);
+                    fs = new System.IO.FileStream(tgtDir + "/Clone_back.dat", System.IO.FileMode.Create);
                     iCloneNameChanged = 1;
                 }
                 else
-                    fs = new System.IO.FileStream(tgtDir + "\\Clone.dat", System.IO.FileMode.Create);
+                    fs = new System.IO.FileStream(tgtDir + "/Clone.dat", System.IO.FileMode.Create);
 
                 if (!(fs.CanWrite) || (files.Length > 380))  // Why 380?
                 {
@@ -909,8 +909,8 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
                 if (iCloneNameChanged == 1)
                 {
-                    System.IO.File.Copy(tgtDir + "\\Clone_back.dat", tgtDir + "\\Clone.dat", true);
-                    System.IO.File.Delete(tgtDir + "\\Clone_back.dat");
+                    System.IO.File.Copy(tgtDir + "/Clone_back.dat", tgtDir + "/Clone.dat", true);
+                    System.IO.File.Delete(tgtDir + "/Clone_back.dat");
                 }
                 return true;
             }
@@ -960,7 +960,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 }
 
                 // Change to MSAD the brain file 0 kernel structure
-                fs = new System.IO.FileStream(tgtDir + "\\ProductCloneInfo", System.IO.FileMode.Create);
+                fs = new System.IO.FileStream(tgtDir + "/ProductCloneInfo", System.IO.FileMode.Create);
 
                 if (!(fs.CanWrite))
                 {

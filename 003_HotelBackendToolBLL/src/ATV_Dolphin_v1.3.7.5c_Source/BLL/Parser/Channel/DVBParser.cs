@@ -19,7 +19,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 if (list_UserTransponderDB == null || list_UserTransponderDB.Count <= 0)
                     return false;
               
-                    fileStream = new FileStream(sPath + "\\UserTransponderDataBase.dat", FileMode.Create);
+                    fileStream = new FileStream(sPath + "/UserTransponderDataBase.dat", FileMode.Create);
 
                     if (fileStream.CanWrite == false || list_UserTransponderDB.Count > (MAX_PROGRAM_COUNT + 2000))
                     {
@@ -142,7 +142,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 if (list_TransponderDB == null || list_TransponderDB.Count <= 0)
                     return false;
 
-                fileStream = new FileStream(sPath + "\\TransponderDataBase.dat", FileMode.Create);
+                fileStream = new FileStream(sPath + "/TransponderDataBase.dat", FileMode.Create);
 
                 if (fileStream.CanWrite == false || list_UserTransponderDB.Count > (MAX_PROGRAM_COUNT + 2000))
                 {
@@ -367,7 +367,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             Load_TTPtcStorageElement(sPath, false);
 
 
-          if (File.Exists(sPath + "\\map-AirA"))
+          if (File.Exists(sPath + "/map-AirA"))
             {
                 bRtnVal = LoadFile_Analog(sPath, (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_ATV"));
                 if (bRtnVal == false)
@@ -377,7 +377,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             }
             if ((StaticMembers.Region.Equals("CHI") || StaticMembers.Region.Equals("BRA")) || (StaticMembers.Region.Equals("PHI")))
            {
-            if (File.Exists(sPath + "\\map-CableA"))
+            if (File.Exists(sPath + "/map-CableA"))
             {
                 bRtnVal = LoadFile_Analog(sPath, (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CATV"));
                 if (bRtnVal == false)
@@ -386,7 +386,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 }
             }
             }
-            if (File.Exists(sPath + "\\map-AirD"))
+            if (File.Exists(sPath + "/map-AirD"))
             {
 
                 bRtnVal = LoadFile_AirDigitalDVB(sPath, true);
@@ -396,7 +396,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 }
 
             }
-            if (File.Exists(sPath + "\\map-CableD"))
+            if (File.Exists(sPath + "/map-CableD"))
             {
                 if (StaticMembers.m_sRegion.Equals("CHI"))
                 {
@@ -410,7 +410,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             }
 
 
-          if (File.Exists(sPath + "\\map-AirE"))
+          if (File.Exists(sPath + "/map-AirE"))
             {
                 bRtnVal = LoadFile_ExternalMemory(sPath, (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIR_EXTSRC"));
                 if (bRtnVal == false)
@@ -418,7 +418,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_MAP_AIRE);
                 }
             }
-            if (File.Exists(sPath + "\\map-CableE"))
+            if (File.Exists(sPath + "/map-CableE"))
             {
                 bRtnVal = LoadFile_ExternalMemory(sPath, (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year,"CHANNEL_TYPE_CABLE_EXTSRC"));
                 if (bRtnVal == false)
@@ -426,7 +426,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_MAP_CABLEE);
                 }
             }
-            if (File.Exists(sPath + "\\map-CableI"))
+            if (File.Exists(sPath + "/map-CableI"))
             {
                 bRtnVal = LoadDVBIPChannels(sPath);
                 if (!bRtnVal)
@@ -438,7 +438,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             if(!IsSatFileRead())
                 return bRtnVal;
             
-                if (File.Exists(sPath + "\\SatDataBase.dat"))
+                if (File.Exists(sPath + "/SatDataBase.dat"))
                 {
 
                     bRtnVal = LoadFile_SatelliteDB(sPath);
@@ -447,7 +447,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                         throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_SATDATABASE);
                     }
                 }
-                if (File.Exists(sPath + "\\TransponderDataBase.dat"))
+                if (File.Exists(sPath + "/TransponderDataBase.dat"))
             {
 
                 bRtnVal = LoadFile_TransponderDB(sPath, false);
@@ -456,7 +456,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_TransponderDataBase);
                 }
             }
-                if (File.Exists(sPath + "\\UserTransponderDataBase.dat"))
+                if (File.Exists(sPath + "/UserTransponderDataBase.dat"))
             {
                 bRtnVal = LoadFile_TransponderDB(sPath, true);
                 if (bRtnVal == false)
@@ -464,7 +464,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_UserTransponderDataBase);
                 }
             }
-                if (File.Exists(sPath + "\\ServiceProviders"))
+                if (File.Exists(sPath + "/ServiceProviders"))
             {
                 bRtnVal = LoadFile_ServiceProviderDB(sPath);
                 if (bRtnVal == false)
@@ -473,7 +473,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 }
             }
 
-            if (File.Exists(sPath + "\\map-SateD"))
+            if (File.Exists(sPath + "/map-SateD"))
             {
                 bRtnVal = LoadFile_Satellite(sPath);
                 if(bRtnVal == false)
@@ -481,7 +481,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_map_SateD);
                 }
             }
-            if (File.Exists(sPath + "\\map-AirtelD") && (StaticMembers.Region.Equals("ASIA") &&
+            if (File.Exists(sPath + "/map-AirtelD") && (StaticMembers.Region.Equals("ASIA") &&
               StaticMembers.TVModelName.Contains("AE692")))
             {
                 bRtnVal = LoadFile_Airtel(sPath);
@@ -511,7 +511,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 defaultFilePath = StaticMembers.Load_path;
             if (!StaticMembers.Load_flag)
             {
-                Copy_default_files(strPath + "\\" + defaultFilePath, outputPath);
+                Copy_default_files(strPath + "/" + defaultFilePath, outputPath);
             }
             else if (StaticMembers.Load_flag)
             {
@@ -548,9 +548,9 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 }
                 if ((StaticMembers.Region.Equals("CHI") || StaticMembers.Region.Equals("BRA")) || (StaticMembers.Region.Equals("PHI")))
                 {
-                    if (File.Exists(outputPath + "\\map-CableA"))
+                    if (File.Exists(outputPath + "/map-CableA"))
                     {
-                        File.Delete(outputPath + "\\map-CableA");
+                        File.Delete(outputPath + "/map-CableA");
                     }
                     bRtnVal = SaveFile_Analog(outputPath, (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CATV"));
                     if (bRtnVal == false)

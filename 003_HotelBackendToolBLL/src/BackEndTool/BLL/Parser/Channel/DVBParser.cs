@@ -19,13 +19,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
                 if (list_GenreChannel.Count <= 0)
                 {
-                    if (File.Exists(sPath+"\\HotelCh"))
+                    if (File.Exists(sPath+"/HotelCh"))
                     {
-                        File.Delete(sPath + "\\HotelCh");
+                        File.Delete(sPath + "/HotelCh");
                     }
                     return true;
                 }
-                fsStream = new FileStream(sPath + "\\HotelCh", FileMode.Create);
+                fsStream = new FileStream(sPath + "/HotelCh", FileMode.Create);
 
                 if ((!fsStream.CanWrite) || (list_GenreChannel.Count >(5 * MAX_PROGRAM_COUNT)))
                 {
@@ -134,19 +134,19 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 if (StaticMembers.Region == "EU" && StaticMembers.swModel.Contains("T-NT17LDEUCB"))
                 {
-                    sDefaultDir = "Default\\EUNT172018\\";
+                    sDefaultDir = "Default/EUNT172018/";
                 }
                 else if ((StaticMembers.Region == "ASIA" || StaticMembers.Region == "PHI") && StaticMembers.swModel.Contains("T-NT17LDEUCB"))
                 {
-                    sDefaultDir = "Default\\ASIANT172018\\";
+                    sDefaultDir = "Default/ASIANT172018/";
                 }
                 else if (StaticMembers.Region == "CHI" && StaticMembers.swModel.Contains("T-NT17LDEUCB"))
                 {
-                    sDefaultDir = "Default\\CNNT172018\\";
+                    sDefaultDir = "Default/CNNT172018/";
                 }
                 else
                 {
-                    sDefaultDir = "Default\\EUNT172018\\";
+                    sDefaultDir = "Default/EUNT172018/";
                 }
             }
             else if (StaticMembers.Year.CompareTo("2016") == 0 || StaticMembers.Year.CompareTo("2017") == 0)
@@ -157,35 +157,35 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (StaticMembers.TVModelName.Contains("E694"))
                     {
-                        sDefaultDir = "Default\\DVB_FHDX16_694\\";
+                        sDefaultDir = "Default/DVB_FHDX16_694/";
                     }
                     else if (!Utils.Utils.GetSatEnable2016Models())
                     {
                         if (StaticMembers.m_Region == "CHI")
-                            sDefaultDir = "Default\\DVB_FHDX16_CHI\\";
+                            sDefaultDir = "Default/DVB_FHDX16_CHI/";
                         else
-                            sDefaultDir = "Default\\DVB_FHDX16\\";
+                            sDefaultDir = "Default/DVB_FHDX16/";
                     }
                     else
                     {
-                        sDefaultDir = "Default\\DVB_FHDX16_SAT\\";
+                        sDefaultDir = "Default/DVB_FHDX16_SAT/";
                     }
                 }
                 else if (swModel.Contains("T-N14U"))
                 {
                     if (!Utils.Utils.GetSatEnable2016Models())
                     {
-                        sDefaultDir = "Default\\DVB_NOVTKEU16\\";
+                        sDefaultDir = "Default/DVB_NOVTKEU16/";
                     }
                     else
                     {
-                        sDefaultDir = "Default\\DVB_NOVTKEU16_SAT\\";
+                        sDefaultDir = "Default/DVB_NOVTKEU16_SAT/";
                     }
 
                 }
                 else if (swModel.Contains("T-NT"))
                 {
-                    sDefaultDir = "Default\\DVB_NT16L\\";
+                    sDefaultDir = "Default/DVB_NT16L/";
                 }
                 else if (swModel.Contains("T-N14LKIBRCB"))
                 {
@@ -199,33 +199,33 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 if (StaticMembers.swModel.Contains("T-N14LJIBRCB"))
                 {
-                    sDefaultDir = "Default\\DVB_NOVTKBRA\\";
+                    sDefaultDir = "Default/DVB_NOVTKBRA/";
                 }
                 else if (StaticMembers.swModel.Contains("T-MS14J"))
                 {
                     if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                     {
-                        sDefaultDir = "Default\\DVB_FHDX15\\";
+                        sDefaultDir = "Default/DVB_FHDX15/";
                     }
                     else
                     {
-                        sDefaultDir = "Default\\DVB_FHDX15_SAT\\";
+                        sDefaultDir = "Default/DVB_FHDX15_SAT/";
                     }
                 }
                 else if (StaticMembers.swModel == "T-NT14LDEUCB" || StaticMembers.swModel.Contains("T-N14LJ"))
                 {
                     if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                     {
-                        sDefaultDir = "Default\\DVB_NOVTKEU\\";
+                        sDefaultDir = "Default/DVB_NOVTKEU/";
                     }
                     else
                     {
-                        sDefaultDir = "Default\\DVB_NOVTKEU_SAT\\";
+                        sDefaultDir = "Default/DVB_NOVTKEU_SAT/";
                     }
                 }
                 else if (StaticMembers.swModel.Contains("T-NT14U"))
                 {
-                    sDefaultDir = "Default\\DVB_NT15U\\";
+                    sDefaultDir = "Default/DVB_NT15U/";
                 }
                 else
                 {
@@ -240,38 +240,38 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     {
                         if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                         {
-                            sDefaultDir = "Default\\DVB_HD\\";
+                            sDefaultDir = "Default/DVB_HD/";
                         }
                         else
                         {
-                            sDefaultDir = "\\Default\\DVB_HD_SAT\\";
+                            sDefaultDir = "/Default/DVB_HD_SAT/";
                         }
                     }
                     else
                     {
-                        sDefaultDir = "Default\\DVB_HD_RESET\\";
+                        sDefaultDir = "Default/DVB_HD_RESET/";
                     }
                 }
                 else if (StaticMembers.swModel == "T-MST10PDEUCB")
                 {
                     if (!HotelDataReset_flag)
                     {
-                        sDefaultDir = "Default\\DVB_FHDX10\\";
+                        sDefaultDir = "Default/DVB_FHDX10/";
                     }
                     else
                     {
-                        sDefaultDir = "Default\\DVB_FHDX10_RESET\\";
+                        sDefaultDir = "Default/DVB_FHDX10_RESET/";
                     }
                 }
                 else
                 {
                     if (!HotelDataReset_flag)
                     {
-                        sDefaultDir = "Default\\DVB_HD\\";
+                        sDefaultDir = "Default/DVB_HD/";
                     }
                     else
                     {
-                        sDefaultDir = "Default\\DVB_HD_RESET\\";
+                        sDefaultDir = "Default/DVB_HD_RESET/";
                     }
                 }
             }
@@ -281,11 +281,11 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                     {
-                        sDefaultDir = "Default\\DVB_FHDX12\\";
+                        sDefaultDir = "Default/DVB_FHDX12/";
                     }
                     else
                     {
-                        sDefaultDir = "Default\\DVB_FHDX12_SAT\\";
+                        sDefaultDir = "Default/DVB_FHDX12_SAT/";
                     }
 
                 }
@@ -293,29 +293,29 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                     {
-                        sDefaultDir = "\\Default\\DVB_FHDX14\\";
+                        sDefaultDir = "/Default/DVB_FHDX14/";
                     }
                 }
                 else if (StaticMembers.swModel == "T-NVTF6DEUCB" || StaticMembers.swModel == "T-NT14LDEUCB")
                 {
                     if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                     {
-                        sDefaultDir = "Default\\DVB_NOVTKEU\\";
+                        sDefaultDir = "Default/DVB_NOVTKEU/";
                     }
                     else
                     {
-                        sDefaultDir = "Default\\DVB_NOVTKEU_SAT\\";
+                        sDefaultDir = "Default/DVB_NOVTKEU_SAT/";
                     }
                 }
                 else if (StaticMembers.swModel == "T-MST14DCNCB")
                 {
                     if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                     {
-                        sDefaultDir = "Default\\DVB_FHDX12\\";
+                        sDefaultDir = "Default/DVB_FHDX12/";
                     }
                     else
                     {
-                        sDefaultDir = "Default\\DVB_FHDX12_SAT\\";
+                        sDefaultDir = "Default/DVB_FHDX12_SAT/";
                     }
                 }
                 else

@@ -49,11 +49,11 @@ namespace HotelBackendTool.BLL.Formatter
 
                 FileUtils.getPathLocation(ref installPath);
 
-                CloneFileCreate.CreateTempCloneData(installPath + "\\Stream");
+                CloneFileCreate.CreateTempCloneData(installPath + "/Stream");
 
-                if (!File.Exists(installPath + "\\Stream\\ProductCloneInfo"))
-                    CreateProductCloneInfo(installPath + "\\Stream\\ProductCloneInfo");
-                CheckProductCloneInfo(installPath + "\\Stream\\ProductCloneInfo");
+                if (!File.Exists(installPath + "/Stream/ProductCloneInfo"))
+                    CreateProductCloneInfo(installPath + "/Stream/ProductCloneInfo");
+                CheckProductCloneInfo(installPath + "/Stream/ProductCloneInfo");
             }
             catch (Exception)
             {
@@ -125,13 +125,13 @@ namespace HotelBackendTool.BLL.Formatter
             try
             {
                 FileUtils.getPathLocation(ref installPath);
-                installPath = installPath + "\\";
+                installPath = installPath + "/";
 
                 CloneFileCreate.GetStreamInfoCloneVersion(installPath, true);
                 MergeBinaryandClone.UpdateStreamInfoCloneVersion(installPath, null);
 
-                StaticMembers.currentCloneTvBinaryPath = binaryFile + "\\";
-                StaticMembers.outputPath = outputPath + "\\";
+                StaticMembers.currentCloneTvBinaryPath = binaryFile + "/";
+                StaticMembers.outputPath = outputPath + "/";
             }
             catch (Exception)
             {
@@ -196,7 +196,7 @@ namespace HotelBackendTool.BLL.Formatter
                     DirectoryInfo dirInfo = new DirectoryInfo(streamFolder);
                     foreach (FileInfo file in dirInfo.GetFiles())
                     {
-                        File.SetAttributes((streamFolder + "\\" + file.Name), FileAttributes.Normal);
+                        File.SetAttributes((streamFolder + "/" + file.Name), FileAttributes.Normal);
                         file.Delete();
                     }
                 }
@@ -222,11 +222,11 @@ namespace HotelBackendTool.BLL.Formatter
             try
             {
                 string destPath = Path.Combine(executablePath, "Stream");
-                string sourceFolder = clonePath + "\\";
+                string sourceFolder = clonePath + "/";
                 if (File.Exists(sourceFolder + file))
                 {
-                    File.Copy(sourceFolder + file, destPath + "\\" + file, true);
-                    File.SetAttributes(destPath + "\\" + file, FileAttributes.Normal);
+                    File.Copy(sourceFolder + file, destPath + "/" + file, true);
+                    File.SetAttributes(destPath + "/" + file, FileAttributes.Normal);
                 }
             }
             catch (Exception)
@@ -293,7 +293,7 @@ namespace HotelBackendTool.BLL.Formatter
         {
             if (!string.IsNullOrEmpty(inputPath))
             {
-                if (inputPath.Last() != '\\')
+                if (inputPath.Last() != '/')
                 {
                     inputPath = inputPath + Path.DirectorySeparatorChar;
                 }
@@ -416,7 +416,7 @@ namespace HotelBackendTool.BLL.Formatter
                     File.Delete(outputPath + "CloneGZip.zip");
                 }
                 //Create SIRCH_VERSION File in the directory to be Zipped
-                Create_VersionFile(strClonefilepath + "\\SIRCH_VERSION", iVersionID);
+                Create_VersionFile(strClonefilepath + "/SIRCH_VERSION", iVersionID);
 
                 DirectoryInfo dirInfo = new DirectoryInfo(strClonefilepath);
 
@@ -474,7 +474,7 @@ namespace HotelBackendTool.BLL.Formatter
                     {
                         Iscompress = 1;
                     }
-                    name = ".\\" + name;
+                    name = "./" + name;
 
                     Uri partUri = PackUriHelper.CreatePartUri(new Uri(name, UriKind.Relative));
 
@@ -537,7 +537,7 @@ namespace HotelBackendTool.BLL.Formatter
                 bBuf[1] = (byte)((iSirchID & 0x0000FF00) >> 8);
                 bBuf[0] = (byte)((iSirchID & 0x000000FF));
 
-                sMergePath += "\\SIRCH_ID";
+                sMergePath += "/SIRCH_ID";
 
                 fs = new FileStream(sMergePath, FileMode.Create);
                 fs.Write(bBuf, 0, 4);

@@ -21,9 +21,9 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
                         string sFolderName, TempPath;
                         sFolderName = System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData);
-                        TempPath = sFolderName + "\\temp_clone";
+                        TempPath = sFolderName + "/temp_clone";
 
-                        string TunerTypePath =TempPath + "\\ProductCloneInfo";
+                        string TunerTypePath =TempPath + "/ProductCloneInfo";
                         if (File.Exists(TunerTypePath))
                         {
                             FileInfo file_info = new FileInfo(TunerTypePath);
@@ -39,7 +39,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                              v_uiTVTunerType_1 = GetTvTuner();
                         }
 
-                    wrConfigBinary = new FileStream(tgtDir + "\\ProductCloneInfo", FileMode.Create);
+                    wrConfigBinary = new FileStream(tgtDir + "/ProductCloneInfo", FileMode.Create);
                     if (!wrConfigBinary.CanWrite)
                     {
                         Console.WriteLine("File Operation: Write Failed in  or Path selected is not correct\n");

@@ -12,7 +12,7 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
     class ModelDataParser
     {
 
-        private static string configurationFolder = "\\Configuration\\"; //Configuration Path
+        private static string configurationFolder = "/Configuration/"; //Configuration Path
         private static string modelInfoFile = "ModelInfo.xml"; // XMl file with data
         private static string xmlElementItem = "item";
         private static string xmlAttributeYear = "Year";

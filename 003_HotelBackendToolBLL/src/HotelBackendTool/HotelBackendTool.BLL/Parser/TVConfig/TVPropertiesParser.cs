@@ -59,27 +59,27 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
             {
                 if (Region.Equals("US") || Region.Equals("USA"))
                 {
-                    strPath = FileName + "\\Default\\USNT172018\\";
+                    strPath = FileName + "/Default/USNT172018/";
                 }
                 else if (Region.Equals("KOR"))
                 {
-                    strPath = FileName + "\\Default\\KORNT172018\\";
+                    strPath = FileName + "/Default/KORNT172018/";
                 }
                 else if (Region.Equals("EU"))
                 {
-                    strPath = FileName + "\\Default\\EUNT172018\\";
+                    strPath = FileName + "/Default/EUNT172018/";
                 }
                 else if (Region.Equals("ASIA") || Region.Equals("PHI"))
                 {
-                    strPath = FileName + "\\Default\\ASIANT172018\\";
+                    strPath = FileName + "/Default/ASIANT172018/";
                 }
                 else if (Region.Equals("CHI"))
                 {
-                    strPath = FileName + "\\Default\\CNNT172018\\";
+                    strPath = FileName + "/Default/CNNT172018/";
                 }
                 else
                 {
-                    strPath = FileName + "\\Default\\USNT172018\\";
+                    strPath = FileName + "/Default/USNT172018/";
                 }
             }
             else if (Year == "2017")
@@ -87,7 +87,7 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
 
                 if (tool.Contains("T-NT")) //NT17
                 {
-                    strPath = FileName + "\\Default\\DVB_NT16U\\";
+                    strPath = FileName + "/Default/DVB_NT16U/";
                 }
             }
             else if (Year == "2016")
@@ -96,23 +96,23 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
                 {
                     if (Utils.Utils.GetSatEnable2016Models() == false)
                     {
-                        strPath = FileName + "\\Default\\DVB_FHDX16\\";
+                        strPath = FileName + "/Default/DVB_FHDX16/";
                     }
                     else
-                        strPath = FileName + "\\Default\\DVB_FHDX16_SAT\\";
+                        strPath = FileName + "/Default/DVB_FHDX16_SAT/";
                 }
                 else if (tool.Contains("T-N14U")) //16U
                 {
                     if (Utils.Utils.GetSatEnable2016Models() == false)
                     {
-                        strPath = FileName + "\\Default\\DVB_NOVTKEU16\\";
+                        strPath = FileName + "/Default/DVB_NOVTKEU16/";
                     }
                     else
-                        strPath = FileName + "\\Default\\DVB_NOVTKEU16_SAT\\";
+                        strPath = FileName + "/Default/DVB_NOVTKEU16_SAT/";
                 }
                 else if (tool.Contains("T-NT"))
                 {
-                    strPath = FileName + "\\Default\\DVB_NT16U\\";
+                    strPath = FileName + "/Default/DVB_NT16U/";
                 }
 
             }
@@ -124,25 +124,25 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
                     if (Panel != null &&
                         Utils.Utils.GetSatEnable(Panel, Utils.Utils.getSModel(Model), TunerString, Region) == false)
                     {
-                        strPath = FileName + "\\Default\\DVB_FHDX15\\";
+                        strPath = FileName + "/Default/DVB_FHDX15/";
                     }
                     else
-                        strPath = FileName + "\\Default\\DVB_FHDX15_SAT\\";
+                        strPath = FileName + "/Default/DVB_FHDX15_SAT/";
                 }
                 else if (SWname.Contains("T-N14LJ")) //15U
                 {
                     if (Panel != null &&
                         Utils.Utils.GetSatEnable(Panel, Utils.Utils.getSModel(Model), TunerString, Region) == false)
                     {
-                        strPath = FileName + "\\Default\\DVB_NOVTKEU\\";
+                        strPath = FileName + "/Default/DVB_NOVTKEU/";
                     }
                     else
-                        strPath = FileName + "\\Default\\DVB_NOVTKEU_SAT\\";
+                        strPath = FileName + "/Default/DVB_NOVTKEU_SAT/";
                 }
 
                 else if (SWname.Contains("T-NT14U"))
                 {
-                    strPath = FileName + "\\Default\\DVB_NT15U\\";
+                    strPath = FileName + "/Default/DVB_NT15U/";
                 }
 
 
@@ -154,18 +154,18 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
                     if (Panel != null &&
                         Utils.Utils.GetSatEnable(Panel, Utils.Utils.getSModel(Model), TunerString, Region) == false)
                     {
-                        strPath = FileName + "\\Default\\DVB_HD\\";
+                        strPath = FileName + "/Default/DVB_HD/";
                     }
                     else
-                        strPath = FileName + "\\Default\\DVB_HD_SAT\\";
+                        strPath = FileName + "/Default/DVB_HD_SAT/";
                 }
                 else if (SWname == "T-MST10PDEUCB")
                 {
-                    strPath = FileName + "\\Default\\DVB_FHDX10\\";
+                    strPath = FileName + "/Default/DVB_FHDX10/";
                 }
                 else
                 {
-                    strPath = FileName + "\\Default\\DVB_HD\\";
+                    strPath = FileName + "/Default/DVB_HD/";
                 }
             }
             else if (Year == "2013" || Year == "2014")
@@ -176,20 +176,20 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
                     if (Panel != null &&
                         Utils.Utils.GetSatEnable(Panel, Utils.Utils.getSModel(Model), TunerString, Region) == false)
                     {
-                        strPath = FileName + "\\Default\\DVB_FHDX12\\";
+                        strPath = FileName + "/Default/DVB_FHDX12/";
                     }
                     else
-                        strPath = FileName + "\\Default\\DVB_FHDX12_SAT\\";
+                        strPath = FileName + "/Default/DVB_FHDX12_SAT/";
                 }
                 else if (SWname == "T-NVTF6DEUCB" || SWname == "T-NT14LDEUCB")
                 {
                     if (Panel != null &&
                         Utils.Utils.GetSatEnable(Panel, Utils.Utils.getSModel(Model), TunerString, Region) == false)
                     {
-                        strPath = FileName + "\\Default\\DVB_NOVTKEU\\";
+                        strPath = FileName + "/Default/DVB_NOVTKEU/";
                     }
                     else
-                        strPath = FileName + "\\Default\\DVB_NOVTKEU_SAT\\";
+                        strPath = FileName + "/Default/DVB_NOVTKEU_SAT/";
                 }
             }
             return strPath;
@@ -204,7 +204,7 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
             try
             {
                 PathFilename = GetDefaultPath();
-                PathFilename += "\\TransponderDataBase.dat";
+                PathFilename += "/TransponderDataBase.dat";
                 if (!File.Exists(PathFilename))
                 {
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_TransponderDataBase);
@@ -267,8 +267,8 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
             sPath = GetDefaultPath();
             try
             {
-                if (File.Exists(sPath + "\\SatDataBase.dat"))
-                    fs = new FileStream(sPath + "\\SatDataBase.dat", FileMode.Open, FileAccess.Read);
+                if (File.Exists(sPath + "/SatDataBase.dat"))
+                    fs = new FileStream(sPath + "/SatDataBase.dat", FileMode.Open, FileAccess.Read);
                 else
                     return oList_Satellite;
 
@@ -795,8 +795,8 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
             FileStream fs = null;
             string fileName;
 
-            if (bIsAir) fileName = "\\PTCAIR";
-            else fileName = "\\PTCCABLE";
+            if (bIsAir) fileName = "/PTCAIR";
+            else fileName = "/PTCCABLE";
 
             try
             {
@@ -883,7 +883,7 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
             string destTVPropFilePath = null;
             string modelConfigFilename = string.Empty;
             Utils.FileUtils.getPathLocation(ref destTVPropFilePath);
-            string ModelInfoFilename = destTVPropFilePath + "\\Configuration\\ModelInfo.xml";
+            string ModelInfoFilename = destTVPropFilePath + "/Configuration/ModelInfo.xml";
 
             // Loading model info file
             if (!File.Exists(ModelInfoFilename))
@@ -914,7 +914,7 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
                 }
             }
 
-            modelConfigFilename = destTVPropFilePath + "\\Configuration\\" + modelConfigFilename + ".xml";
+            modelConfigFilename = destTVPropFilePath + "/Configuration/" + modelConfigFilename + ".xml";
 
             // Loading model specific file to update region specific values
             if (!File.Exists(modelConfigFilename))

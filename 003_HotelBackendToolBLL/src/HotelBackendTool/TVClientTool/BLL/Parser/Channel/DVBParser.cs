@@ -27,7 +27,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
  
         protected bool SaveDVBIPChannels(String path)
         {
-            String sFileNameCableIP = "\\map-CableI";
+            String sFileNameCableIP = "/map-CableI";
             ushort ui_DVBIPChannel_Size = 400;
             FileStream fileDVBIP_Stream = null;
  
@@ -211,7 +211,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                    }
                );
  
-                aFileStream = new FileStream(sPath + "\\map-AirtelD", FileMode.Create);
+                aFileStream = new FileStream(sPath + "/map-AirtelD", FileMode.Create);
                 if (tempList.Count > 0)
                 {
                     Byte[] buffer;
@@ -439,7 +439,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 uiTTDigitalMemoryItemAirtelSize = (ushort)224;
  
-                fileToRead = new FileStream(sPath + "\\map-AirtelD", FileMode.Open, FileAccess.Read);
+                fileToRead = new FileStream(sPath + "/map-AirtelD", FileMode.Open, FileAccess.Read);
                 TTDigitalMemoryItemSat stDummySat = new TTDigitalMemoryItemSat();
                 Byte[] buffer = new Byte[(int)uiTTDigitalMemoryItemAirtelSize];
                 ushort pos;

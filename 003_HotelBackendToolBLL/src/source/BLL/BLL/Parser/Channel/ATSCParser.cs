@@ -60,23 +60,23 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
             SetStructSize();
             Load_ATSCPTCFreq();
-            if (File.Exists(defaultPath + "\\map-CableA"))
+            if (File.Exists(defaultPath + "/map-CableA"))
             {
                 Load_Default_Channel_List((byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CATV"));
             }
-            if (File.Exists(defaultPath + "\\map-AirA"))
+            if (File.Exists(defaultPath + "/map-AirA"))
             {
                 Load_Default_Channel_List((byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_ATV"));
             }
-            if (File.Exists(defaultPath + "\\map-AirE"))
+            if (File.Exists(defaultPath + "/map-AirE"))
             {
                 LoadFile_ExternalMemory(defaultPath, ((byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIR_EXTSRC"))).GetHashCode());
             }
-            if (File.Exists(defaultPath + "\\map-CableE"))
+            if (File.Exists(defaultPath + "/map-CableE"))
             {
                 LoadFile_ExternalMemory(defaultPath, ((byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CABLE_EXTSRC"))).GetHashCode());
             }
-            if (File.Exists(defaultPath + "\\HotelCh"))
+            if (File.Exists(defaultPath + "/HotelCh"))
             {
 
                 if (Convert.ToInt16(StaticMembers.Year) == 2016)
@@ -154,34 +154,34 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if ((StaticMembers.Region == "US" || StaticMembers.Region == "USA") && StaticMembers.swModel!=null && StaticMembers.swModel.Contains("T-NT17LAKUCB"))
                     {
-                        this.defaultPath = appPath + "\\Default\\USNT172018\\";
+                        this.defaultPath = appPath + "/Default/USNT172018/";
                     }
                     else if (StaticMembers.Region == "KOR" && StaticMembers.swModel != null && StaticMembers.swModel.Contains("T-NT17LAKUCB"))
                     {
-                        this.defaultPath = appPath + "\\Default\\KORNT172018\\";
+                        this.defaultPath = appPath + "/Default/KORNT172018/";
                     }
                     else
                     {
-                        this.defaultPath = appPath + "\\Default\\USNT172018\\";
+                        this.defaultPath = appPath + "/Default/USNT172018/";
                     }
                 }
                 if (StaticMembers.Year == "2016" || StaticMembers.Year == "2017")
                 {
                     if (StaticMembers.swModel != null && StaticMembers.swModel.Contains("T-N14U"))
                     {
-                        this.defaultPath = appPath + "\\Default\\ATSC_NT16US\\";
+                        this.defaultPath = appPath + "/Default/ATSC_NT16US/";
                     }
                     else if (StaticMembers.Region == "KOR" && StaticMembers.swModel != null && StaticMembers.swModel.Contains("T-M14H"))
                     {
-                        this.defaultPath = appPath + "\\Default\\ATSC_NT16KOR\\";
+                        this.defaultPath = appPath + "/Default/ATSC_NT16KOR/";
                     }
                     else if (StaticMembers.swModel != null && StaticMembers.swModel.Contains("T-M14H"))
                     {
-                        this.defaultPath = appPath + "\\Default\\ATSC_FHDX16\\";
+                        this.defaultPath = appPath + "/Default/ATSC_FHDX16/";
                     }
                     else if (StaticMembers.swModel != null && (StaticMembers.swModel.Contains("T-NT16") || StaticMembers.swModel.Contains("T-NT17L")))
                     {
-                        this.defaultPath = appPath + "\\Default\\ATSC_N16LUS\\";
+                        this.defaultPath = appPath + "/Default/ATSC_N16LUS/";
                     }
                     else
                     { }
@@ -191,17 +191,17 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
                     if (StaticMembers.Region == "KOR" && StaticMembers.swModel != null && StaticMembers.swModel.Contains("T-N14LJ"))
                     {
-                        this.defaultPath = appPath + "\\Default\\ATSC_NT15KOR\\";
+                        this.defaultPath = appPath + "/Default/ATSC_NT15KOR/";
                     }
 
                     else if (StaticMembers.swModel != null && (StaticMembers.swModel.Contains("T-N14LJ") || StaticMembers.swModel.Contains("T-NT14U")))
                     {
-                        this.defaultPath = appPath + "\\Default\\ATSC_NT15US\\";
+                        this.defaultPath = appPath + "/Default/ATSC_NT15US/";
                     }
 
                     else if (StaticMembers.swModel != null && (StaticMembers.swModel.Contains("T-MS14J") || StaticMembers.swModel.Contains("T-MST14J")))
                     {
-                        this.defaultPath = appPath + "\\Default\\ATSC_FHDX15\\";
+                        this.defaultPath = appPath + "/Default/ATSC_FHDX15/";
                     }
                     else
                     { }
@@ -210,47 +210,47 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (StaticMembers.swModel == ConstValues.swModelForMST9AUSCB && isNT5 == false)
                     {
-                        this.defaultPath = appPath + "\\Default\\ATSC_HD\\";
+                        this.defaultPath = appPath + "/Default/ATSC_HD/";
                     }
                     else
                     {
-                        this.defaultPath = appPath + "\\Default\\ATSC_FHD\\";
+                        this.defaultPath = appPath + "/Default/ATSC_FHD/";
                     }
                 }
                 else if (StaticMembers.swModel == ConstValues.swModelForMST9AUSCP)
                 {
-                    this.defaultPath = appPath + "\\Default\\ATSC_HD\\";
+                    this.defaultPath = appPath + "/Default/ATSC_HD/";
                 }
                 else if (StaticMembers.swModel == ConstValues.swModelForMST10PAUSCB && StaticMembers.swModel == ConstValues.swModelForMST10PAUSCP)
                 {
-                    this.defaultPath = appPath + "\\Default\\ATSC_FHDX10\\";
+                    this.defaultPath = appPath + "/Default/ATSC_FHDX10/";
                 }
                 else if (StaticMembers.swModel == ConstValues.swModelForNVTE4AUSCB)
                 {
-                    this.defaultPath = appPath + "\\Default\\ATSC_NOVTK\\";
+                    this.defaultPath = appPath + "/Default/ATSC_NOVTK/";
                 }
                 else if (StaticMembers.swModel == ConstValues.swModelForNVTF6AKUCB)
                 {
-                    this.defaultPath = appPath + "\\Default\\ATSC_NOVTKUS\\";
+                    this.defaultPath = appPath + "/Default/ATSC_NOVTKUS/";
                 }
                 else if (StaticMembers.swModel == ConstValues.swModelForMST12AKUCB)
                 {
-                    this.defaultPath = appPath + "\\Default\\ATSC_FHDX12\\";
+                    this.defaultPath = appPath + "/Default/ATSC_FHDX12/";
                 }
                 else if (StaticMembers.swModel == ConstValues.swModelForNT14LAKUCB || StaticMembers.swModel == ConstValues.swModelForNT14LAKUCP || StaticMembers.swModel != null && (StaticMembers.swModel.Contains("T-N14LJ") || StaticMembers.swModel.Contains("T-NT14U")))
                 {
-                    this.defaultPath = appPath + "\\Default\\ATSC_NOVTKUS\\";
+                    this.defaultPath = appPath + "/Default/ATSC_NOVTKUS/";
                 }
                 else if (StaticMembers.swModel == ConstValues.swModelForMST14AKUCB || StaticMembers.swModel != null && (StaticMembers.swModel.Contains("T-MS14J") || StaticMembers.swModel.Contains("T-MST14J")))
                 {
-                    this.defaultPath = appPath + "\\Default\\ATSC_FHDX12\\";
+                    this.defaultPath = appPath + "/Default/ATSC_FHDX12/";
                 }
                 else
                 { }
 
                 if (StaticMembers.swModel == "KOR" && StaticMembers.Year != "2015")
                 {
-                    this.defaultPath = appPath + "\\Default\\ATSC_KOR\\";
+                    this.defaultPath = appPath + "/Default/ATSC_KOR/";
                 }
             }
 
@@ -295,7 +295,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
                 FileUtils.getPathLocation(ref appPath);
 
-                appPath += "\\";
+                appPath += "/";
 
                 bRet = false;
 
@@ -313,7 +313,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                         path = StaticMembers.Load_path;
                     }
 
-                    sPath = appPath + @"Clone Data\" + StaticMembers.swModel + @"\" + "Clone";
+                    sPath = appPath + @"Clone Data/" + StaticMembers.swModel + @"/" + "Clone";
 
                     if (!StaticMembers.Load_flag)
                     {
@@ -515,7 +515,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             #region Common channel lists
             rcount = (int)EEPGROOMTYPE.DEFAULT;
 
-            if (File.Exists(sPath + @"\map-AirD"))
+            if (File.Exists(sPath + @"/map-AirD"))
             {
                 bIsChannelListLoaded = LoadFile_AirDigital(sPath, true);
                 if (!bIsChannelListLoaded)
@@ -523,7 +523,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_MAP_AIRD);
                 }
             }
-            if (File.Exists(sPath + @"\map-CableD"))
+            if (File.Exists(sPath + @"/map-CableD"))
             {
                 bIsChannelListLoaded = LoadFile_AirDigital(sPath, false);
                 if (!bIsChannelListLoaded)
@@ -531,7 +531,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_MAP_CABLED);
                 }
             }
-            if (File.Exists(sPath + @"\map-AirA"))
+            if (File.Exists(sPath + @"/map-AirA"))
             {
                 bIsChannelListLoaded = LoadFile_AirAnalog(sPath, true);
                 if (!bIsChannelListLoaded)
@@ -539,7 +539,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_MAP_AIRA);
                 }
             }
-            if (File.Exists(sPath + @"\map-CableA"))
+            if (File.Exists(sPath + @"/map-CableA"))
             {
                 bIsChannelListLoaded = LoadFile_AirAnalog(sPath, false);
                 if (!bIsChannelListLoaded)
@@ -552,7 +552,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             #region Common channel lists roomtype1
             rcount = (int)EEPGROOMTYPE.COMMON;
 
-            if (File.Exists(sPath + @"\map-AirD_Public"))
+            if (File.Exists(sPath + @"/map-AirD_Public"))
             {
                 bIsChannelListLoaded = LoadFile_AirDigital(sPath, true);
                 if (!bIsChannelListLoaded)
@@ -560,7 +560,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_AirD_Public);
                 }
             }
-            if (File.Exists(sPath + @"\map-CableD_Public"))
+            if (File.Exists(sPath + @"/map-CableD_Public"))
             {
                 bIsChannelListLoaded = LoadFile_AirDigital(sPath, false);
                 if (!bIsChannelListLoaded)
@@ -568,7 +568,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_MAP_CableD_Public);
                 }
             }
-            if (File.Exists(sPath + @"\map-AirA_Public"))
+            if (File.Exists(sPath + @"/map-AirA_Public"))
             {
                 bIsChannelListLoaded = LoadFile_AirAnalog(sPath, true);
                 if (!bIsChannelListLoaded)
@@ -576,7 +576,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_MAP_AirA_Public);
                 }
             }
-            if (File.Exists(sPath + @"\map-CableA_Public"))
+            if (File.Exists(sPath + @"/map-CableA_Public"))
             {
                 bIsChannelListLoaded = LoadFile_AirAnalog(sPath, false);
                 if (!bIsChannelListLoaded)
@@ -589,7 +589,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             #region Common channel lists roomtype3
             rcount = (int)EEPGROOMTYPE.ROOMTYPE3;
 
-            if (File.Exists(sPath + @"\map-AirD_Roomtype3"))
+            if (File.Exists(sPath + @"/map-AirD_Roomtype3"))
             {
                 bIsChannelListLoaded = LoadFile_AirDigital(sPath, true);
                 if (!bIsChannelListLoaded)
@@ -597,7 +597,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_MAP_AirD_Roomtype3);
                 }
             }
-            if (File.Exists(sPath + @"\map-CableD_Roomtype3"))
+            if (File.Exists(sPath + @"/map-CableD_Roomtype3"))
             {
                 bIsChannelListLoaded = LoadFile_AirDigital(sPath, false);
                 if (!bIsChannelListLoaded)
@@ -605,7 +605,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_MAP_CableD_Roomtype3);
                 }
             }
-            if (File.Exists(sPath + @"\map-AirA_Roomtype3"))
+            if (File.Exists(sPath + @"/map-AirA_Roomtype3"))
             {
                 bIsChannelListLoaded = LoadFile_AirAnalog(sPath, true);
                 if (!bIsChannelListLoaded)
@@ -613,7 +613,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_MAP_AirA_Roomtype3);
                 }
             }
-            if (File.Exists(sPath + @"\map-CableA_Roomtype3"))
+            if (File.Exists(sPath + @"/map-CableA_Roomtype3"))
             {
                 bIsChannelListLoaded = LoadFile_AirAnalog(sPath, false);
                 if (!bIsChannelListLoaded)
@@ -625,7 +625,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
             #region External memory files
             rcount = 0;
-            if (File.Exists(sPath + @"\map-AirE"))
+            if (File.Exists(sPath + @"/map-AirE"))
             {
                 bIsChannelListLoaded = LoadFile_ExternalMemory(sPath, ((byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIR_EXTSRC"))).GetHashCode());
                 if (!bIsChannelListLoaded)
@@ -633,7 +633,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_map_AirE);
                 }
             }
-            if (File.Exists(sPath + @"\map-CableE"))
+            if (File.Exists(sPath + @"/map-CableE"))
             {
                 bIsChannelListLoaded = LoadFile_ExternalMemory(sPath, (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CABLE_EXTSRC"));
                 if (!bIsChannelListLoaded)
@@ -642,7 +642,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 }
             }
             #endregion
-            if (File.Exists(sPath + @"\map-CableI"))
+            if (File.Exists(sPath + @"/map-CableI"))
             {
                 bIsChannelListLoaded = LoadATSCIPChannels(sPath);
                 if (!bIsChannelListLoaded)
@@ -676,17 +676,17 @@ namespace HotelBackendTool.BLL.Parser.Channel
         {
             FileStream datafillVariable;
 
-            string filepath = @"\map-AirD";
+            string filepath = @"/map-AirD";
 
             if (bIsAir)
             {
                 if (rcount == (int)EEPGROOMTYPE.COMMON)
                 {
-                    filepath = @"\map-AirD_Public";
+                    filepath = @"/map-AirD_Public";
                 }
                 else if (rcount == (int)EEPGROOMTYPE.ROOMTYPE3)
                 {
-                    filepath = @"\map-AirD_Roomtype3";
+                    filepath = @"/map-AirD_Roomtype3";
                 }
                 else
                 {
@@ -694,14 +694,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
             }
             else
             {
-                filepath = @"\map-CableD";
+                filepath = @"/map-CableD";
                 if (rcount == (int)EEPGROOMTYPE.COMMON)
                 {
-                    filepath = @"\map-CableD_Public";
+                    filepath = @"/map-CableD_Public";
                 }
                 else if (rcount == (int)EEPGROOMTYPE.ROOMTYPE3)
                 {
-                    filepath = @"\map-CableD_Roomtype3";
+                    filepath = @"/map-CableD_Roomtype3";
                 }
                 else
                 {
@@ -914,15 +914,15 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (rc == (int)EEPGROOMTYPE.DEFAULT)
                     {
-                        filepath = @"\map-AirD";
+                        filepath = @"/map-AirD";
                     }
                     else if (rc == (int)EEPGROOMTYPE.COMMON)
                     {
-                        filepath = @"\map-AirD_Public";
+                        filepath = @"/map-AirD_Public";
                     }
                     else if (rc == (int)EEPGROOMTYPE.ROOMTYPE3)
                     {
-                        filepath = @"\map-AirD_Roomtype3";
+                        filepath = @"/map-AirD_Roomtype3";
                     }
                     else
                     {
@@ -934,15 +934,15 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (rc == (int)EEPGROOMTYPE.DEFAULT)
                     {
-                        filepath = @"\map-CableD";
+                        filepath = @"/map-CableD";
                     }
                     else if (rc == (int)EEPGROOMTYPE.COMMON)
                     {
-                        filepath = @"\map-CableD_Public";
+                        filepath = @"/map-CableD_Public";
                     }
                     else if (rc == (int)EEPGROOMTYPE.ROOMTYPE3)
                     {
-                        filepath = @"\map-CableD_Roomtype3";
+                        filepath = @"/map-CableD_Roomtype3";
                     }
                     else
                     {
@@ -1191,14 +1191,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
             if (bIsAir)
             {
-                filepath = @"\map-AirA";
+                filepath = @"/map-AirA";
                 if (rcount == (int)EEPGROOMTYPE.COMMON)
                 {
-                    filepath = @"\map-AirA_Public";
+                    filepath = @"/map-AirA_Public";
                 }
                 else if (rcount == (int)EEPGROOMTYPE.ROOMTYPE3)
                 {
-                    filepath = @"\map-AirA_Roomtype3";
+                    filepath = @"/map-AirA_Roomtype3";
                 }
                 else
                 {
@@ -1206,14 +1206,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
             }
             else
             {
-                filepath = @"\map-CableA";
+                filepath = @"/map-CableA";
                 if (rcount == (int)EEPGROOMTYPE.COMMON)
                 {
-                    filepath = @"\map-CableA_Public";
+                    filepath = @"/map-CableA_Public";
                 }
                 else if (rcount == (int)EEPGROOMTYPE.ROOMTYPE3)
                 {
-                    filepath = @"\map-CableA_Roomtype3";
+                    filepath = @"/map-CableA_Roomtype3";
                 }
                 else
                 {
@@ -1396,15 +1396,15 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (rc == (int)EEPGROOMTYPE.DEFAULT)
                     {
-                        filepath = @"\map-AirA";
+                        filepath = @"/map-AirA";
                     }
                     else if (rc == (int)EEPGROOMTYPE.COMMON)
                     {
-                        filepath = @"\map-AirA_Public";
+                        filepath = @"/map-AirA_Public";
                     }
                     else if (rc == (int)EEPGROOMTYPE.ROOMTYPE3)
                     {
-                        filepath = @"\map-AirA_Roomtype3";
+                        filepath = @"/map-AirA_Roomtype3";
                     }
                     else
                     {
@@ -1417,15 +1417,15 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (rc == (int)EEPGROOMTYPE.DEFAULT)
                     {
-                        filepath = @"\map-CableA";
+                        filepath = @"/map-CableA";
                     }
                     else if (rc == (int)EEPGROOMTYPE.COMMON)
                     {
-                        filepath = @"\map-CableA_Public";
+                        filepath = @"/map-CableA_Public";
                     }
                     else if (rc == (int)EEPGROOMTYPE.ROOMTYPE3)
                     {
-                        filepath = @"\map-CableA_Roomtype3";
+                        filepath = @"/map-CableA_Roomtype3";
                     }
                     else
                     {
@@ -1715,57 +1715,57 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 if ((StaticMembers.Region == "US" || StaticMembers.Region == "USA") && StaticMembers.swModel.Contains("T-NT17LAKUCB"))
                 {
-                    defaultdir = "\\Default\\USNT172018\\";
+                    defaultdir = "/Default/USNT172018/";
                 }
                 else if (StaticMembers.Region == "KOR" && StaticMembers.swModel.Contains("T-NT17LAKUCB"))
                 {
-                    defaultdir = "\\Default\\KORNT172018\\";
+                    defaultdir = "/Default/KORNT172018/";
                 }
                 else
                 {
-                    defaultdir = "\\Default\\USNT172018\\";
+                    defaultdir = "/Default/USNT172018/";
                 }
             }
             else if (StaticMembers.Year == "2016" || StaticMembers.Year == "2017")
             {
                 if (StaticMembers.swModel.Contains("T-N14U"))
                 {
-                    defaultdir = "\\Default\\ATSC_NT16US\\";
+                    defaultdir = "/Default/ATSC_NT16US/";
                 }
                 else if (StaticMembers.Region == "KOR" && StaticMembers.swModel.Contains("T-M14H"))
                 {
-                    defaultdir = "\\Default\\ATSC_NT16KOR\\";
+                    defaultdir = "/Default/ATSC_NT16KOR/";
                 }
                 else if (StaticMembers.swModel.Contains("T-M14H"))
                 {
-                    defaultdir = "\\Default\\ATSC_FHDX16\\";
+                    defaultdir = "/Default/ATSC_FHDX16/";
                 }
                 else if (StaticMembers.swModel.Contains("T-NT16") | StaticMembers.swModel.Contains("T-NT17L"))
                 {
-                    defaultdir = "\\Default\\ATSC_N16LUS\\";
+                    defaultdir = "/Default/ATSC_N16LUS/";
                 }
             }
             else if (StaticMembers.Year == "2015")
             {
                 if (StaticMembers.Region == "KOR" && StaticMembers.swModel.Contains("T-N14LJ"))
                 {
-                    defaultdir = "\\Default\\ATSC_NT15KOR\\";
+                    defaultdir = "/Default/ATSC_NT15KOR/";
                 }
                 else if (StaticMembers.swModel.Contains("T-NT14U"))
                 {
-                    defaultdir = "\\Default\\ATSC_NT15US\\";
+                    defaultdir = "/Default/ATSC_NT15US/";
                 }
                 else if (StaticMembers.swModel.Contains("T-N14LJ"))
                 {
-                    defaultdir = "\\Default\\ATSC_N15LUS\\";
+                    defaultdir = "/Default/ATSC_N15LUS/";
                 }
 
                 else if (StaticMembers.swModel.Contains("T-MS14J") || StaticMembers.swModel.Contains("T-MST14J"))
                 {
                     if ((Convert.ToInt16(StaticMembers.TVModelName.Contains("690")) > 0) && (StaticMembers.m_Panel.Contains("22") || StaticMembers.m_Panel.Contains("24")))
-                        defaultdir = "\\Default\\ATSC_FHDX15\\";
+                        defaultdir = "/Default/ATSC_FHDX15/";
                     else if (StaticMembers.swModel.Contains("T-MS14J") || StaticMembers.swModel.Contains("T-MST14J"))
-                        defaultdir = "\\Default\\ATSC_FHDX15\\";
+                        defaultdir = "/Default/ATSC_FHDX15/";
                     else
                     {
                     }
@@ -1785,50 +1785,50 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     }
                 }
 
-                defaultdir = "Default\\ATSC_HD\\";
+                defaultdir = "Default/ATSC_HD/";
 
                 if (StaticMembers.swModel == ConstValues.swModelForMST9AUSCB && isNT5 == false)
                 {
                     if (!HotelDataReset_flag)
                     {
-                        defaultdir = "Default\\ATSC_HD\\";
+                        defaultdir = "Default/ATSC_HD/";
                     }
                     else
                     {
-                        defaultdir = "Default\\ATSC_HD_RESET\\";
+                        defaultdir = "Default/ATSC_HD_RESET/";
                     }
                 }
                 else if (StaticMembers.swModel == ConstValues.swModelForMST9AUSCP)
                 {
                     if (!HotelDataReset_flag)
                     {
-                        defaultdir = "Default\\ATSC_HD\\";
+                        defaultdir = "Default/ATSC_HD/";
                     }
                     else
                     {
-                        defaultdir = "Default\\ATSC_HD_RESET\\";
+                        defaultdir = "Default/ATSC_HD_RESET/";
                     }
                 }
                 else if (StaticMembers.swModel == ConstValues.swModelForMST10PAUSCB || StaticMembers.swModel == ConstValues.swModelForMST10PAUSCP)
                 {
                     if (!HotelDataReset_flag)
                     {
-                        defaultdir = "Default\\ATSC_FHDX10\\";
+                        defaultdir = "Default/ATSC_FHDX10/";
                     }
                     else
                     {
-                        defaultdir = "Default\\ATSC_FHDX10_RESET\\";
+                        defaultdir = "Default/ATSC_FHDX10_RESET/";
                     }
                 }
                 else if (StaticMembers.swModel == ConstValues.swModelForMST10PDEUCB)
                 {
                     if (!HotelDataReset_flag)
                     {
-                        defaultdir = "Default\\DVB_FHDX10\\";
+                        defaultdir = "Default/DVB_FHDX10/";
                     }
                     else
                     {
-                        defaultdir = "Default\\DVB_FHDX10_RESET\\";
+                        defaultdir = "Default/DVB_FHDX10_RESET/";
                     }
 
                 }
@@ -1836,11 +1836,11 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if (!HotelDataReset_flag)
                     {
-                        defaultdir = "Default\\ATSC_NOVTK\\";
+                        defaultdir = "Default/ATSC_NOVTK/";
                     }
                     else
                     {
-                        defaultdir = "Default\\ATSC_NOVTK_RESET\\";
+                        defaultdir = "Default/ATSC_NOVTK_RESET/";
                     }
                 }
                 else
@@ -1848,27 +1848,27 @@ namespace HotelBackendTool.BLL.Parser.Channel
             }
             else
             {
-                defaultdir = "Default\\ATSC_FHDX12\\";
+                defaultdir = "Default/ATSC_FHDX12/";
 
                 if (StaticMembers.swModel == ConstValues.swModelForNVTF6AKUCB)
                 {
                     if (!HotelDataReset_flag)
                     {
-                        defaultdir = "Default\\ATSC_NOVTKUS\\";
+                        defaultdir = "Default/ATSC_NOVTKUS/";
                     }
                 }
                 else if (StaticMembers.swModel == ConstValues.swModelForNT14LAKUCB || (StaticMembers.swModel.Contains("T-N14LJ") | StaticMembers.swModel.Contains("T-NT14U")))
                 {
                     if (!HotelDataReset_flag)
                     {
-                        defaultdir = "Default\\ATSC_NOVTKUS\\";
+                        defaultdir = "Default/ATSC_NOVTKUS/";
                     }
                 }
                 else if (StaticMembers.swModel == ConstValues.swModelForMST14AKUCB || (StaticMembers.swModel.Contains("T-MS14J") | StaticMembers.swModel.Contains("T-MST14J")))
                 {
                     if (!HotelDataReset_flag)
                     {
-                        defaultdir = "Default\\ATSC_FHDX12\\";
+                        defaultdir = "Default/ATSC_FHDX12/";
                     }
                 }
                 else
@@ -1876,7 +1876,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
                 if (StaticMembers.swModel == "KOR")
                 {
-                    defaultdir = "Default\\ATSC_KOR\\";
+                    defaultdir = "Default/ATSC_KOR/";
                 }
             }
             return defaultdir;
@@ -2045,12 +2045,12 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     for (int i = 0; i < directoryList.Count(); i++)
                     {
                         string data = directoryList[i].ToString();
-                        if ((data.Substring(data.LastIndexOf("\\") + 1)).ToUpper() == "DATA")
+                        if ((data.Substring(data.LastIndexOf("/") + 1)).ToUpper() == "DATA")
                         {
                             subdir = Directory.GetDirectories(data);
                             if (subdir.Count() > 0)
                             {
-                                path = subdir[0].ToString() + "\\Clone";
+                                path = subdir[0].ToString() + "/Clone";
                             }
                         }
                     }
@@ -3067,7 +3067,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
         }
         protected bool LoadATSCIPChannels(string path)
         {
-            string filepath = @"\map-CableI";
+            string filepath = @"/map-CableI";
             ushort uiTTEipChannelItem_C_SIZE = 400;
             FileStream datafillVariable = null;
 
@@ -3163,7 +3163,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
         }
         protected bool SaveATSCIPChannels(string path)
         {
-            string filepath = @"\map-CableI";
+            string filepath = @"/map-CableI";
             ushort uiTTIPChannelItemSize = 400;
             FileStream datafillVariable = null;
 
@@ -3303,14 +3303,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
                 if (list_GenreChannel.Count <= 0)
                 {
-                    if (File.Exists(sPath + @"\HotelCh"))
+                    if (File.Exists(sPath + @"/HotelCh"))
                     {
-                        File.Delete(sPath + @"\HotelCh");
+                        File.Delete(sPath + @"/HotelCh");
                     }
                     return true;
                 }
 
-                datafillVariable = new FileStream(sPath + @"\HotelCh", FileMode.Create);
+                datafillVariable = new FileStream(sPath + @"/HotelCh", FileMode.Create);
 
 
                 if ((!datafillVariable.CanWrite) || list_GenreChannel.Count > 5 * MAX_PROGRAM_COUNT)
@@ -3419,14 +3419,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
                 if (list_GenreChannel.Count <= 0)
                 {
-                    if (File.Exists(sPath + @"\HotelCh"))
+                    if (File.Exists(sPath + @"/HotelCh"))
                     {
-                        File.Delete(sPath + @"\HotelCh");
+                        File.Delete(sPath + @"/HotelCh");
                     }
                     return true;
                 }
 
-                datafillVariable = new FileStream(sPath + @"\HotelCh", FileMode.Create);
+                datafillVariable = new FileStream(sPath + @"/HotelCh", FileMode.Create);
 
 
                 if ((!datafillVariable.CanWrite) || list_GenreChannel.Count > 5 * MAX_PROGRAM_COUNT)
@@ -3532,7 +3532,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 ushort uiTTChannelGenreSize = 116;
                 GenreTv updateList = new GenreTv();
-                datafillVariable = new FileStream(sPath + @"\HotelCh", FileMode.Open, FileAccess.Read);
+                datafillVariable = new FileStream(sPath + @"/HotelCh", FileMode.Open, FileAccess.Read);
 
                 byte[] readBuf = new byte[uiTTChannelGenreSize];
 
@@ -3606,7 +3606,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 ushort uiTTChannelGenreSize = 66;
 
-                datafillVariable = new FileStream(sPath + @"\HotelCh", FileMode.Open, FileAccess.Read);
+                datafillVariable = new FileStream(sPath + @"/HotelCh", FileMode.Open, FileAccess.Read);
 
                 GenreTv updateList = new GenreTv();
 
