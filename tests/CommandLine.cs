@@ -7,7 +7,7 @@ using Xunit;
 
 namespace HotelBackendTool.Tests
 {
-    /// <summary>Runs HotelBackendTool.exe under Mono, as users run it, and gives its exit code and output.</summary>
+    /// <summary>Runs HotelBackendTool.exe under Mono from its own folder, as users run it, and gives its exit code and output.</summary>
     public static class CommandLine
     {
         public static int Run(out string output, params string[] args)
@@ -16,6 +16,7 @@ namespace HotelBackendTool.Tests
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", args))
             {
                 UseShellExecute = false,
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
             };

@@ -2,7 +2,10 @@ namespace HotelBackendTool.BLL.Exceptions
 {
     using System;
 
-    /// <summary>An error of the tool: its ErrorCodes value, or ER_UNKNOWN with the message it was given.</summary>
+    /// <summary>
+    /// An error of the tool: its ErrorCodes value. A message that names an ErrorCodes member (callers pass
+    /// ErrorCodes.X.ToString()) gives that code; any other message gives ER_UNKNOWN.
+    /// </summary>
     public class TVAppException : Exception
     {
         public TVAppException(ErrorCodes errorCode)
@@ -14,7 +17,8 @@ namespace HotelBackendTool.BLL.Exceptions
         public TVAppException(string message)
             : base(message)
         {
-            ErrorCode = ErrorCodes.ER_UNKNOWN;
+            ErrorCodes errorCode;
+            ErrorCode = Enum.TryParse(message, out errorCode) && Enum.IsDefined(typeof(ErrorCodes), errorCode) ? errorCode : ErrorCodes.ER_UNKNOWN;
         }
 
         public ErrorCodes ErrorCode { get; private set; }

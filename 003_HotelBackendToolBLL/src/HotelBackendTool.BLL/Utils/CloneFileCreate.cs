@@ -136,7 +136,7 @@ namespace HotelBackendTool.BLL.Utils
             DirectoryInfo df = new DirectoryInfo(TempPath);
             FileInfo[] filepath = df.GetFiles();
             FileStream dataSpace = null;
-            string sSendDataPath = TempPath + "\\" + "Clone.dat";
+            string sSendDataPath = TempPath + "/" + "Clone.dat";
             char[] catINvalid = System.IO.Path.GetInvalidFileNameChars();
             if (sSendDataPath.IndexOfAny(catINvalid) >= 0)
             {
