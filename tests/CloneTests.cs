@@ -96,6 +96,20 @@ namespace HotelBackendTool.Tests
         }
 
         [Fact]
+        public void DvbClone_GenreRecordsCarryTheChannelTypeOfTheirAntennaAndTuner()
+        {
+            string work = CommandLine.NewFolder(), xml = Path.Combine(work, "genre.xml");
+            File.WriteAllText(xml, File.ReadAllText(Data("dvb-clone.xml"))
+                .Replace("<Name>BBC One</Name>", "<Name>BBC One</Name><Genre>4</Genre>")
+                .Replace("<Name>Cable One</Name>", "<Name>Cable One</Name><Genre>7</Genre>"));
+            string clone = Save(xml, Path.Combine(work, "out"));
+
+            byte[] hotelCh = File.ReadAllBytes(Path.Combine(clone, "HotelCh"));
+            Assert.Equal(new byte[] { 1, 3 }, new[] { hotelCh[0], hotelCh[116] });
+            Assert.Equal(new[] { 4, 7 }, new[] { BitConverter.ToInt32(hotelCh, 12), BitConverter.ToInt32(hotelCh, 128) });
+        }
+
+        [Fact]
         public void Load_RefusesAFadatWhoseCrcIsWrong()
         {
             string output = Path.Combine(CommandLine.NewFolder(), "out");

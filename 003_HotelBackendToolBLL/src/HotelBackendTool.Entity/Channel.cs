@@ -63,32 +63,33 @@ namespace HotelBackendTool.Entity.Channel
     }
 
     /// <summary>
-    /// Antenna of a channel. The upper-case names are the ones that FindChannelType and FindTsId
-    /// look up through ToString(); IP channels are the External (ANTENNA_ANOTHER) antenna.
+    /// Antenna of a channel. FindChannelType and FindTsId look the upper-case names up through ToString(), which
+    /// gives one of the names that share a value: the order below makes Mono's ToString() give AIR, CABLE,
+    /// SATELLITE and IP. IP channels are the External (ANTENNA_ANOTHER) antenna.
     /// </summary>
     public enum EAntennaType
     {
         Air = 0,
-        AIR = Air,
         ANT_AIR = Air,
         ANTENNA_AIR = Air,
+        AIR = Air,
         Air_Internal = Air,
         Cable = 1,
-        CABLE = Cable,
         ANT_CABLE = Cable,
         ANTENNA_CABLE = Cable,
+        CABLE = Cable,
         Cable_Internal = Cable,
         Satellite = 2,
-        SATELLITE = Satellite,
         Sat = Satellite,
         Satellite_Internal = Satellite,
-        IP = 3,
-        IPTV = IP,
-        External = IP,
-        ANTENNA_ANOTHER = IP,
+        SATELLITE = Satellite,
+        External = 3,
+        IP = External,
+        IPTV = External,
+        ANTENNA_ANOTHER = External,
     }
 
-    /// <summary>Tuner of a channel; ANALOG, DIGITAL and EXTERNAL are the names that ToString() gives.</summary>
+    /// <summary>Tuner of a channel; the order makes Mono's ToString() give ANALOG, DIGITAL and EXTERNAL.</summary>
     public enum ETunerType
     {
         Analog = 0,
