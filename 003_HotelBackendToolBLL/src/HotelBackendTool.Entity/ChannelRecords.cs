@@ -23,16 +23,9 @@ namespace HotelBackendTool.Entity.Channel
         public int RoomType, channel_id_Map;
     }
 
+    /// <summary>The X15 models' ATSC digital record; the code only declares lists of it.</summary>
     public struct TTDigitalMemoryItemATSCX15
     {
-        public ushort t_majorNumber, t_minorNumber, t_videoPid, t_pcr, t_programNumber, t_horizontalRes, t_verticalRes, t_sourceId, t_subVideoPid, t_refreshRate;
-        public byte t_exist, t_eliminate, t_remember, t_antenna, t_type, t_modulationMode, t_hidden, t_hotelProgramType, t_locked, t_hotelBank, t_favorite, t_ptc, t_hideGuide, t_definedResolution, t_serviceType, t_videoEncodeType, t_flag3DChannel, t_crc;
-        public char t_rememberedbySI;
-        public string t_channelName;
-        public int t_transportStreamId;
-        public int[] t_favoritesOrder;
-        public float t_frequency;
-        public int RoomType, channel_id_Map;
     }
 
     public struct TTExtSourceMemoryItem

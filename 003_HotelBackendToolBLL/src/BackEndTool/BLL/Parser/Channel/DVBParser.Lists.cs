@@ -19,15 +19,12 @@ namespace HotelBackendTool.BLL.Parser.Channel
         /// <summary>
         /// Puts the channels of one loaded DVB channel list into StaticMembers._ChannelInfoList, as
         /// UpdateATSCLists does for ATSC: the reverse of AddChannel. tunerTypeVal: 0 analog, 1 digital.
-        /// TYPE_AIRTEL is the IP channel list (map-CableI), the satellite list holds the Airtel channels.
+        /// TYPE_AIRTEL is the IP channel list (map-CableI), the satellite list holds the Airtel channels;
+        /// there is no satellite analog list.
         /// </summary>
         public void UpdateDVBLists(int channelTypeVal, int tunerTypeVal)
         {
-            if (channelTypeVal == (int)ChannelType.TYPE_AIR && tunerTypeVal == 0)
-            {
-                AddDVBAnalogChannels(list_for_ui_AirA, EAntennaType.Air);
-            }
-            else if (channelTypeVal == (int)ChannelType.TYPE_CABLE_CA && tunerTypeVal == 0)
+            if (channelTypeVal == (int)ChannelType.TYPE_CABLE_CA && tunerTypeVal == 0)
             {
                 AddDVBAnalogChannels(list_for_ui_CableA, EAntennaType.Cable);
             }
