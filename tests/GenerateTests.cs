@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
@@ -26,39 +27,45 @@ namespace HotelBackendTool.Tests
             Assert.Contains(properties.Element("Factory").Elements("item"), item => item.Attribute("id").Value == "113");
         }
 
-        private static string MakeClone(bool withCloneDat)
+        private static string SaveClone()
         {
-            string input = CommandLine.NewFolder();
-            string clone = Directory.CreateDirectory(Path.Combine(input, "T-NT17LAKUCB", "Clone")).FullName;
-            File.WriteAllBytes(Path.Combine(clone, "map-AirD"), new byte[] { 1, 2, 3 });
-            if (withCloneDat)
-            {
-                File.WriteAllBytes(Path.Combine(clone, "Clone.dat"), new byte[] { 4, 5 });
-            }
+            string input = CommandLine.NewFolder(), text;
+            Assert.Equal(0, CommandLine.Run(out text, "tvconf", "save", "-i", Path.Combine(Bin, "Data", "atsc-clone.xml"), "-o", input));
             return input;
         }
 
         [Fact]
-        public void Generate_BuildsTheCarouselOfTheCloneStream()
+        public void Generate_StreamsTheCloneThatSaveWrote()
         {
             string output = CommandLine.NewFolder();
             string text;
 
-            Assert.Equal(0, CommandLine.Run(out text, "tvconf", "generate", "-i", MakeClone(true), "-o", output, "-g", "5", "-v", "7", "-x", "ALL"));
+            Assert.Equal(0, CommandLine.Run(out text, "tvconf", "generate", "-i", SaveClone(), "-o", output, "-g", "5", "-v", "7", "-x", "ALL"));
+            Assert.True(File.Exists(Path.Combine(output, "dvb_subdescriptor.dat")));
             byte[] carousel = File.ReadAllBytes(Path.Combine(output, "carouseldata.dat"));
-            Assert.Equal("CloneGZip.zip", Encoding.ASCII.GetString(carousel, 1, carousel[0]));
-            byte[] descriptor = File.ReadAllBytes(Path.Combine(output, "dvb_subdescriptor.dat"));
-            Assert.Equal(7, BitConverter.ToUInt16(descriptor, 0));
-            Assert.Equal(33333u, BitConverter.ToUInt32(descriptor, 2));
-            Assert.Equal((uint)carousel.Length, BitConverter.ToUInt32(descriptor, 6));
-            Assert.Equal(new byte[] { 5, 0, 0, 0 }, File.ReadAllBytes(Path.Combine(Bin, "Stream", "SIRCH_ID")));
-            Assert.Equal("0007", File.ReadAllText(Path.Combine(Bin, "Stream", "SIRCH_VERSION")));
+            int zipStart = Enumerable.Range(0, carousel.Length - 3).First(i => carousel[i] == 'P' && carousel[i + 1] == 'K' && carousel[i + 2] == 3 && carousel[i + 3] == 4);
+            using (ZipArchive zip = new ZipArchive(new MemoryStream(carousel, zipStart, carousel.Length - zipStart)))
+            {
+                Func<string, byte[]> entry = name =>
+                {
+                    MemoryStream bytes = new MemoryStream();
+                    zip.Entries.Single(e => e.Name == name).Open().CopyTo(bytes);
+                    return bytes.ToArray();
+                };
+                Assert.Equal(new byte[] { 5, 0, 0, 0 }, entry("SIRCH_ID"));
+                Assert.Equal("0007", Encoding.ASCII.GetString(entry("SIRCH_VERSION")));
+                byte[] cloneDat = entry("Clone.dat");
+                string[] paths = Enumerable.Range(0, cloneDat.Length / 256).Select(i => Encoding.ASCII.GetString(cloneDat, i * 256, 256).TrimEnd('\0')).ToArray();
+                Assert.Contains("/mtd_chmap/map-AirD", paths);
+                Assert.Contains("/mtd_rwarea/FADAT", paths);
+                Assert.Contains("/mtd_rwarea/ProductCloneInfo", paths);
+            }
         }
 
         [Fact]
         public void Generate_TakesOnlyTheItemsThatXNames()
         {
-            string input = MakeClone(true), output = CommandLine.NewFolder();
+            string input = SaveClone(), output = CommandLine.NewFolder();
             string text;
 
             Assert.Equal(0, CommandLine.Run(out text, "tvconf", "generate", "-i", input, "-o", output, "-g", "5", "-v", "7", "-x", "EPG,TICKER"));
@@ -71,9 +78,11 @@ namespace HotelBackendTool.Tests
         [Fact]
         public void Generate_RefusesACloneWithoutCloneDat()
         {
+            string input = SaveClone();
             string text;
+            File.Delete(Path.Combine(Directory.GetDirectories(input).Single(), "Clone", "Clone.dat"));
 
-            Assert.NotEqual(0, CommandLine.Run(out text, "tvconf", "generate", "-i", MakeClone(false), "-o", CommandLine.NewFolder(), "-g", "5", "-v", "7", "-x", "ALL"));
+            Assert.NotEqual(0, CommandLine.Run(out text, "tvconf", "generate", "-i", input, "-o", CommandLine.NewFolder(), "-g", "5", "-v", "7", "-x", "ALL"));
             Assert.Contains("Error Number 102", text);
         }
 

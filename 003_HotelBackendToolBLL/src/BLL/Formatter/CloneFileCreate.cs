@@ -83,47 +83,47 @@ namespace HotelBackendTool.BLL.Formatter
             {
                 string filepath = string.Empty;
 
-                if ((file.ToString().CompareTo(strMapAirA) == 0) ||
-                   (file.ToString().CompareTo(strMapAirD) == 0) ||
-                   (file.ToString().CompareTo(strMapAirE) == 0) ||
-                   (file.ToString().CompareTo(strMapCableA) == 0) ||
-                   (file.ToString().CompareTo(strMapCableD) == 0) ||
-                   (file.ToString().CompareTo(strMapCableE) == 0) ||
-                   (file.ToString().CompareTo(strPtcAir) == 0) ||
-                   (file.ToString().CompareTo(strPtcCable) == 0) ||
-                   (file.ToString().CompareTo(strPtcList) == 0) ||
-                   (file.ToString().CompareTo(strTsidList) == 0) ||
-                   (file.ToString().CompareTo(strFineTune) == 0) ||
-                   (file.ToString().CompareTo(strRadioMap) == 0) ||
-                   (file.ToString().CompareTo(strMapStateD) == 0) ||
-                   (file.ToString().CompareTo(strServiceProviders) == 0))
+                if ((file.Name.CompareTo(strMapAirA) == 0) ||
+                   (file.Name.CompareTo(strMapAirD) == 0) ||
+                   (file.Name.CompareTo(strMapAirE) == 0) ||
+                   (file.Name.CompareTo(strMapCableA) == 0) ||
+                   (file.Name.CompareTo(strMapCableD) == 0) ||
+                   (file.Name.CompareTo(strMapCableE) == 0) ||
+                   (file.Name.CompareTo(strPtcAir) == 0) ||
+                   (file.Name.CompareTo(strPtcCable) == 0) ||
+                   (file.Name.CompareTo(strPtcList) == 0) ||
+                   (file.Name.CompareTo(strTsidList) == 0) ||
+                   (file.Name.CompareTo(strFineTune) == 0) ||
+                   (file.Name.CompareTo(strRadioMap) == 0) ||
+                   (file.Name.CompareTo(strMapStateD) == 0) ||
+                   (file.Name.CompareTo(strServiceProviders) == 0))
                 {
-                    filepath = "/mtd_chmap/" + file;
+                    filepath = "/mtd_chmap/" + file.Name;
                 }
-                else if (file.ToString().CompareTo("map-ChKey") == 0)
+                else if (file.Name.CompareTo("map-ChKey") == 0)
                 {
                     filepath = "/mtd_chmap/map-ChKey";
                 }
-                else if (file.ToString().CompareTo("FADAT") == 0)
+                else if (file.Name.CompareTo("FADAT") == 0)
                 {
                     filepath = "/mtd_rwarea/FADAT";
                 }
-                else if (file.ToString().CompareTo("SSDAT") == 0)
+                else if (file.Name.CompareTo("SSDAT") == 0)
                 {
                     filepath = "/mtd_rwarea/SSDAT";
                 }
-                else if (file.ToString().CompareTo("PLDAT") == 0)
+                else if (file.Name.CompareTo("PLDAT") == 0)
                 {
                     filepath = "/mtd_rwarea/PLDAT";
                 }
                 //add for widget
-                else if (file.ToString().CompareTo("clone.xml") == 0)
+                else if (file.Name.CompareTo("clone.xml") == 0)
                 {
                     filepath = "/mtd_down/common/WidgetMgr/clone.xml";
                 }
                 else
                 {
-                    filepath = "/mtd_rwarea/" + file;
+                    filepath = "/mtd_rwarea/" + file.Name;
                 }
 
                 if (filepath != string.Empty)
@@ -209,7 +209,7 @@ namespace HotelBackendTool.BLL.Formatter
             {
                 DirectoryInfo dirInfo = new DirectoryInfo(tempPath);
                 FileInfo[] files = dirInfo.GetFiles();
-                string picPath = tempPath + "\\Clone.dat";
+                string picPath = tempPath + "/Clone.dat";
                 fs = new FileStream(picPath, FileMode.Create);
                 if (!fs.CanWrite)
                 {
@@ -220,20 +220,20 @@ namespace HotelBackendTool.BLL.Formatter
                 int epgXmlfound = 0;
                 foreach (FileInfo f in files)
                 {
-                    if (!(f.ToString().CompareTo(strSirchId) == 0 ||
-                        f.ToString().CompareTo(strCloneDat) == 0 ||
-                        f.ToString().CompareTo(strReachFileList) == 0 ||
-                        f.ToString().CompareTo(strSirchVersion) == 0 ||
-                        f.ToString().CompareTo(strLogoBmp) == 0 ||
-                        f.ToString().CompareTo(strLogoBoth) == 0 ||
-                        f.ToString().CompareTo(strLogoAvi) == 0 ||
-                        f.ToString().CompareTo(strCloneSatDat) == 0))
+                    if (!(f.Name.CompareTo(strSirchId) == 0 ||
+                        f.Name.CompareTo(strCloneDat) == 0 ||
+                        f.Name.CompareTo(strReachFileList) == 0 ||
+                        f.Name.CompareTo(strSirchVersion) == 0 ||
+                        f.Name.CompareTo(strLogoBmp) == 0 ||
+                        f.Name.CompareTo(strLogoBoth) == 0 ||
+                        f.Name.CompareTo(strLogoAvi) == 0 ||
+                        f.Name.CompareTo(strCloneSatDat) == 0))
                     {
-                        if (f.ToString().CompareTo(strEpgDat) == 0)
+                        if (f.Name.CompareTo(strEpgDat) == 0)
                         {
                             epgDatfound = 1;
                         }
-                        else if (f.ToString().CompareTo(strEpgXml) == 0)
+                        else if (f.Name.CompareTo(strEpgXml) == 0)
                         {
                             epgXmlfound = 1;
                         }
