@@ -39,7 +39,7 @@ namespace HotelBackendTool.Tests
             return clone.Descendants("Item").Single(i => i.Element("ID").Value == id.ToString()).Element("Value").Value;
         }
 
-        private static void AssertRoundTrip(string xml, string[] channels, string[] files)
+        private static string AssertRoundTrip(string xml, string[] channels, string[] files)
         {
             string work = CommandLine.NewFolder();
             string clone = Save(Data(xml), Path.Combine(work, "out"));
@@ -54,6 +54,7 @@ namespace HotelBackendTool.Tests
             {
                 Assert.True(File.ReadAllBytes(Path.Combine(clone, file)).SequenceEqual(File.ReadAllBytes(Path.Combine(again, file))), file);
             }
+            return clone;
         }
 
         [Fact]
@@ -67,15 +68,9 @@ namespace HotelBackendTool.Tests
         [Fact]
         public void DvbClone_SaveThenLoad_GivesBackItsChannelsAndItems()
         {
-            AssertRoundTrip("dvb-clone.xml",
-                new[] { "Air/Digital/BBC One", "Air/External/HDMI", "Cable/Digital/Cable One", "IPChannel/Digital/IPTV One" },
-                new[] { "FADAT", "PTCAIR", "PTCCABLE", "map-AirD", "map-AirE", "map-CableD", "map-CableI" });
-        }
-
-        [Fact]
-        public void DvbClone_RecordsHoldTheirNamesPtcAndCrc()
-        {
-            string clone = Save(Data("dvb-clone.xml"), Path.Combine(CommandLine.NewFolder(), "out"));
+            string clone = AssertRoundTrip("dvb-clone.xml",
+                new[] { "Air/Analog/ATV 5", "Air/Digital/BBC One", "Air/External/HDMI", "Cable/Digital/Cable One", "IPChannel/Digital/IPTV One" },
+                new[] { "FADAT", "PTCAIR", "PTCCABLE", "map-AirA", "map-AirD", "map-AirE", "map-CableD", "map-CableI" });
 
             byte[] airD = File.ReadAllBytes(Path.Combine(clone, "map-AirD"));
             Assert.Equal("BBC One", Encoding.BigEndianUnicode.GetString(airD, 64, 100).TrimEnd('\0'));

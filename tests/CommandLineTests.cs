@@ -28,6 +28,18 @@ namespace HotelBackendTool.Tests
         }
 
         [Fact]
+        public void MissingInputFile_PrintsTheUnhandledExceptionErrorAndFails()
+        {
+            string output;
+            int result = CommandLine.Run(out output, "tvconf", "save", "-i", Path.Combine(CommandLine.NewFolder(), "missing.xml"), "-o", CommandLine.NewFolder());
+
+            Assert.NotEqual(0, result);
+            Assert.Contains("Error Number 703", output);
+            Assert.Contains("1 : Execution Failed", output);
+            Assert.DoesNotContain("Unhandled Exception", output);
+        }
+
+        [Fact]
         public void ParseArguments_FillsParameters_AndGivesIpgTheChannelsType()
         {
             Parameters param = ArgumentManager.ParseArguments(new[] { "ipg", "save", "-m", "HG43NJ690UF", "-i", "ipg.xml", "-o", "out" });

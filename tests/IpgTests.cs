@@ -17,7 +17,7 @@ namespace HotelBackendTool.Tests
             string ipg = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "ipg.xml"));
             if (provider == "ROVI")
             {
-                ipg = ipg.Replace("channel_number=\"10\" frequency=\"57\"", "programNo=\"3\" ptcNo=\"20\"").Replace("channel_number=\"11\" frequency=\"63\"", "programNo=\"0\" ptcNo=\"5\"");
+                ipg = ipg.Replace("channel_number=\"10\" frequency=\"123\"", "programNo=\"3\" ptcNo=\"20\"").Replace("channel_number=\"11\" frequency=\"189\"", "programNo=\"0\" ptcNo=\"5\"");
             }
             if (provider != null)
             {
@@ -47,7 +47,7 @@ namespace HotelBackendTool.Tests
         [Fact]
         public void IpgWithoutProvider_FindsThePtcOfEachChannelFrequency()
         {
-            Assert.Equal(new[] { "1/2", "0/3" }, Save(null, "map-CableD"));
+            Assert.Equal(new[] { "1/14", "0/9" }, Save(null, "map-CableD"));
         }
 
         [Fact]

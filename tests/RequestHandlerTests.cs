@@ -114,6 +114,9 @@ namespace HotelBackendTool.Tests
             string answer = client.GetStringAsync(host.BaseUrl + "SWUpdate?cmd=download&software_id=T-HKM&device_id=tv1&file_offset=10").Result;
 
             Assert.Equal("ABCDEF", answer);
+            HttpResponseMessage atTheEnd = client.GetAsync(host.BaseUrl + "SWUpdate?cmd=download&software_id=T-HKM&device_id=tv1&file_offset=16").Result;
+            Assert.Equal(HttpStatusCode.OK, atTheEnd.StatusCode);
+            Assert.Equal("", atTheEnd.Content.ReadAsStringAsync().Result);
         }
 
         [Fact]
@@ -134,7 +137,7 @@ namespace HotelBackendTool.Tests
         }
 
         [Fact]
-        public void CommandRequest_ParsesTheCommandAndCarriesItOut()
+        public void CommandRequest_ParsesTheCommandAndLogsIt()
         {
             string command = "{\"command\":\"download\",\"message_id\":\"42\",\"params\":\"{\\\"CONTENT_ID\\\":\\\"menu\\\",\\\"CONTENT_LEN\\\":12,\\\"DOWNLOAD_TYPE\\\":\\\"image\\\"}\"}";
 

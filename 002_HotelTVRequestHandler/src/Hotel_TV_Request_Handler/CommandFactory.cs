@@ -3,7 +3,7 @@ namespace Hotel_TV_Request_Handler
     using System.Web.Script.Serialization;
 
     /// <summary>
-    /// Carries out a WSRM command, sent as JSON: {"command":…, "message_id":…, "params":…};
+    /// Parses a WSRM command and writes it to the log; it is sent as JSON: {"command":…, "message_id":…, "params":…};
     /// the params of a download are the JSON of a ReverseCommandDownload.
     /// </summary>
     internal static class CommandFactory

@@ -50,7 +50,8 @@ namespace Hotel_TV_Request_Handler
             {
                 int start = Math.Min(Math.Max(offset, 0), bytes.Length);
                 response.ContentType = "application/octet-stream";
-                response.OutputStream.Write(bytes, start, bytes.Length - start);
+                if (start < bytes.Length)
+                    response.OutputStream.Write(bytes, start, bytes.Length - start);
                 Log.__LogString(typeof(SWUpdateResponseStrategy).Name, string.Format("SWUpdate sent {0} bytes of {1} to device_id={2}", bytes.Length - start, software.file_name, device_id));
             }
             else

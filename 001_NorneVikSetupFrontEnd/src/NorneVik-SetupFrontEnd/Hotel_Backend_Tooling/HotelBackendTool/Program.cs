@@ -1,4 +1,5 @@
 using System;
+using HotelBackendTool.BLL;
 using HotelBackendTool.BLL.Exceptions;
 
 namespace HotelBackendTool
@@ -26,6 +27,11 @@ namespace HotelBackendTool
                 {
                     isSuccess = -1;
                     Console.WriteLine(ErrorMessage.GetErrorMessage(exp.ErrorCode));
+                }
+                catch (Exception)
+                {
+                    isSuccess = -1;
+                    Console.WriteLine(ErrorMessage.GetErrorMessage(ErrorCodes.ERR_UNHANDLED_EXCEPTION));
                 }
             }
             if (isSuccess == 0)

@@ -754,7 +754,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 }
 
                 string path = System.IO.Path.GetDirectoryName(xmlPath);
-                if (!System.IO.Directory.Exists(path))
+                if (path != string.Empty && !System.IO.Directory.Exists(path))
                     System.IO.Directory.CreateDirectory(path);
 
                 using (FileStream xmlFile = new FileStream(xmlPath, FileMode.OpenOrCreate, FileAccess.ReadWrite))

@@ -20,11 +20,15 @@ namespace HotelBackendTool.BLL.Parser.Channel
         /// Puts the channels of one loaded DVB channel list into StaticMembers._ChannelInfoList, as
         /// UpdateATSCLists does for ATSC: the reverse of AddChannel. tunerTypeVal: 0 analog, 1 digital.
         /// TYPE_AIRTEL is the IP channel list (map-CableI), the satellite list holds the Airtel channels;
-        /// there is no satellite analog list.
+        /// there is no satellite analog list: that call takes the air analog list.
         /// </summary>
         public void UpdateDVBLists(int channelTypeVal, int tunerTypeVal)
         {
-            if (channelTypeVal == (int)ChannelType.TYPE_CABLE_CA && tunerTypeVal == 0)
+            if (channelTypeVal == (int)ChannelType.TYPE_SATELLITE && tunerTypeVal == 0)
+            {
+                AddDVBAnalogChannels(list_for_ui_AirA, EAntennaType.Air);
+            }
+            else if (channelTypeVal == (int)ChannelType.TYPE_CABLE_CA && tunerTypeVal == 0)
             {
                 AddDVBAnalogChannels(list_for_ui_CableA, EAntennaType.Cable);
             }
@@ -106,6 +110,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 temp_data.tunerType = (int)ETunerType.Analog;
                 temp_data.channelName = Utils.Utils.ChangeChannelunicodetoString(item.t_channelName);
                 temp_data.programNumber = item.t_programNumber;
+                temp_data.majorNumber = item.t_programNumber;
                 temp_data.ptcNumber = item.t_ptc;
                 temp_data.frequency = item.t_frequency.ToString(CultureInfo.InvariantCulture);
                 temp_data.colorSystem = item.t_colorSystem;

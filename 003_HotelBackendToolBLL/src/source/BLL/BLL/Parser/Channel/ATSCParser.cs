@@ -1639,14 +1639,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 AddPtcAir(2, eTypeFreq, 57);
                 AddPtcAir(5, eTypeFreq, 79);
-                AddPtcAir(7, eTypeFreq, 117);
+                AddPtcAir(7, eTypeFreq, 177);
                 AddPtcAir(14, eTypeFreq, 473);
                 AddPtcAir(70, eTypeFreq, -1);
                 AddPtcAir(-1, eTypeFreq, 0);
                 AddPtcCable(1, eTypeFreq, 75);
                 AddPtcCable(2, eTypeFreq, 57);
                 AddPtcCable(5, eTypeFreq, 79);
-                AddPtcCable(7, eTypeFreq, 117);
+                AddPtcCable(7, eTypeFreq, 177);
                 AddPtcCable(14, eTypeFreq, 123);
                 AddPtcCable(23, eTypeFreq, 219);
                 AddPtcCable(95, eTypeFreq, 93);
@@ -3004,14 +3004,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 AddPtcAir(2, eTypeFreq, 57);
                 AddPtcAir(5, eTypeFreq, 79);
-                AddPtcAir(7, eTypeFreq, 117);
+                AddPtcAir(7, eTypeFreq, 177);
                 AddPtcAir(14, eTypeFreq, 473);
                 AddPtcAir(70, eTypeFreq, -1);
                 AddPtcAir(-1, eTypeFreq, 0);
                 AddPtcCable(1, eTypeFreq, 75);
                 AddPtcCable(2, eTypeFreq, 57);
                 AddPtcCable(5, eTypeFreq, 79);
-                AddPtcCable(7, eTypeFreq, 117);
+                AddPtcCable(7, eTypeFreq, 177);
                 AddPtcCable(14, eTypeFreq, 123);
                 AddPtcCable(23, eTypeFreq, 219);
                 AddPtcCable(95, eTypeFreq, 93);
