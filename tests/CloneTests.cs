@@ -104,6 +104,81 @@ namespace HotelBackendTool.Tests
             Assert.Equal(new[] { 4, 7 }, new[] { BitConverter.ToInt32(hotelCh, 12), BitConverter.ToInt32(hotelCh, 128) });
         }
 
+        private static string SaveChanged(string xml, string from, string to, out string text)
+        {
+            string work = CommandLine.NewFolder(), changed = Path.Combine(work, "changed.xml");
+            File.WriteAllText(changed, File.ReadAllText(Data(xml)).Replace(from, to));
+            Assert.Contains(to, File.ReadAllText(changed));
+            CommandLine.Run(out text, "tvconf", "save", "-i", changed, "-o", Path.Combine(work, "out"));
+            return Path.Combine(work, "out");
+        }
+
+        [Fact]
+        public void AtscClone_GenreOfAChannelComesBackOnLoad()
+        {
+            string text;
+            string output = SaveChanged("atsc-clone.xml", "<Name>CabD</Name>", "<Name>CabD</Name><Genre>7</Genre>", out text);
+
+            Assert.Equal(116, new FileInfo(Directory.GetDirectories(output).Single() + "/Clone/HotelCh").Length);
+            XDocument loaded = Load(output, output + ".xml");
+            Assert.Equal("7", loaded.Descendants("Channel").Single(c => c.Element("Name").Value == "CabD").Element("Genre").Value);
+        }
+
+        [Theory]
+        [InlineData("dvb-clone.xml", "udp://239.1.1.1:1234")]
+        [InlineData("atsc-clone.xml", "</Cable>")]
+        public void Save_FailsWhenAnIpChannelUrlOverrunsItsRecord(string xml, string from)
+        {
+            string url = "udp://" + new string('a', 500);
+            string to = from == "</Cable>" ? "</Cable><IPChannel><Digital><ChannelList><Channel><Name>IPTV</Name><DisplayNumber1>500</DisplayNumber1><ProgramNumber>5</ProgramNumber><Url>" + url + "</Url><Hidden>0</Hidden></Channel></ChannelList></Digital></IPChannel>" : url;
+            string text;
+            SaveChanged(xml, from, to, out text);
+
+            Assert.Contains("1 : Execution Failed", text);
+        }
+
+        [Fact]
+        public void SaveThenLoad_UnderACommaDecimalCulture_KeepsFractionalFrequencies()
+        {
+            string lang = Environment.GetEnvironmentVariable("LANG");
+            Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
+            try
+            {
+                string text;
+                string output = SaveChanged("dvb-clone.xml", ">474<", ">474.25<", out text);
+                XDocument loaded = Load(output, output + ".xml");
+
+                Assert.Equal(474.25f, BitConverter.ToSingle(File.ReadAllBytes(Directory.GetDirectories(output).Single() + "/Clone/PTCAIR"), 4));
+                Assert.Equal("474.25", loaded.Descendants("FreqValue").First().Value);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("LANG", lang);
+            }
+        }
+
+        [Fact]
+        public void Save_PowerOnSourceClearsItems477And399_When855IsTheLastItem()
+        {
+            string text;
+            string output = SaveChanged("atsc-clone.xml", "<Item><ID>703</ID>", "<Item><ID>477</ID><Value>5</Value></Item><Item><ID>854</ID><Value>1</Value></Item><Item><ID>855</ID><Value>1</Value></Item><Item><ID>703</ID>", out text);
+
+            byte[] fadat = File.ReadAllBytes(Directory.GetDirectories(output).Single() + "/Clone/FADAT");
+            var items = Enumerable.Range(0, BitConverter.ToUInt16(fadat, 128) / 8).ToDictionary(i => BitConverter.ToUInt32(fadat, 130 + i * 8), i => BitConverter.ToInt32(fadat, 134 + i * 8));
+            Assert.Equal(0, items[477]);
+            Assert.Equal(0, items[399]);
+            Assert.False(items.ContainsKey(855));
+        }
+
+        [Fact]
+        public void AtscLoad_KeepsThePowerOnChannelValueThatMatchesNoChannel()
+        {
+            string text;
+            string output = SaveChanged("atsc-clone.xml", "<ID>113</ID><Value>7-1</Value>", "<ID>113</ID><Value>9-1</Value>", out text);
+
+            Assert.Equal("0", Item(Load(output, output + ".xml"), 113));
+        }
+
         [Fact]
         public void Load_RefusesAFadatWhoseCrcIsWrong()
         {

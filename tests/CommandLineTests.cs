@@ -14,6 +14,7 @@ namespace HotelBackendTool.Tests
             Assert.Equal(0, result);
             Assert.Contains("Allows loading the TV Configuration of a specified TV model.", output);
             Assert.Contains("tvconf load -r <region> -y <year> -m <model> -i <folder> -o <xml file>", output);
+            Assert.Contains("<region>       Region of TV.", output);
         }
 
         [Fact]

@@ -27,6 +27,17 @@ namespace HotelBackendTool.Tests
             Assert.Contains(properties.Element("Factory").Elements("item"), item => item.Attribute("id").Value == "113");
         }
 
+        [Fact]
+        public void Properties_OfAnAtscModelInRegionUsa_ListEveryChannelCategory()
+        {
+            string output = Path.Combine(CommandLine.NewFolder(), "properties.xml");
+            string text;
+
+            Assert.Equal(0, CommandLine.Run(out text, "tvconf", "properties", "-r", "USA", "-s", "690", "-m", "HG43NJ690UF", "-n", "T-NT17LAKUCB", "-o", output));
+            XElement channel = XElement.Load(output).Element("Channel");
+            Assert.Equal(new[] { "1", "1", "1", "1", "1", "1" }, new[] { "AirAnalog", "AirDigital", "AirExternal", "CableAnalog", "CableDigital", "CableExternal" }.Select(c => channel.Element(c).Value));
+        }
+
         private static string SaveClone()
         {
             string input = CommandLine.NewFolder(), text;
@@ -83,7 +94,7 @@ namespace HotelBackendTool.Tests
             File.Delete(Path.Combine(Directory.GetDirectories(input).Single(), "Clone", "Clone.dat"));
 
             Assert.NotEqual(0, CommandLine.Run(out text, "tvconf", "generate", "-i", input, "-o", CommandLine.NewFolder(), "-g", "5", "-v", "7", "-x", "ALL"));
-            Assert.Contains("Error Number 102", text);
+            Assert.Contains("Clone files not found!", text);
         }
 
         [Fact]

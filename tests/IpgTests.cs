@@ -10,11 +10,11 @@ namespace HotelBackendTool.Tests
     /// <summary>ipg save for an ATSC model, run as users run it, for each IPG provider.</summary>
     public class IpgTests
     {
-        private static string Run(string provider, string model, out string text, out int result)
+        private static string Run(string provider, string model, out string text, out int result, string from = "<epg>", string to = "<epg>")
         {
             string work = CommandLine.NewFolder();
             Directory.CreateDirectory(Path.Combine(work, "DATA", "T-NT17LAKUCB", "Clone"));
-            string ipg = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "ipg.xml"));
+            string ipg = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "ipg.xml")).Replace(from, to);
             if (provider == "ROVI")
             {
                 ipg = ipg.Replace("channel_number=\"10\" frequency=\"123\"", "programNo=\"3\" ptcNo=\"20\"").Replace("channel_number=\"11\" frequency=\"189\"", "programNo=\"0\" ptcNo=\"5\"");
@@ -60,6 +60,19 @@ namespace HotelBackendTool.Tests
         public void OtherProviderIpg_TakesTheChannelNumberAsPtc()
         {
             Assert.Equal(new[] { "1/10", "0/11" }, Save("ACME", "map-CableI"));
+        }
+
+        [Theory]
+        [InlineData(null, "Daily news", 400)]
+        [InlineData("ROVI", " rating=\"PG\"", 0)]
+        public void IpgWithALongSynopsisOrAProgramWithoutRating_IsSaved(string provider, string from, int length)
+        {
+            string text;
+            int result;
+            string output = Run(provider, "HG43NJ690UF", out text, out result, from, new string('x', length));
+
+            Assert.Equal(0, result);
+            Assert.True(File.Exists(Path.Combine(output, "EPG.dat")));
         }
 
         [Fact]

@@ -54,7 +54,7 @@ namespace HotelBackend.Tizen.BLL
             string[] files = Directory.GetFiles(inputPath, "*", SearchOption.AllDirectories);
             string productCloneInfo = files.Where(f => Path.GetFileName(f) == "ProductCloneInfo.txt").Select(File.ReadAllText).FirstOrDefault() ?? string.Empty;
             XElement clone = new XElement("TizenClone", GetInformation(GetModelInfo(productCloneInfo.Contains)));
-            string root = Path.GetFullPath(inputPath).TrimEnd('/') + "/";
+            string root = Path.GetFullPath(inputPath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + "/";
             foreach (string file in files.OrderBy(f => f, StringComparer.Ordinal))
             {
                 clone.Add(new XElement("File", new XAttribute("Name", Path.GetFullPath(file).Substring(root.Length)), Convert.ToBase64String(File.ReadAllBytes(file))));

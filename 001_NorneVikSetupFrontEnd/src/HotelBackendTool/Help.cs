@@ -419,7 +419,7 @@ namespace HotelBackendTool
             int leftpadlength = 15;
 
             //Get the total width of the console.
-            int consoleWidth = Console.WindowWidth;
+            int consoleWidth = Console.IsOutputRedirected ? 80 : Console.WindowWidth;
             //Declare string to initalize with the empty string.
             string finalstr = string.Empty;
             if (leftpadlength + strlength > consoleWidth)

@@ -85,7 +85,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     ptcElement.freq = BitConverter.ToSingle(readData, j);
                     if (ptcElement.freq.ToString().Contains(","))
                     {
-                        ptcElement.freq = Single.Parse(ptcElement.freq.ToString().Replace(",", "."));
+                        ptcElement.freq = Single.Parse(ptcElement.freq.ToString().Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
                     }
                     j += 4;
                   
@@ -344,10 +344,11 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 }
 
 
-                file_towrite = new FileStream(sPath + file_Name, FileMode.Create);
+                file_towrite = new FileStream(sPath + file_Name, FileMode.OpenOrCreate);
 
                 if (!file_towrite.CanWrite || list_for_ui.Count > MAX_PROGRAM_COUNT)
                     return false;
+                file_towrite.SetLength(0);
 
                 TTExtSourceMemoryItem file_Entry = new TTExtSourceMemoryItem();
                 int l_out_loop = 0;

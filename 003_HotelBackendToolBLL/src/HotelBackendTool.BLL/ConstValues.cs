@@ -337,6 +337,10 @@ namespace HotelBackendTool.BLL
             {
                  obj1.MergeClonefilestoTV(inputClonePath, outputPath,groupID,versionID, strAllData);
             }
+            else
+            {
+                throw new TVAppException(Directory.Exists(inputClonePath) ? ErrorCodes.ER_DEST_NOT_EXIST : ErrorCodes.ER_CLONE_FOLDER_DOES_NOT_EXIST);
+            }
             return ConstValues.SUCCESS;
         }
         #endregion
@@ -419,6 +423,10 @@ namespace HotelBackendTool.BLL
                     getBinParserInstance();
                     return ((Parser.Channel.ATSCParser)instanceBinary).SaveIPG(source, destination);
 
+                }
+                else
+                {
+                    throw new TVAppException(ErrorCodes.ER_File_DOES_NOT_EXIST);
                 }
             }
 

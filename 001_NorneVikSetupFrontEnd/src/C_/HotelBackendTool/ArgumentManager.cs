@@ -143,7 +143,7 @@ namespace HotelBackendTool
                 {
                     int validationCount = commandArguments.Length;
                     int optionLength = GetOptionLength(commandParameter);
-                    if (validationCount == optionLength)
+                    if (validationCount == optionLength && commandArguments.All(row => commandParameter.Contains(row.ItemArray[(int)ConfigurationXMLData.CmdArgs.ParamOption].ToString())))
                     {
                         if ((validationCount * 2) == (commandParameter.Length - 2))
                         {

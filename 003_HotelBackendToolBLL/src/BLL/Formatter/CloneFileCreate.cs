@@ -312,6 +312,7 @@ namespace HotelBackendTool.BLL.Formatter
                                     }
                                     StaticMembers.m_dataVersion = m_dataversion;
                                     nodesSI[outer].Attributes[mInnCount].Value = test;
+                                    xmlSIDoc.Save(strSIXmlPath);
                                 }
                                 break;
                             }

@@ -8,6 +8,7 @@ using System.Globalization;
 using System.IO;
 using System.IO.Packaging;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Xml;
 
 namespace HotelBackendTool.BLL.Formatter
@@ -305,13 +306,16 @@ namespace HotelBackendTool.BLL.Formatter
                     BackgroundWorker bw = new BackgroundWorker(); //1
                     bw.DoWork += new DoWorkEventHandler(ThreadStartingPoint); //2
                     bw.RunWorkerAsync();                           //3
+                    while (bw.IsBusy) { Thread.Sleep(10); }
                     bw.Dispose();
                 }
 
                 if (NoOTAFile == 3)
                 {
+                    bw1.DoWork -= new DoWorkEventHandler(CopyStartingPoint);
                     bw1.DoWork += new DoWorkEventHandler(CopyStartingPoint); //2
                     bw1.RunWorkerAsync(); //3
+                    while (bw1.IsBusy) { Thread.Sleep(10); }
                 }
 
                 OTAFileListSelection.CopyOTAFile(strBinaryFolderPath, installPath, OTAFileListSelection.ThreeFileOTA[0]);
@@ -866,6 +870,7 @@ namespace HotelBackendTool.BLL.Formatter
                 FileStream fileInfo = File.Open(strConfigFilename, FileMode.Open, FileAccess.Read, FileShare.None);
                 if (fileInfo.Length == 0)
                 {
+                    fileInfo.Close();
                     throw new TVAppException(ErrorCodes.ER_DATA_FILE_NOT_VALID);
                 }
 
@@ -950,6 +955,8 @@ namespace HotelBackendTool.BLL.Formatter
                 {
                     break;
                 }
+                ResumeThread(pOpenThread);
+                CloseHandle(pOpenThread);
             }
         }
 
@@ -976,12 +983,16 @@ namespace HotelBackendTool.BLL.Formatter
                 {
                     break;
                 }
+                SuspendThread(pOpenThread);
+                CloseHandle(pOpenThread);
             }
         }
 
         // DLLImport for Suspend and resume Ventus
         [DllImport("kernel32.dll")]
         private static extern int ResumeThread(IntPtr hThread);
+        [DllImport("kernel32.dll")]
+        private static extern bool CloseHandle(IntPtr hObject);
 
         #endregion
 

@@ -514,7 +514,7 @@ namespace HotelBackendTool.BLL.Formatter
                             Buff[u16Offset] = (Byte)((lProgramData.Duration & unchecked ((int)0xff000000)) >> 24);
                             u16Offset++;
 
-                            for (int j = 0; (UInt16)j < lProgramData.Synopsis.Length; j++)
+                            for (int j = 0; j < lProgramData.Synopsis.Length && j < (Int32)EEPGDataLen.MAX_SYNOPSIS; j++)
                             {
                                 Buff[u16Offset + j] = (Byte)lProgramData.Synopsis[j];
                             }
@@ -526,7 +526,7 @@ namespace HotelBackendTool.BLL.Formatter
 
                             u16Offset = (UInt16)(u16Offset + (Int32)EEPGDataLen.MAX_SYNOPSIS);
 
-                            for (int j = 0; (UInt16)j < lProgramData.rating.Length; j++)
+                            for (int j = 0; j < lProgramData.rating.Length && j < (Int32)EEPGDataLen.MAX_RATING; j++)
                             {
                                 Buff[u16Offset + j] = (Byte)lProgramData.rating[j];
                             }
@@ -537,7 +537,7 @@ namespace HotelBackendTool.BLL.Formatter
 
                             u16Offset = (UInt16)(u16Offset + (Int32)EEPGDataLen.MAX_RATING);
 
-                            for (int j = 0; (UInt16)j < lProgramData.Show_Title.Length; j++)
+                            for (int j = 0; j < lProgramData.Show_Title.Length && j < (Int32)EEPGDataLen.MAX_TITLE; j++)
                             {
                                 Buff[u16Offset + j] = (Byte)lProgramData.Show_Title[j];
                             }
@@ -820,7 +820,7 @@ namespace HotelBackendTool.BLL.Formatter
                             Buff[u16Offset] = (Byte)((lProgramData.Duration & unchecked((int)0xff000000)) >> 24);
                             u16Offset++;
 
-                            for (int j = 0; (UInt16)j < lProgramData.Synopsis.Length; j++)
+                            for (int j = 0; j < lProgramData.Synopsis.Length && j < (Int32)EEPGDataLen.MAX_SYNOPSIS; j++)
                             {
                                 Buff[u16Offset + j] = (Byte)lProgramData.Synopsis[j];
                             }
@@ -832,7 +832,7 @@ namespace HotelBackendTool.BLL.Formatter
 
                             u16Offset = (UInt16)(u16Offset + (Int32)EEPGDataLen.MAX_SYNOPSIS);
 
-                            for (int j = 0; (UInt16)j < lProgramData.rating.Length; j++)
+                            for (int j = 0; j < lProgramData.rating.Length && j < (Int32)EEPGDataLen.MAX_RATING; j++)
                             {
                                 Buff[u16Offset + j] = (Byte)lProgramData.rating[j];
                             }
@@ -843,7 +843,7 @@ namespace HotelBackendTool.BLL.Formatter
 
                             u16Offset = (UInt16)(u16Offset + (Int32)EEPGDataLen.MAX_RATING);
 
-                            for (int j = 0; (UInt16)j < lProgramData.Show_Title.Length; j++)
+                            for (int j = 0; j < lProgramData.Show_Title.Length && j < (Int32)EEPGDataLen.MAX_TITLE; j++)
                             {
                                 Buff[u16Offset + j] = (Byte)lProgramData.Show_Title[j];
                             }

@@ -52,6 +52,10 @@ namespace HotelBackendTool.BLL.Formatter
 
                 return true;
             }
+            catch (TVAppException)
+            {
+                throw;
+            }
             catch(Exception)
             {
                 throw new TVAppException(ErrorCodes.ER_CLONE_MERGE_FAILED);
@@ -83,9 +87,15 @@ namespace HotelBackendTool.BLL.Formatter
                           proc.StartInfo.Arguments = Arguments;
 
                           mergeBinaryAndClone.SuspendVentus();
-                          proc.Start();
-                          proc.WaitForExit();
-                          mergeBinaryAndClone.ResumeVentus();
+                          try
+                          {
+                              proc.Start();
+                              proc.WaitForExit();
+                          }
+                          finally
+                          {
+                              mergeBinaryAndClone.ResumeVentus();
+                          }
 
                       }
                       catch
@@ -128,6 +138,10 @@ namespace HotelBackendTool.BLL.Formatter
                   }
 
             }
+            catch (TVAppException)
+            {
+                throw;
+            }
             catch (Exception)
             {
                 throw new TVAppException(ErrorCodes.ER_SOME_FILE_MISSING);
@@ -147,6 +161,7 @@ namespace HotelBackendTool.BLL.Formatter
                 FileStream fs = File.Open(installPath + "CloneGZip.zip", FileMode.Open);
                 if (fs.Length == 0)
                 {
+                    fs.Close();
                     throw new TVAppException(ErrorCodes.ER_CLONE_COMPRESSION_FAILED);
                 }
 
@@ -180,6 +195,10 @@ namespace HotelBackendTool.BLL.Formatter
             catch (FileFormatException)
             {
                 throw new TVAppException(ErrorCodes.ER_OTA_CLONE_FILE_MISSING);
+            }
+            catch (TVAppException)
+            {
+                throw;
             }
             catch (Exception)
             {

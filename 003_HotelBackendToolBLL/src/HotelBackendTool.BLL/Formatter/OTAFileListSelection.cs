@@ -77,7 +77,7 @@ namespace HotelBackendTool.BLL.Formatter
                     if (File.Exists(path + file))
                      {
                         File.Copy(path + file, targetPath + file, true);
-                        objDlt = new FileInfo(path + file);
+                        objDlt = new FileInfo(targetPath + file);
                         if (objDlt.IsReadOnly == true)
                          {
                             objDlt.IsReadOnly = false;

@@ -137,7 +137,7 @@ namespace HotelBackendTool.BLL.Utils
             FileInfo[] filepath = df.GetFiles();
             FileStream dataSpace = null;
             string sSendDataPath = TempPath + "/" + "Clone.dat";
-            char[] catINvalid = System.IO.Path.GetInvalidFileNameChars();
+            char[] catINvalid = System.IO.Path.GetInvalidPathChars();
             if (sSendDataPath.IndexOfAny(catINvalid) >= 0)
             {
                 
@@ -219,6 +219,7 @@ namespace HotelBackendTool.BLL.Utils
                                     }
                                     HotelBackendTool.Entity.StaticMembers.m_dataVersion = version;
                                     list[i].Attributes[id].Value = strDataVersion;
+                                    doc.Save(StreamInfoFile);
                                 }
                                 break;
                             }

@@ -32,11 +32,12 @@ namespace HotelBackendTool.BLL.Parser.Channel
             FileStream fileStream = null;
             try
             {
-                fileStream = new FileStream(sPath + sFilename, FileMode.Create);
+                fileStream = new FileStream(sPath + sFilename, FileMode.OpenOrCreate);
                 if (!fileStream.CanWrite || list.Count > MAX_PROGRAM_COUNT)
                 {
                     throw new TVAppException("File Operation: Write Failed in map-AirD");
                 }
+                fileStream.SetLength(0);
 
                 ACTTDigitalMemoryItemDVB tempItemAirD = new ACTTDigitalMemoryItemDVB();
 

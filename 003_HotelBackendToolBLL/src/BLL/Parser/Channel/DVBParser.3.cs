@@ -533,7 +533,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 uiTTDigitalMemoryItemSatSize = 168;
 
-                fs = new FileStream(sPath + "/map-SateD", FileMode.Create);
+                fs = new FileStream(sPath + "/map-SateD", FileMode.OpenOrCreate);
 
                 // OutPut File Check
                 if (true != fs.CanWrite
@@ -541,6 +541,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     throw new TVAppException(ErrorCodes.ER_WRITE_FAILED_MAP_AIRD);
                 }
+                fs.SetLength(0);
 
                 // Write File
                 TTDigitalMemoryItemSat mem_item_struct = new TTDigitalMemoryItemSat();

@@ -132,7 +132,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                             Entity.TVConfig.Channel thatChannel = hotelDataSet.ChannelMap.DVB.Air.Digital.ChannelList.FirstOrDefault(d => d.ProgramNumber.ToString() == progno.ToString());
                             if (thatChannel != null)
                             {
-                                float Freqncy = float.Parse(thatChannel.Frequency);
+                                float Freqncy = float.Parse(thatChannel.Frequency, System.Globalization.CultureInfo.InvariantCulture);
                                 tuneparam = Convert.ToUInt16(thatChannel.ServiceID);
                                 ptcval = GetPTCfromFrequency(Freqncy, (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_DTV"));
                             }
@@ -151,7 +151,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                             Entity.TVConfig.Channel thatChannel = hotelDataSet.ChannelMap.DVB.Cable.Digital.ChannelList.FirstOrDefault(d => d.ProgramNumber.ToString() == progno.ToString());
                             if (thatChannel != null)
                             {
-                                float Freqncy = float.Parse(thatChannel.Frequency);
+                                float Freqncy = float.Parse(thatChannel.Frequency, System.Globalization.CultureInfo.InvariantCulture);
                                 tuneparam = Convert.ToUInt16(thatChannel.ServiceID);
                                 ptcval = GetPTCfromFrequency(Freqncy, (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CDTV"));
                             }
@@ -249,7 +249,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                                 }
                                 else
                                 {
-                                    int index = hotelDataSet.ChannelMap.DVB.Satellite.Digital.ChannelList.FindIndex(d => d.ProgramNumber.ToString() == progno2.ToString());
+                                    int index = hotelDataSet.ChannelMap.DVB.Satellite.Digital.ChannelList.FindIndex(d => d.ProgramNumber.ToString() == progno2.ToString() && d.SatelliteName == DVBParser.GetSatelliteName(61));
                                     if (list_TransponderDB != null)
                                     {
                                         int value = list_TransponderDB.Count() + index + 1;

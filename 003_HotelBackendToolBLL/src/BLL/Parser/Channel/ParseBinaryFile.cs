@@ -289,7 +289,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     chnlInfo.dummyShort1 = desserializedChannel.DummyShort1;
                 }
-                if (antenaType.ToString() == "AIR" && tuneType.ToString() == "ANALOG")
+                if (antenaType == EAntennaType.Air && tuneType == ETunerType.Analog)
                 {
                     chnlInfo.serviceId = 0;
                 }
@@ -510,7 +510,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
 
             if (desserializedChannel.ServiceID.HasValue && (desserializedChannel.ServiceID == 0) &&
-                (tuneType.ToString() == "EXTERNAL"))
+                (tuneType == ETunerType.External))
             {
                 string sourceType = SetExtSource(desserializedChannel.Source);
                 int iExternalSourceUserdata =
@@ -616,7 +616,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
 
             if (desserializedChannel.ServiceID.HasValue && (desserializedChannel.ServiceID == 0) &&
-                (tuneType.ToString() == "EXTERNAL"))
+                (tuneType == ETunerType.External))
             {
                 string sourceType = SetExtSource(desserializedChannel.Source);
                 int iExternalSourceUserdata =
@@ -740,7 +740,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             }
 
             if (desserializedChannel.ServiceID.HasValue && (desserializedChannel.ServiceID == 0) &&
-                (tuneType.ToString() == "EXTERNAL"))
+                (tuneType == ETunerType.External))
             {
                 string sourceType = SetExtSource(desserializedChannel.Source);
                 int iExternalSourceUserdata =

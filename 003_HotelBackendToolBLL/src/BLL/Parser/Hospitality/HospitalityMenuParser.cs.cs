@@ -339,10 +339,10 @@ namespace HotelBackendTool.BLL.Parser.Hospitality
                         {
                             if (currentNode.Attributes[this.attributeID].Value == this.myChannelSpecialID)
                             {
-                                if (ConstValues.ModelYear.Y2013.ToString().IndexOf(Entity.StaticMembers.Year) == -1 ||
-                                    ConstValues.ModelYear.Y2014.ToString().IndexOf(Entity.StaticMembers.Year) == -1 ||
-                                    ConstValues.ModelYear.Y2015.ToString().IndexOf(Entity.StaticMembers.Year) == -1 ||
-                                    ConstValues.ModelYear.Y2016.ToString().IndexOf(Entity.StaticMembers.Year) == -1 ||
+                                if (ConstValues.ModelYear.Y2013.ToString().IndexOf(Entity.StaticMembers.Year) == -1 &&
+                                    ConstValues.ModelYear.Y2014.ToString().IndexOf(Entity.StaticMembers.Year) == -1 &&
+                                    ConstValues.ModelYear.Y2015.ToString().IndexOf(Entity.StaticMembers.Year) == -1 &&
+                                    ConstValues.ModelYear.Y2016.ToString().IndexOf(Entity.StaticMembers.Year) == -1 &&
                                     ConstValues.ModelYear.Y2017.ToString().IndexOf(Entity.StaticMembers.Year) == -1)
                                 {
                                     continue;
@@ -763,6 +763,7 @@ namespace HotelBackendTool.BLL.Parser.Hospitality
                         if (Entity.StaticMembers.fADATEntity.fileData[i1].uiSpecialId == 855)
                         {
                             Entity.StaticMembers.fADATEntity.fileData.RemoveAt(i1);
+                            continue;
                         }
                         if (Entity.StaticMembers.fADATEntity.fileData[i1].uiSpecialId == 854 || Entity.StaticMembers.fADATEntity.fileData[i1].uiSpecialId == 852)
                         {
@@ -777,6 +778,7 @@ namespace HotelBackendTool.BLL.Parser.Hospitality
                         if (Entity.StaticMembers.fADATEntity.fileData[i1].uiSpecialId == 855)
                         {
                             Entity.StaticMembers.fADATEntity.fileData.RemoveAt(i1);
+                            continue;
                         }
                         if (Entity.StaticMembers.fADATEntity.fileData[i1].uiSpecialId == 854)
                         {
@@ -791,6 +793,7 @@ namespace HotelBackendTool.BLL.Parser.Hospitality
                         if (Entity.StaticMembers.fADATEntity.fileData[i1].uiSpecialId == 477)
                         {
                             Entity.StaticMembers.fADATEntity.fileData.RemoveAt(i1);
+                            continue;
                         }
                         if (Entity.StaticMembers.fADATEntity.fileData[i1].uiSpecialId == 399)
                         {

@@ -360,7 +360,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             ushort? serviceId = null;
             if (ob.serviceId != null)
                 serviceId = (ushort)(ob.serviceId.Value);
-            if (antennaType.ToString() == "AIR" && tunerType.ToString() == "ANALOG")
+            if (antennaType == EAntennaType.Air && tunerType == ETunerType.Analog)
                 serviceId = (ushort)(ob.majorNumber.Value);
 
             #region Added to parse IPTV Channels
@@ -533,9 +533,9 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 serviceId = (ushort)(ob.programNumber.Value);
 
             GenreTv? objGenreTv = null;
-            if (list_GenreChannel != null && list_GenreChannel.Any(d => d.T_ptc == ob.ptcNumber && d.T_TTPN == serviceId.Value))
+            if (list_GenreChannel != null && list_GenreChannel.Any(d => d.T_ptc == ob.ptcNumber && d.T_TTPN == serviceId))
             {
-                objGenreTv = list_GenreChannel.First(d => d.T_ptc == ob.ptcNumber && d.T_TTPN == serviceId.Value);
+                objGenreTv = list_GenreChannel.First(d => d.T_ptc == ob.ptcNumber && d.T_TTPN == serviceId);
             }
 
 

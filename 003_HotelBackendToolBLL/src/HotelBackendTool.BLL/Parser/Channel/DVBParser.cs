@@ -84,13 +84,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
             int ptc = 1;
             for (freq = 112.25; freq <= 160.25; freq += 8)
             {
-                AddPtcCableChina(ptc, freqType, 112.25 + ptc * 8);
+                AddPtcCableChina(ptc, freqType, 112.25 + (ptc - 1) * 8);
                 ptc++;
             }
             int count2 = 0;
             for (freq = 224.25; freq <= 456.25; freq += 8)
             {
-                AddPtcCableChina(ptc, freqType, 224.50 + (count2 * 8));
+                AddPtcCableChina(ptc, freqType, 224.25 + (count2 * 8));
                 count2++;
                 ptc++;
             }
@@ -190,9 +190,10 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 AddPtcAir(ptc++, freqType, freq);
             }
-            if (ptc > 69 && ptc < 78)
+            while (ptc > 69 && ptc < 78)
             {
-                AddPtcAir(ptc++, freqType, 174.5 + (7 * (ptc - 70)));
+                AddPtcAir(ptc, freqType, 174.5 + (7 * (ptc - 70)));
+                ptc++;
             }
         }
         private void Load_PTCFreq_EU_DTV()
@@ -513,13 +514,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     }
                     return true;
                 }
-                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.Create);
+                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.OpenOrCreate);
 
                 if ((fsHotelCh.CanWrite == false) || (list_GenreChannel.Count > (Int32)(MAX_PROGRAM_COUNT) * 5))
                 {
                     Console.WriteLine("File Operation: Write Failed in HotelCh \n");
                     return false;
                 }
+                fsHotelCh.SetLength(0);
                 GenreTv graTv = new GenreTv();
                 byte[] writeBuffer = new byte[uiSizeGenreTv];
                 UInt16 uiIndex = 0;
@@ -617,13 +619,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     }
                     return true;
                 }
-                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.Create);
+                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.OpenOrCreate);
 
                 if ((fsHotelCh.CanWrite == false) || (list_GenreChannel.Count > (Int32)(MAX_PROGRAM_COUNT) * 5))
                 {
                     Console.WriteLine("File Operation: Write Failed in HotelCh \n");
                     return false;
                 }
+                fsHotelCh.SetLength(0);
                 GenreTv graTv = new GenreTv();
                 byte[] writeBuffer = new byte[HOTELCH_SIZE_2016];
                 UInt16 uiIndex = 0;

@@ -716,7 +716,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 String imagepath = String.Empty;
                 string str = String.Empty;
-                imagepath = "/HotelMenu.xml";
+                imagepath = "HotelMenu.xml";
                 str = "/mtd_rwarea/HotelMenu.xml";
 
                 UInt32 uiPtcStorageElementSize = 256;
@@ -733,7 +733,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
                 byte[] strdata = new byte[uiPtcStorageElementSize];
 
-                if (files.Contains(targetDir + imagepath))
+                if (files.Contains(Path.Combine(targetDir, imagepath)))
                 {
                     for (int i = 0; i < uiPtcStorageElementSize; i++)
                     {
@@ -744,7 +744,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     }
                     fs.Write(strdata, 0, (int)uiPtcStorageElementSize);
                 }
-                if (files.Contains(targetDir + "/EPG.dat"))
+                if (files.Contains(Path.Combine(targetDir, "EPG.dat")))
                 {
                     str = "/mtd_rwarea/EPG.dat";
                     for (int i = 0; i < uiPtcStorageElementSize; i++)
@@ -756,7 +756,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     }
                     fs.Write(strdata, 0, (int)uiPtcStorageElementSize);
                 }
-                if (files.Contains(targetDir + "/EPG.xml"))
+                if (files.Contains(Path.Combine(targetDir, "EPG.xml")))
                 {
                     str = "/mtd_rwarea/EPG.xml";
                     for (int i = 0; i < uiPtcStorageElementSize; i++)
@@ -787,7 +787,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     String strPath = "/mtd_rwarea/";
                     string srcStr = files[i];
-                    int lastIndex = srcStr.LastIndexOf("/");
+                    int lastIndex = srcStr.LastIndexOf(Path.DirectorySeparatorChar);
                     string sourcePath = srcStr.Substring(lastIndex + 1);
                     int idx = sourcePath.IndexOf(".png");
                     if (idx < 0)          // to check .bmp file whether it is existing or not
@@ -909,6 +909,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
                 if (iCloneNameChanged == 1)
                 {
+                    fs.Close();
                     System.IO.File.Copy(tgtDir + "/Clone_back.dat", tgtDir + "/Clone.dat", true);
                     System.IO.File.Delete(tgtDir + "/Clone_back.dat");
                 }

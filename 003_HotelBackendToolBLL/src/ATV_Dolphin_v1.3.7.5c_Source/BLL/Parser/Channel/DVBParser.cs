@@ -19,12 +19,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 if (list_UserTransponderDB == null || list_UserTransponderDB.Count <= 0)
                     return false;
               
-                    fileStream = new FileStream(sPath + "/UserTransponderDataBase.dat", FileMode.Create);
+                    fileStream = new FileStream(sPath + "/UserTransponderDataBase.dat", FileMode.OpenOrCreate);
 
                     if (fileStream.CanWrite == false || list_UserTransponderDB.Count > (MAX_PROGRAM_COUNT + 2000))
                     {
                         throw new TVAppException(ErrorCodes.ER_WRITE_FAILED_MAP_AIRD);
                     }
+                    fileStream.SetLength(0);
                     Byte[] m_FileVersion = new Byte[4];
 
                     if (StaticMembers.swModel == "T-GASDEUCB")
@@ -131,6 +132,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 throw ex;
             }
+            finally
+            {
+                if (fileStream != null)
+                {
+                    fileStream.Close();
+                }
+            }
             return true;
         }
 
@@ -142,12 +150,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 if (list_TransponderDB == null || list_TransponderDB.Count <= 0)
                     return false;
 
-                fileStream = new FileStream(sPath + "/TransponderDataBase.dat", FileMode.Create);
+                fileStream = new FileStream(sPath + "/TransponderDataBase.dat", FileMode.OpenOrCreate);
 
-                if (fileStream.CanWrite == false || list_UserTransponderDB.Count > (MAX_PROGRAM_COUNT + 2000))
+                if (fileStream.CanWrite == false || list_TransponderDB.Count > (MAX_PROGRAM_COUNT + 2000))
                 {
                     throw new TVAppException(ErrorCodes.ER_WRITE_FAILED_MAP_AIRD);
                 }
+                fileStream.SetLength(0);
                 Byte[] m_FileVersion = new Byte[4];
 
                 if(StaticMembers.swModel == "T-GASDEUCB")
@@ -253,6 +262,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                if (fileStream != null)
+                {
+                    fileStream.Close();
+                }
             }
             return true;
         }
@@ -639,7 +655,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             TTPtcStorageElement elem;
             elem.ptc = (ushort)index;
             elem.freqType = (byte)type.GetHashCode();
-            elem.freq = (ushort)value;
+            elem.freq = (float)value;
             elem.dummy = 0;
             elem.crc = 0;
             if (GetPTCfromFrequency((float)value, (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CATV")) == ushort.MaxValue)
@@ -651,7 +667,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             TTPtcStorageElement elem;
             elem.ptc = (ushort)index;
             elem.freqType = (byte)type.GetHashCode();
-            elem.freq = (ushort)value;
+            elem.freq = (float)value;
             elem.dummy = 0;
             elem.crc = 0;
             file_PTCATV_Chi.Add(elem);

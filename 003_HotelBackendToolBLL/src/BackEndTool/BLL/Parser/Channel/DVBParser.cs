@@ -25,13 +25,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     }
                     return true;
                 }
-                fsStream = new FileStream(sPath + "/HotelCh", FileMode.Create);
+                fsStream = new FileStream(sPath + "/HotelCh", FileMode.OpenOrCreate);
 
                 if ((!fsStream.CanWrite) || (list_GenreChannel.Count >(5 * MAX_PROGRAM_COUNT)))
                 {
                     Console.WriteLine("File Operation: Write Failed in HotelCh \n");
                     return false;
                 }
+                fsStream.SetLength(0);
                 GenreTv list;
                 list = new GenreTv();
                 byte[] chData = new byte[usStructSize];

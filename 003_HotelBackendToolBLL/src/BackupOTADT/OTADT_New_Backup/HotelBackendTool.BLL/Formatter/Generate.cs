@@ -146,6 +146,13 @@ namespace HotelBackendTool.BLL.Formatter
             try
             {
                 xmlDoc = new XmlDocument();
+                XmlElement root = (XmlElement)xmlDoc.AppendChild(xmlDoc.CreateElement(generate));
+                foreach (string nodeName in new[] { reachCheck, ccloneCheck, iPGCheckdisp, tickerCheckdisp, clonePathdisp, seedStreamPathdisp, outputFolderPathdisp,
+                    pollingTimedisp, pollingForIPGdisp, pollingForTickerdisp, displayModeldisp, folderSizedisp, rreachCheckEnableddisp,
+                    ccloneCheckEnableddisp, iiPGCheckEnableddisp, tickerCheckEnableddisp, pollingIPGEnableddisp, pollingTickerEnableddisp })
+                {
+                    root.AppendChild(xmlDoc.CreateElement(nodeName));
+                }
                 xmlDoc.Save(Path.Combine(executablePath, generateXML));
 
             }
@@ -378,6 +385,10 @@ namespace HotelBackendTool.BLL.Formatter
                         throw new TVAppException(ErrorCodes.ER_CLONE_FILE_SIZE_EXCEEDED);
                     }
                 }
+            }
+            catch (TVAppException)
+            {
+                throw;
             }
             catch (Exception)
             {
@@ -706,6 +717,10 @@ namespace HotelBackendTool.BLL.Formatter
                 process.StartInfo.Arguments = arg;
                 process.Start();
                 process.WaitForExit();
+                if (process.ExitCode != 0)
+                {
+                    throw new TVAppException(ErrorCodes.ER_BINARY_DATA.ToString());
+                }
                 if (File.Exists(workingDIr + "carouseldata.dat"))
                 {
                     if (File.Exists(outPutPath + "carouseldata.dat"))

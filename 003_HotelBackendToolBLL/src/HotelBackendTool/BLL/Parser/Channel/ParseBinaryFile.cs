@@ -192,7 +192,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     if(!newItem.OriginalNetID.HasValue)
                     {
-                        Freq freq = hotelDataSet.PTCAir.Freq.Find(a => a.FreqValue == double.Parse(newItem.Frequency));
+                        Freq freq = hotelDataSet.PTCAir.Freq.Find(a => a.FreqValue == double.Parse(newItem.Frequency, System.Globalization.CultureInfo.InvariantCulture));
 
                         if (freq!=null && freq.PTC != newItem.PTC)
                         {
@@ -201,7 +201,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
                         if (freq == null)
                         {
-                            var temp = new Freq { Dummy = 0, PTC = newItem.PTC.Value, FreqValue=double.Parse(newItem.Frequency)};
+                            var temp = new Freq { Dummy = 0, PTC = newItem.PTC.Value, FreqValue=double.Parse(newItem.Frequency, System.Globalization.CultureInfo.InvariantCulture)};
                             hotelDataSet.PTCAir.Freq.Add(temp);
                         }
                     }

@@ -215,7 +215,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 entry = new TTPtcStorageElement();
                 entry.crc = 0;
                 entry.dummy = Convert.ToByte(file_PTCAir_Freq.Freq[i].Dummy);
-                entry.freq = float.Parse(file_PTCAir_Freq.Freq[i].FreqValue.ToString(), CultureInfo.InvariantCulture);
+                entry.freq = float.Parse(file_PTCAir_Freq.Freq[i].FreqValue.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                 entry.freqType = (Byte)0;
                 entry.ptc = ushort.Parse(file_PTCAir_Freq.Freq[i].PTC.ToString());
                 file_PTCAir_TV.Add(entry);
@@ -228,7 +228,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 entry = new TTPtcStorageElement();
                 entry.crc = 0;
                 entry.dummy = Convert.ToByte(file_PTCCabl_Freq.Freq[i].Dummy);
-                entry.freq = float.Parse(file_PTCCabl_Freq.Freq[i].FreqValue.ToString(), CultureInfo.InvariantCulture);
+                entry.freq = float.Parse(file_PTCCabl_Freq.Freq[i].FreqValue.ToString(CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                 entry.freqType = (Byte)0;
                 entry.ptc = ushort.Parse(file_PTCCabl_Freq.Freq[i].PTC.ToString());
                 file_PTCCable_TV.Add(entry);

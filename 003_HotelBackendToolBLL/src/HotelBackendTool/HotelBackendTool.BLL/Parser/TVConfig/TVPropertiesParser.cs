@@ -1066,11 +1066,12 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
             }
             catch (Exception)
             {
+                throw new TVAppException(ErrorCodes.ER_OUTPUT_FOLDER);
             }
 
             string output = sb.ToString();
             output = sb.ToString().Replace("<FactoryList>", "").Replace("</FactoryList>", "");
-            output = sb.ToString().Replace("<Factory>", "").Replace("</Factory>", "").Replace("<Factory1>", "<Factory>").Replace("</Factory1>", "</Factory>").Trim();
+            output = output.Replace("<Factory>", "").Replace("</Factory>", "").Replace("<Factory1>", "<Factory>").Replace("</Factory1>", "</Factory>").Trim();
             string dir = Path.GetDirectoryName(OutFilePath);
 
             if (!Directory.Exists(dir)) Directory.CreateDirectory(dir);
@@ -1084,7 +1085,7 @@ namespace HotelBackendTool.BLL.Parser.TVConfig
         private ChannelProperties GetChannelCatagory(string sModelType, string Year)
         {
             ChannelProperties Channel = new ChannelProperties();
-            if (sModelType.Equals("ATSC") && (Region.Equals("US") || Region.Equals("KOR")) )
+            if (sModelType.Equals("ATSC") && (Region.Equals("US") || Region.Equals("USA") || Region.Equals("KOR")) )
             {
                 //User Menu:Hospitality- NA- CH settings- Full list
                 Channel.AirAnalog = 1;

@@ -115,7 +115,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                             TVConfig.Channel da = hotelDataSet.ChannelMap.DVB.Air.Digital.ChannelList.FirstOrDefault(d => d.ProgramNumber.ToString() == progno.ToString());
                             if (da != null)
                             {
-                                freq = float.Parse(da.Frequency);
+                                freq = float.Parse(da.Frequency, System.Globalization.CultureInfo.InvariantCulture);
                                 serID = Convert.ToUInt16(da.ServiceID);
                                 ptcno = GetPTCfromFrequency(freq, (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_DTV"));
                             }
@@ -133,7 +133,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                             TVConfig.Channel da = hotelDataSet.ChannelMap.DVB.Cable.Digital.ChannelList.FirstOrDefault(d => d.ProgramNumber.ToString() == progno.ToString());
                             if (da != null)
                             {
-                                freq = float.Parse(da.Frequency);
+                                freq = float.Parse(da.Frequency, System.Globalization.CultureInfo.InvariantCulture);
                                 serID = Convert.ToUInt16(da.ServiceID);
                                 ptcno = GetPTCfromFrequency(freq, (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CDTV"));
                             }
@@ -456,7 +456,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 HospitalityFactoryItem itemForVIDSource = StaticMembers.fADATEntity.fileData.FirstOrDefault(d => d.uiSpecialId == 113);
                 StaticMembers.fADATEntity.fileData.Remove(itemForVIDSource);
                 string strJsonValue = "-1";
-                if (StaticMembers.modelType.ToUpper() == "ATSC")
+                if (StaticMembers.modelType.ToUpper() == "ATSC" && DVBChannelValue != String.Empty)
                 {
                     strJsonValue = DVBChannelValue;
                 }

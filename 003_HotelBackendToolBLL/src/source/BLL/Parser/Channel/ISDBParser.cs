@@ -392,7 +392,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
         private bool LoadFile_AirDigitalISDB_2011(string sPath, bool bIsAir)
         {
-            FileStream f;
+            FileStream f = null;
             string stringPath;
 
             if (bIsAir)
@@ -569,6 +569,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
             catch (Exception ex)
             {
                 throw ex;  // unhanded exception
+            }
+            finally
+            {
+                if (f != null)
+                {
+                    f.Close();
+                }
             }
 
             return true;
@@ -1204,7 +1211,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     temp.t_hotelBank = dataArray[uiByteOffset];
                     uiByteOffset += 1;
 
-                    temp.t_favorite = temp.t_refreshRate;
+                    temp.t_favorite = temp.t_hotelBank;
                     temp.t_dummy_int = ((dataArray[uiByteOffset + 3] & 0xFF) << 24 | (dataArray[uiByteOffset + 2] & 0xFF) << 16 | (dataArray[uiByteOffset + 1] & 0xFF) << 8 | dataArray[uiByteOffset]);
                     temp.t_dummy_char = dataArray[uiByteOffset++];
                     temp.t_dummy_short1 = (ushort)((dataArray[uiByteOffset + 1] & 0xFF) << 8 | dataArray[uiByteOffset]);
@@ -1254,10 +1261,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 throw ex; // unhandled exception
             }
-            if (f != null)
+            finally
             {
-                f.Close();
-                f.Dispose();
+                if (f != null)
+                {
+                    f.Close();
+                    f.Dispose();
+                }
             }
             return true;
         }
@@ -1329,10 +1339,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 throw ex;  // unhandled exception
             }
-            if (f != null)
+            finally
             {
-                f.Close();
-                f.Dispose();
+                if (f != null)
+                {
+                    f.Close();
+                    f.Dispose();
+                }
             }
             return true;
         }
@@ -1424,10 +1437,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 throw ex;
             }
-            if (f != null)
+            finally
             {
-                f.Close();
-                f.Dispose();
+                if (f != null)
+                {
+                    f.Close();
+                    f.Dispose();
+                }
             }
             return true;
         }
@@ -1684,7 +1700,6 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     dataArray[uiByteOffset] = temp.t_serviceType;
                     uiByteOffset++;
 
-                    temp.t_refreshRate = temp.t_favorite;
                     dataArray[uiByteOffset] = temp.t_refreshRate;
                     uiByteOffset++;
 
@@ -2627,7 +2642,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     sPath = @"Default\ISDB_HD_RESET\";
                 }
             }
-            else if (StaticMembers.ModelName == "T-MST10PDEUCB")
+            else if (StaticMembers.ModelName == "T-MST10PIBRCB")
             {
                 if (!HotelDataReset_flag)
                 {

@@ -184,6 +184,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
             }
             catch (Exception)
             {
+                return false;
             }
             finally
             {
@@ -504,7 +505,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                         temp[uCnt + 1] = buffer[pos + uCnt];
                     }
                     char[] charBuff = Encoding.Unicode.GetChars(temp);
-                    String tempStr = new String(charBuff);
+                    String tempStr = new String(charBuff).TrimEnd('\0');
                     stDummySat.t_channelName = tempStr;
                     pos += 100;
  

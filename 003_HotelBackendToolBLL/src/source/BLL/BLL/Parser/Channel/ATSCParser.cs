@@ -221,7 +221,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 {
                     this.defaultPath = appPath + "/Default/ATSC_HD/";
                 }
-                else if (StaticMembers.swModel == ConstValues.swModelForMST10PAUSCB && StaticMembers.swModel == ConstValues.swModelForMST10PAUSCP)
+                else if (StaticMembers.swModel == ConstValues.swModelForMST10PAUSCB || StaticMembers.swModel == ConstValues.swModelForMST10PAUSCP)
                 {
                     this.defaultPath = appPath + "/Default/ATSC_FHDX10/";
                 }
@@ -443,10 +443,14 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     throw new TVAppException(ErrorCodes.ER_FILE_READ_FAILED_MAP_IPCHANNEL);
                 }
 
-                if ((Convert.ToInt16(StaticMembers.Year) >= 2016) || (Convert.ToInt16(StaticMembers.Year) >= 2017))
+                if (Convert.ToInt16(StaticMembers.Year) == 2016)
                 {
                     //Save HotelCh
                     bRet = Save_HotelCh2016(outputPath);
+                }
+                else if (Convert.ToInt16(StaticMembers.Year) >= 2017)
+                {
+                    bRet = Save_HotelCh2017(outputPath);
                 }
 
                 #endregion
@@ -674,7 +678,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
         }
         private bool LoadFile_AirDigital_2011(string sPath, bool bIsAir)
         {
-            FileStream datafillVariable;
+            FileStream datafillVariable = null;
 
             string filepath = @"/map-AirD";
 
@@ -887,6 +891,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
             {
                 throw new TVAppException(ErrorCodes.ER_UNKNOWN);
             }
+            finally
+            {
+                if (datafillVariable != null)
+                {
+                    datafillVariable.Close();
+                }
+            }
             return true;
         }
         private bool Save_AirDigital(string sPath, bool bIsAir)
@@ -955,12 +966,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 FileStream datafillVariable = null;
                 try
                 {
-                    datafillVariable = new FileStream(sPath + filepath, FileMode.Create);
+                    datafillVariable = new FileStream(sPath + filepath, FileMode.OpenOrCreate);
                     if ((!datafillVariable.CanWrite) || nListCount > MAX_PROGRAM_COUNT)
                     {
                         Console.WriteLine(@"File Operation: Write Failed in map-AirD " + "\n");
                         return false;
                     }
+                    datafillVariable.SetLength(0);
                     TTDigitalMemoryItemATSC updateList;
                     ushort bufferfillvariable = 0;
 
@@ -1437,12 +1449,13 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 FileStream datafillVariable = null;
                 try
                 {
-                    datafillVariable = new FileStream(sPath + filepath, FileMode.Create);
+                    datafillVariable = new FileStream(sPath + filepath, FileMode.OpenOrCreate);
                     if ((!datafillVariable.CanWrite) || nListCount > MAX_PROGRAM_COUNT)
                     {
                         Console.WriteLine(@"File Operation: Write Failed in map-AirD " + "\n");
                         return false;
                     }
+                    datafillVariable.SetLength(0);
                     TTAnalogMemoryItemATSC updateList;
                     ushort bufferfillvariable = 0;
 
@@ -1619,7 +1632,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 }
                 if (blIndex)
                 {
-                    returnVal = (((ptc - ParseBinaryFile.file_PTCAir[count - 1].ptc) * 8) + ParseBinaryFile.file_PTCAir[count - 1].freq);
+                    returnVal = (((ptc - ParseBinaryFile.file_PTCAir[count - 1].ptc) * 6) + ParseBinaryFile.file_PTCAir[count - 1].freq);
                 }
                 return returnVal;
             }
@@ -2093,6 +2106,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.Load(readFs);
+                readFs.Close();
                 XmlNodeList nodes = doc.GetElementsByTagName("program_data");
 
                 Program_data item_data;
@@ -2210,6 +2224,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.Load(readFs);
+                readFs.Close();
                 XmlNodeList nodes = doc.GetElementsByTagName("program_data");
 
                 Program_data item_data;
@@ -2281,7 +2296,10 @@ namespace HotelBackendTool.BLL.Parser.Channel
                                             item_data.Synopsis = Convert.ToString(show_childNodes.Attributes["synopsis"].Value.ToString(), CultureInfo.InvariantCulture);
                                         else
                                             item_data.Synopsis = string.Empty;
-                                        item_data.rating = Convert.ToString(show_childNodes.Attributes["rating"].Value.ToString(), CultureInfo.InvariantCulture);
+                                        if (show_childNodes.Attributes["rating"] != null)
+                                            item_data.rating = Convert.ToString(show_childNodes.Attributes["rating"].Value.ToString(), CultureInfo.InvariantCulture);
+                                        else
+                                            item_data.rating = string.Empty;
                                         item_data.Show_Title = Convert.ToString(show_childNodes.Attributes["title"].Value.ToString(), CultureInfo.InvariantCulture);
                                         list_Show_Title.Add(item_data);
                                     }
@@ -2337,6 +2355,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.Load(readFs);
+                readFs.Close();
                 XmlNodeList nodes = doc.GetElementsByTagName("roomtype");
 
                 i = 0;
@@ -2690,6 +2709,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
                 doc.Load(readFs);
+                readFs.Close();
                 XmlNodeList nodes = doc.GetElementsByTagName("roomtype");
                 i = 0;
 
@@ -3150,7 +3170,9 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 }
             }
             catch (Exception)
-            { }
+            {
+                return false;
+            }
             finally
             {
                 if (datafillVariable != null)
@@ -3283,7 +3305,9 @@ namespace HotelBackendTool.BLL.Parser.Channel
                 }
             }
             catch (Exception)
-            { }
+            {
+                return false;
+            }
             finally
             {
                 if (datafillVariable != null)
@@ -3310,7 +3334,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     return true;
                 }
 
-                datafillVariable = new FileStream(sPath + @"/HotelCh", FileMode.Create);
+                datafillVariable = new FileStream(sPath + @"/HotelCh", FileMode.OpenOrCreate);
 
 
                 if ((!datafillVariable.CanWrite) || list_GenreChannel.Count > 5 * MAX_PROGRAM_COUNT)
@@ -3319,6 +3343,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     return false;
 
                 }
+                datafillVariable.SetLength(0);
                 GenreTv updateList = new GenreTv();
                 byte[] buf = new byte[uiTTChannelGenreSize];
 
@@ -3426,7 +3451,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     return true;
                 }
 
-                datafillVariable = new FileStream(sPath + @"/HotelCh", FileMode.Create);
+                datafillVariable = new FileStream(sPath + @"/HotelCh", FileMode.OpenOrCreate);
 
 
                 if ((!datafillVariable.CanWrite) || list_GenreChannel.Count > 5 * MAX_PROGRAM_COUNT)
@@ -3435,6 +3460,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     return false;
 
                 }
+                datafillVariable.SetLength(0);
                 GenreTv updateList = new GenreTv();
                 byte[] buf = new byte[uiTTChannelGenreSize];
 
