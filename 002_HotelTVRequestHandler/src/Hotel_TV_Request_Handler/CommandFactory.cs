@@ -14,19 +14,19 @@ namespace Hotel_TV_Request_Handler
             ReverseCommand command = serializer.Deserialize<ReverseCommand>(text);
             if (command == null || string.IsNullOrEmpty(command.command))
             {
-                Log.__LogString(typeof(CommandFactory).Name, "WSRMCommandRequest bad command: no command");
+                Log.LogString(typeof(CommandFactory).Name, "WSRMCommandRequest bad command: no command");
                 return;
             }
             if (command.command == "download" && !string.IsNullOrEmpty(command.@params))
             {
                 ReverseCommandDownload download = serializer.Deserialize<ReverseCommandDownload>(command.@params);
-                Log.__LogString(typeof(CommandFactory).Name, string.Format("message_id={0} download {1} {2} ({3}, {4} bytes) from {5}, sequence of {6}",
+                Log.LogString(typeof(CommandFactory).Name, string.Format("message_id={0} download {1} {2} ({3}, {4} bytes) from {5}, sequence of {6}",
                     command.message_id, download.DOWNLOAD_TYPE, download.CONTENT_ID, download.CONTENT_TYPE, download.CONTENT_LEN, download.ATTACHMENT_PATH,
                     download.MO_SEQUENCE == null ? 0 : download.MO_SEQUENCE.Count));
             }
             else
             {
-                Log.__LogString(typeof(CommandFactory).Name, string.Format("message_id={0} {1} params={2}", command.message_id, command.command, command.@params));
+                Log.LogString(typeof(CommandFactory).Name, string.Format("message_id={0} {1} params={2}", command.message_id, command.command, command.@params));
             }
         }
     }

@@ -7,7 +7,7 @@ namespace Hotel_TV_Request_Handler
     {
         private static readonly object fileLock = new object();
 
-        public static void __LogString(string source, string message)
+        public static void LogString(string source, string message)
         {
             string path = RequestHandlerModule.GetPath("LogFile");
             lock (fileLock)

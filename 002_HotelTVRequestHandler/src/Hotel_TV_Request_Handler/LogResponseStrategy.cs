@@ -20,14 +20,14 @@ namespace Hotel_TV_Request_Handler
             string device_id = request.QueryString["device_id"];
             if (string.IsNullOrEmpty(text) || string.IsNullOrEmpty(device_id))
             {
-                Log.__LogString(typeof(LogResponseStrategy).Name, "WSRMLogRequest bad request: some parameters missing");
+                Log.LogString(typeof(LogResponseStrategy).Name, "WSRMLogRequest bad request: some parameters missing");
                 application.Context.Response.StatusCode = 400;
                 return;
             }
             string folder = RequestHandlerModule.GetPath("TVLogFolder");
             Directory.CreateDirectory(folder);
             File.AppendAllText(Path.Combine(folder, Path.GetFileName(device_id) + ".log"), text);
-            Log.__LogString(typeof(LogResponseStrategy).Name, string.Format("WSRMLogRequest kept {0} characters from device_id={1}", text.Length, device_id));
+            Log.LogString(typeof(LogResponseStrategy).Name, string.Format("WSRMLogRequest kept {0} characters from device_id={1}", text.Length, device_id));
         }
     }
 }

@@ -34,7 +34,7 @@ namespace Hotel_TV_Request_Handler
             string descriptionPath = Path.Combine(folder, software_id + ".xml");
             if (!File.Exists(descriptionPath))
             {
-                Log.__LogString(typeof(SWUpdateResponseStrategy).Name, string.Format("SWUpdate unknown software_id={0} device_id={1}", software_id, device_id));
+                Log.LogString(typeof(SWUpdateResponseStrategy).Name, string.Format("SWUpdate unknown software_id={0} device_id={1}", software_id, device_id));
                 response.StatusCode = 404;
                 return;
             }
@@ -52,7 +52,7 @@ namespace Hotel_TV_Request_Handler
                 response.ContentType = "application/octet-stream";
                 if (start < bytes.Length)
                     response.OutputStream.Write(bytes, start, bytes.Length - start);
-                Log.__LogString(typeof(SWUpdateResponseStrategy).Name, string.Format("SWUpdate sent {0} bytes of {1} to device_id={2}", bytes.Length - start, software.file_name, device_id));
+                Log.LogString(typeof(SWUpdateResponseStrategy).Name, string.Format("SWUpdate sent {0} bytes of {1} to device_id={2}", bytes.Length - start, software.file_name, device_id));
             }
             else
             {

@@ -1,11 +1,11 @@
 namespace Hotel_TV_Request_Handler
 {
-    /// <summary>A TV of TvList; the first commit uses no member of it.</summary>
+    /// <summary>A TV of TvList.</summary>
     internal class Tv
     {
     }
 
-    /// <summary>A room of RoomList; the first commit uses no member of it.</summary>
+    /// <summary>A room of RoomList.</summary>
     internal class Room
     {
     }

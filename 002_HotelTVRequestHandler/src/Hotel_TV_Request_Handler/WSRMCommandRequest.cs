@@ -7,7 +7,7 @@ namespace Hotel_TV_Request_Handler
     {
         public WSRMCommandRequest()
         {
-            Log.__LogString(typeof(WSRMCommandRequest).Name, "WSRMCommandRequest constructor");
+            Log.LogString(typeof(WSRMCommandRequest).Name, "WSRMCommandRequest constructor");
         }
 
         public void Process(HttpApplication application)
@@ -16,12 +16,12 @@ namespace Hotel_TV_Request_Handler
             EmptyResponseStrategy responseStrategy = new EmptyResponseStrategy(application);
             if (!string.IsNullOrEmpty(text))
             {
-                Log.__LogString(typeof(WSRMCommandRequest).Name, string.Format("WSRMCommandRequest data: \n{0}", (object)text));
+                Log.LogString(typeof(WSRMCommandRequest).Name, string.Format("WSRMCommandRequest data: \n{0}", text));
                 CommandFactory.Run(text);
             }
             else
             {
-                Log.__LogString(typeof(WSRMCommandRequest).Name, "WSRMCommandRequest empty request");
+                Log.LogString(typeof(WSRMCommandRequest).Name, "WSRMCommandRequest empty request");
             }
             responseStrategy.Response();
         }

@@ -6,12 +6,11 @@ namespace Hotel_TV_Request_Handler
     {
         public WSRMLogRequest()
         {
-            Log.__LogString(typeof(WSRMLogRequest).Name, "WSRMLogRequest constructor");
+            Log.LogString(typeof(WSRMLogRequest).Name, "WSRMLogRequest constructor");
         }
 
         public void Process(HttpApplication application)
         {
-            HttpContext httpContext = application.Context;
             LogResponseStrategy responseStrategy = new LogResponseStrategy(application);
             responseStrategy.Response();
         }
