@@ -50,7 +50,7 @@ namespace HotelBackendTool
         public IFramework ClassObject(string inputPath, Parameters param)
         {
             IFramework framework = null;
-            OSType eType = IsOrsay(inputPath, param);
+            OSType eType = GetOSType(inputPath, param);
             switch (eType)
             {
                 case OSType.ORSAY:
@@ -99,7 +99,7 @@ namespace HotelBackendTool
             }
             return isValidFolder;
         }
-        private OSType IsOrsay(string inputPath, Parameters param)
+        private OSType GetOSType(string inputPath, Parameters param)
         {
             OSType osType = OSType.ORSAY;
             if (param.Operation == EnumData.Operation.Load)

@@ -16,12 +16,10 @@ namespace HotelBackendTool
         }
         internal static DataRow[] GetCommandArguments(EnumData.Components component, EnumData.Operation operation)
         {
-            string filterExpression = string.Empty;
-            filterExpression = "CommandOperation='" + operation.ToString() + "' AND Componenet='"
+            string filterExpression = "CommandOperation='" + operation.ToString() + "' AND Componenet='"
                                 + component.ToString() + "'";
 
-            string sortExpression = string.Empty;
-            sortExpression = "OrderNO ASC";
+            string sortExpression = "OrderNO ASC";
 
             DataTable dtCommandArgsTable = CommandArgData();
             DataRow[] commandArgs = null;

@@ -128,10 +128,8 @@ namespace HotelBackendTool
         {
             if (commandParameter != null && commandParameter.Length > 2)
             {
-                EnumData.Components component = EnumData.Components.None;
-                EnumData.Operation operation = EnumData.Operation.None;
-                component = (EnumData.Components)ErrorMessage.GetEnumValueFromDescription<EnumData.Components>(commandParameter[0].ToLower(CultureInfo.InvariantCulture));
-                operation = (EnumData.Operation)ErrorMessage.GetEnumValueFromDescription<EnumData.Operation>(commandParameter[1].ToLower(CultureInfo.InvariantCulture));                
+                EnumData.Components component = ErrorMessage.GetEnumValueFromDescription<EnumData.Components>(commandParameter[0].ToLower(CultureInfo.InvariantCulture));
+                EnumData.Operation operation = ErrorMessage.GetEnumValueFromDescription<EnumData.Operation>(commandParameter[1].ToLower(CultureInfo.InvariantCulture));
                 // Check all command is matching with given command
                 // Returns if not matching
                 if (component == EnumData.Components.None && operation == EnumData.Operation.None)
@@ -160,7 +158,7 @@ namespace HotelBackendTool
                     }
                 }
             }
-            return ErrorCodes.ERR_INVALID_ARGUMENT_LENGTH; ;
+            return ErrorCodes.ERR_INVALID_ARGUMENT_LENGTH;
         }
 
         /// <summary>

@@ -7,16 +7,13 @@ namespace HotelBackendTool
     {
         internal static DataTable GetOperationData()
         {
-            DataTable dt = GetCommandAgrs();
-
-            return dt;
+            return GetCommandArgs();
         }
 
 
-        private static DataTable GetCommandAgrs()
+        private static DataTable GetCommandArgs()
         {
-            DataTable dtCommandParams = CreateCommandArgsData();
-            return dtCommandParams;
+            return CreateCommandArgsData();
         }
 
         private static DataTable CreateCommandArgsData()

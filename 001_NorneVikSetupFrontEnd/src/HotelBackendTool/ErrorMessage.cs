@@ -16,9 +16,7 @@ namespace HotelBackendTool
         /// <returns></returns>
         internal static string GetErrorMessage(ErrorCodes errorData)
         {
-            string errorMessage = string.Empty;
-            errorMessage = GetEnumDescription(errorData);
-            return errorMessage;
+            return GetEnumDescription(errorData);
         }
 
         /// <summary>
