@@ -1,597 +1,548 @@
 using System;
-using System.Linq;
+using System.Collections.Generic;
 using System.IO;
-using System.Resources;
+using System.Linq;
+using System.Text;
+using HotelBackendTool.BLL.Exceptions;
+using HotelBackendTool.BLL.Utils;
 using HotelBackendTool.Entity;
-using HotelBackendTool.BLL.Parser;
 using HotelBackendTool.Entity.Channel;
 
 namespace HotelBackendTool.BLL.Parser.Channel
 {
-    /// <summary>
-    /// DVB Utility
-    /// </summary>
-    partial class DVBParser : ParseBinaryFile
+    internal partial class DVBParser : ParseBinaryFile
     {
-        private void Load_DafaultPTCFreq_China()
+        private const Int32 SATDB_HEADER_SZ = 4;
+        private const Int32 MAX_CHANNEL_GENRE_COUNT = 13;
+
+        ushort uiTTDigitalMemoryItemAirtelSize = 224;
+
+        private ushort uiACTTDigitalMemoryItemDVBSize = 292;
+
+        private ushort uiTTAnalogMemoryItemDVBSize = 64;
+        private ushort uiTTDigitalMemoryItemSatSize = 172;
+        private ushort uiTTTransponderInfoSize = 45;
+        private ushort uiTTSatInfoSize = 145;
+        private ushort uiTTServiceProviderInfoSize = 108;
+        private ushort uiSizeGenreTv = 36;
+        private double freq;
+        private string DAFAULT_PATH;
+
+        public DVBParser()
         {
-            int ptc = 1;
-            EFrequency freqType = EFrequency.freq_digit;
-            // clear all the PTCs
-            file_PTCAir.Clear();
+            this.DAFAULT_PATH = string.Empty;
+            #region
 
-            AddPtcAir(ptc++, freqType, 49.75);
-            AddPtcAir(ptc++, freqType, 57.75);
-            AddPtcAir(ptc++, freqType, 65.75);
-            AddPtcAir(ptc++, freqType, 77.25);
+            this.list_for_ui_AirA = new List<TTAnalogMemoryItemDVB>();
 
-            AddPtcAir(ptc++, freqType, 85.25);
+            this.list_for_ui_CableA = new List<TTAnalogMemoryItemDVB>();
 
-            for (var freq = 168.25; freq <= 216.25; freq += 8)
+            this.list_for_ui_AirD = new List<ACTTDigitalMemoryItemDVB>();
+
+            this.list_for_ui_CableD = new List<ACTTDigitalMemoryItemDVB>();
+
+            this.list_for_ui_Sat = new List<TTDigitalMemoryItemSat>();
+
+            this.list_for_ui_AirEx = new List<TTExtSourceMemoryItem>();
+
+            this.list_for_ui_CableEx = new List<TTExtSourceMemoryItem>();
+
+
+            list_SatalliteDB = new List<TTSatInfo>();
+
+            list_TransponderDB = new List<TTTransponderInfo>();
+
+            list_UserTransponderDB = new List<TTTransponderInfo>();
+
+            list_ServiceProvider = new List<TTServiceProviderInfo>();
+
+            list_GenreChannel = new List<GenreTv>();
+            this.list_for_ui_CableIPChannelsDVB = new List<EIPChannelDVB>();
+            #endregion
+
+            this.SetStructSize();
+
+            Load_DafaultPTCFreq();
+            if (File.Exists(DAFAULT_PATH + "/map-AirA"))
             {
-                AddPtcAir(ptc++, freqType, freq);
+                Load_Default_Channel_List((Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_ATV")));
             }
-
-            for (var freq = 471.25; freq <= 559.25; freq += 8)
+            if (File.Exists(DAFAULT_PATH + "/map-CableA"))
             {
-                AddPtcAir(ptc++, freqType, freq);
+                Load_Default_Channel_List((Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CATV")));
             }
-
-            for (var freq = 607.25; freq <= 863.25; freq += 8)
+            if (File.Exists(DAFAULT_PATH + "/map-AirE"))
             {
-                AddPtcAir(ptc++, freqType, freq);
+                LoadFile_ExternalMemory(DAFAULT_PATH, (Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIR_EXTSRC")));
             }
-
-            ptc += 7;
-            for (var freq = 567.25; freq <= 599.25; freq += 8)
+            if (File.Exists(DAFAULT_PATH + "/map-CableE"))
             {
-                AddPtcAir(ptc++, freqType, freq);
+                LoadFile_ExternalMemory(DAFAULT_PATH, (Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CABLE_EXTSRC")));
             }
-
-            file_PTCAir = (from exp in file_PTCAir orderby exp.freq select exp).ToList(); // Sort the PTCs
-
-            Load_DafaultPTCFreq_CATV_CHI();
-            Load_DafaultPTCFreq_CDTV_CHI();
-
-            file_PTCCable = (from exp in file_PTCCable orderby exp.freq select exp).ToList(); // Sort the PTCs
-        }
-        private void Load_DafaultPTCFreq_CDTV_CHI()
-        {
-            EFrequency freqType = EFrequency.freq_digit;
-            freqType = EFrequency.freq_digit;
-            // clear all the PTCs
-            file_PTCCable.Clear();
-
-            int ptc = 1;
-            for (double freq = 115.0; freq <= 459; freq += 8)
+            if (File.Exists(DAFAULT_PATH + "/SatDataBase.dat"))
             {
-                AddPtcCable(ptc, freqType, freq);
-                ptc++;
+                LoadFile_SatelliteDB(DAFAULT_PATH);
             }
-
-            for (double freq = 466.0; freq <= 898; freq += 8)
+            if (File.Exists(DAFAULT_PATH + "/ServiceProviders"))
             {
-                AddPtcCable(ptc, freqType, freq);
-                ptc++;
+                LoadFile_ServiceProviderDB(DAFAULT_PATH);
             }
-        }
-        private void Load_DafaultPTCFreq_CATV_CHI()
-        {
-            EFrequency freqType = EFrequency.freq_digit;
-            freqType = EFrequency.freq_digit;
-            // clear all the PTCs
-            file_PTCATV_Chi.Clear();
-            int ptc = 1;
-            for (freq = 112.25; freq <= 160.25; freq += 8)
+            if (File.Exists(DAFAULT_PATH + "/TransponderDataBase.dat"))
             {
-                AddPtcCableChina(ptc, freqType, 112.25 + (ptc - 1) * 8);
-                ptc++;
+                LoadFile_TransponderDB(DAFAULT_PATH, false);
             }
-            int count2 = 0;
-            for (freq = 224.25; freq <= 456.25; freq += 8)
+            CheckExternalPTCDefault();
+            if (File.Exists(DAFAULT_PATH + "/HotelCh"))
             {
-                AddPtcCableChina(ptc, freqType, 224.25 + (count2 * 8));
-                count2++;
-                ptc++;
-            }
-            file_PTCATV_Chi = (from exp in file_PTCATV_Chi orderby exp.freq select exp).ToList(); // Sort the frequency
-        }
-        private void Load_DafaultPTCFreq_EU_Cable()
-        {
-            int index = 0;
-            EFrequency freqType = EFrequency.freq_digit;
-            while (index++ < 95) AddPtcCable(index, freqType, (int)106 + index * 8);
-        }
-        private void Load_DafaultPTCFreq_ASIA_Air()
-        {
-            EFrequency freqType = EFrequency.freq_digit;
-            freqType = EFrequency.freq_digit;
-
-            int ptc = 1;
-
-            AddPtcAir(ptc++, freqType, 177.5);
-            AddPtcAir(ptc++, freqType, 184.5);
-            AddPtcAir(ptc++, freqType, 191.5);
-            AddPtcAir(ptc++, freqType, 198.5);
-            AddPtcAir(ptc++, freqType, 205.5);
-            AddPtcAir(ptc++, freqType, 212.5);
-            AddPtcAir(ptc++, freqType, 219.5);
-            AddPtcAir(ptc++, freqType, 226.5);
-            for (double freq = 522.5; freq <= 816.5; freq += 7)
-            {
-                AddPtcAir(ptc++, freqType, freq);
-            }
-            AddPtcAir(ptc++, freqType, 52.5);
-            AddPtcAir(ptc++, freqType, 60.5);
-            AddPtcAir(ptc++, freqType, 68.5);
-            AddPtcAir(ptc++, freqType, 80.0);
-            AddPtcAir(ptc++, freqType, 88.0);
-            AddPtcAir(ptc++, freqType, 171.0);
-            AddPtcAir(ptc++, freqType, 179.0);
-            AddPtcAir(ptc++, freqType, 187.0);
-            AddPtcAir(ptc++, freqType, 195.0);
-            AddPtcAir(ptc++, freqType, 203.0);
-            AddPtcAir(ptc++, freqType, 211.0);
-            AddPtcAir(ptc++, freqType, 219.0);
-            for (double freq = 474; freq <= 602; freq += 8)
-            {
-                AddPtcAir(ptc++, freqType, freq);
-            }
-            for (double freq = 610; freq <= 914; freq += 8)
-            {
-                AddPtcAir(ptc++, freqType, freq);
-            }
-
-            for (double freq = 473; freq <= 803; freq += 6)
-            {
-                AddPtcAir(ptc++, freqType, freq);
-            }
-            for (double freq = 178; freq <= 226; freq += 8)
-            {
-                AddPtcAir(ptc++, freqType, freq);
-            }
-            for (double freq = 552; freq <= 818; freq += 8)
-            {
-                AddPtcAir(ptc++, freqType, freq);
-            }
-            file_PTCAir = (from exp in file_PTCAir orderby exp.freq select exp).ToList(); // Sort the PTCs
-        }
-
-        private void Load_DafaultPTCFreq_EU_Air()
-        {
-            int ptc = 1;
-
-            EFrequency freqType = EFrequency.freq_digit;
-            freqType = EFrequency.freq_digit;
-
-            for (ptc = 1; ptc < 7; ptc++)
-            {
-                AddPtcAir(ptc, freqType, 178.75 + ((ptc - 1) * 8));
-            }
-            AddPtcAir(ptc++, freqType, 56.0);
-            AddPtcAir(ptc++, freqType, 64.5);
-            AddPtcAir(ptc++, freqType, 84.5);
-            AddPtcAir(ptc++, freqType, 177.5);
-
-            AddPtcAir(ptc++, freqType, 186.0);
-            AddPtcAir(ptc++, freqType, 194.5);
-            AddPtcAir(ptc++, freqType, 203.5);
-            AddPtcAir(ptc++, freqType, 184.5);
-
-            AddPtcAir(ptc++, freqType, 191.5);
-            AddPtcAir(ptc++, freqType, 198.5);
-            AddPtcAir(ptc++, freqType, 205.5);
-            AddPtcAir(ptc++, freqType, 212.5);
-
-            AddPtcAir(ptc++, freqType, 219.5);
-            AddPtcAir(ptc++, freqType, 226.5);
-
-            for (double freq = 474; freq <= 858; freq += 8)
-            {
-                AddPtcAir(ptc++, freqType, freq);
-            }
-            while (ptc > 69 && ptc < 78)
-            {
-                AddPtcAir(ptc, freqType, 174.5 + (7 * (ptc - 70)));
-                ptc++;
-            }
-        }
-        private void Load_PTCFreq_EU_DTV()
-        {
-            EFrequency freqType = EFrequency.freq_digit;
-
-            int ptc = 78;
-            for (double freq = 114; freq <= 890; freq += 8)
-            {
-                AddPtcAir(ptc++, freqType, freq);
-            }
-
-            for (double freq = 110; freq <= 862; freq += 8)
-            {
-                AddPtcAir(ptc++, freqType, freq);
-            }
-            AddPtcAir(ptc++, freqType, 113.0);
-            AddPtcAir(ptc++, freqType, 121.0);
-            AddPtcAir(ptc++, freqType, 143.0);
-            AddPtcAir(ptc++, freqType, 256.0);
-            AddPtcAir(ptc++, freqType, 346.0);
-        }
-        public override void Load_DafaultPTCFreq()
-        {
-            if (StaticMembers.Region.CompareTo("CHI") == 0)
-            {
-                Load_DafaultPTCFreq_China();
-            }
-            else
-            {
-                file_PTCAir.Clear();
-
-                if ((StaticMembers.Region.CompareTo("ASIA") == 0) || (StaticMembers.Region.CompareTo("TAIWAN") == 0))
+                if (Convert.ToInt16(StaticMembers.Year) == 2016)
                 {
-                    Load_DafaultPTCFreq_ASIA_Air();
+                    LoadFile_HotelCh2016(DAFAULT_PATH);
+                }
+                else if (Convert.ToInt16(StaticMembers.Year) >= 2017 || (Convert.ToInt16(StaticMembers.Year) > 2017))
+                {
+                    LoadFile_HotelCh2017(DAFAULT_PATH);
                 }
                 else
                 {
-                    Load_DafaultPTCFreq_EU_Air();
-                    Load_PTCFreq_EU_DTV();
+                    LoadFile_HotelCh(DAFAULT_PATH);
                 }
-                file_PTCAir = (from exp in file_PTCAir orderby exp.freq select exp).ToList(); // Sort the PTCs
-
-                Load_DafaultPTCFreq_EU_Cable();
-
-                file_PTCCable = (from exp in file_PTCCable orderby exp.freq select exp).ToList(); // Sort the PTCs
             }
         }
-        public static float GetPTCatFrequency(ushort uiPtc,bool bAntenna)
-        {
-            float fFreq = -1.0F;
 
-            if (bAntenna== true) {
-                file_PTCAir.Find(
-                    delegate (TTPtcStorageElement item)
-                    {
-                        if (item.ptc == uiPtc)
-                        {
-                            fFreq = item.freq;
-                            return true;
-                        }
-                        else
-                            return false;
-                    }
-                    );
-            }
-            else
+        private void CheckExternalPTCDefault()
+        {
+
+            // ---------------------------AIR extChannels----------------------------------------
+            TTExtSourceMemoryItem tmpItem;
+            if (this.list_for_ui_AirEx != null)
             {
-                if (StaticMembers.m_sRegion.Equals("CHI"))
+                if (list_for_ui_AirA != null)
                 {
-                    if (!StaticMembers.bCableChina)
+                    for (int i = 0; i < this.list_for_ui_AirA.Count; i++)
                     {
-                        file_PTCATV_Chi.Find(
-                        delegate (TTPtcStorageElement item)
+                        tmpItem.t_programNumber = 0;
+                        tmpItem = this.list_for_ui_AirEx.Find(item =>
                         {
-                            if (item.ptc == uiPtc)
+                            if (item.t_ptc == this.list_for_ui_AirA[i].t_programNumber)
                             {
-                                fFreq = item.freq;
                                 return true;
+
                             }
                             else
+                            {
                                 return false;
+                            }
+                        });
+                        if (tmpItem.t_programNumber != 0)
+                        {
+                            list_for_ui_AirA.RemoveAt(i);
+                            i--;
                         }
-                        );
+                    }
+                }
+            }
+        }
+
+        private void SetStructSize()
+        {
+            string _sModulePath = String.Empty;
+            FileUtils.getPathLocation(ref _sModulePath);
+            this.uiTTAnalogMemoryItemDVBSize = 64;
+            this.uiACTTDigitalMemoryItemDVBSize = 320;
+
+            if (StaticMembers.Load_flag)
+            {
+                this.DAFAULT_PATH = StaticMembers.Load_path;
+            }
+
+            else
+            {
+
+                if (StaticMembers.Year == "2018")
+                {
+                    if ((StaticMembers.Region == "EU") && (StaticMembers.swModel.Contains("T-NT17LDEUCB")))
+                        this.DAFAULT_PATH = _sModulePath + "/Default/EUNT172018/";
+                    else if ((StaticMembers.Region == "ASIA" || StaticMembers.Region == "PHI") && (StaticMembers.swModel.Contains("T-NT17LDEUCB")))
+                        this.DAFAULT_PATH = _sModulePath + "Default/ASIANT172018/";
+                    else if ((StaticMembers.Region == "CHI") && (StaticMembers.swModel.Contains("T-NT17LDEUCB")))
+                        this.DAFAULT_PATH = _sModulePath + "Default/CNNT172018/";
+                    else
+                        this.DAFAULT_PATH = _sModulePath + "/Default/EUNT172018/";
+
+                }
+                else if (StaticMembers.Year == "2016" || StaticMembers.Year == "2017")
+                {
+                    string _sSwVersion1 = StaticMembers.swModel;
+
+                    if (_sSwVersion1.Contains("T-M14H"))
+                    {
+                        if (Utils.Utils.GetSatEnable2016Models() == false)
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX16/";
+                        }
+                        else
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX16_SAT/";
+                        }
+                    }
+                    else if (_sSwVersion1.Contains("T-N14U"))
+                    {
+                        if (Utils.Utils.GetSatEnable2016Models() == false)
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NOVTKEU16/";
+                        }
+                        else
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NOVTKEU16_SAT/";
+                        }
+                    }
+                    else if (_sSwVersion1.Contains("T-NT"))
+                    {
+                        this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NT16U/";
+                    }
+                    else if (_sSwVersion1.Contains("T-N14LKIBRCB"))
+                    {
+                    }
+                }
+                else if (StaticMembers.Year == "2015")
+                {
+                    if (StaticMembers.swModel.Contains("T-MS14J"))
+                    {
+                        if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX15/";
+                        }
+                        else
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX15_SAT/";
+                        }
+                    }
+
+                    else if (StaticMembers.swModel.Contains("T-N14LJ"))
+                    {
+                        if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NOVTKEU/";
+                        }
+                        else
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NOVTKEU_SAT/";
+                        }
+                    }
+
+                    else if (StaticMembers.swModel.Contains("T-NT14U"))
+                    {
+                        this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NT15U/";
                     }
                     else
                     {
-                        file_PTCCable.Find(
-                        delegate (TTPtcStorageElement item)
+                    }
+                }
+                else if (StaticMembers.Year == "2012")
+                {
+                    if (StaticMembers.swModel == "T-MST9DEUCB" || StaticMembers.swModel == "T-MST9DEUCP")
+                    {
+                        if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
                         {
-                            if (item.ptc == uiPtc)
-                            {
-                                fFreq = item.freq;
-                                return true;
-                            }
-                            else
-                                return false;
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_HD/";
                         }
-                        );
+                        else
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_HD_SAT/";
+                        }
+                    }
+                    else if (StaticMembers.swModel == "T-MST10PDEUCB")
+                    {
+                        this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX10/";
+                    }
+                    else
+                    {
+                        this.DAFAULT_PATH = _sModulePath + "/Default/DVB_HD/";
+                    }
+                }
+                else if (StaticMembers.Year == "2013" || StaticMembers.Year == "2014")
+                {
+                    if (StaticMembers.swModel == "T-MST12DEUCB" || StaticMembers.swModel == "T-MST14DEUCB" || StaticMembers.swModel == "T-MST14DCNCB")
+                    {
+                        if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX12/";
+                        }
+                        else
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX12_SAT/";
+                        }
+                    }
+                    else if (StaticMembers.swModel == "T-MST14UABCB")
+                    {
+                        if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_FHDX14/";
+                        }
+                    }
+                    else if (StaticMembers.swModel == "T-NVTF6DEUCB" || StaticMembers.swModel == "T-NT14LDEUCB")
+                    {
+                        if (!Utils.Utils.GetSatEnable(StaticMembers.m_Panel, StaticMembers.m_extractedModel, StaticMembers.modelType, StaticMembers.m_Region))
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NOVTKEU/";
+                        }
+                        else
+                        {
+                            this.DAFAULT_PATH = _sModulePath + "/Default/DVB_NOVTKEU_SAT/";
+                        }
+                    }
+                    else
+                    {
                     }
                 }
                 else
                 {
-                    file_PTCCable.Find(
-                    delegate (TTPtcStorageElement item)
+                }
+            }
+        }
+
+        private bool Load_Default_Channel_List(Byte eType1)
+        {
+            Boolean bRtn = false;
+            if (eType1 == (Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_ATV")))
+            {
+                bRtn = LoadFile_Analog(this.DAFAULT_PATH, (Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_ATV")));
+            }
+            else if (eType1 == (Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_DTV")))
+            {
+                bRtn = LoadFile_AirDigitalDVB(this.DAFAULT_PATH, true);
+            }
+            else if (eType1 == (Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CATV")))
+            {
+                bRtn = LoadFile_Analog(this.DAFAULT_PATH, (Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CATV")));
+            }
+            else if (eType1 == (Byte)(GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CDTV")))
+            {
+                bRtn = LoadFile_AirDigitalDVB(this.DAFAULT_PATH, false);
+            }
+
+            else
+            {
+                bRtn = false;
+            }
+            return bRtn;
+        }
+
+        #region LoadDigital
+
+        private bool LoadFile_AirDigitalDVB(string sPath, bool bIsAir)
+        {
+            Boolean bRtn = false;
+            bRtn = LoadFile_AirDigitalDVB_2011(sPath, bIsAir);
+            return bRtn;
+        }
+
+        private bool LoadFile_AirDigitalDVB_2011(string sPath, bool bIsAir)
+        {
+            FileStream fSrc = null;
+            String fName;
+            if (bIsAir)
+            {
+                list_for_ui_AirD.Clear();
+                fName = "/map-AirD";
+            }
+            else
+            {
+                list_for_ui_CableD.Clear();
+                fName = "/map-CableD";
+            }
+            try
+            {
+                fSrc = new FileStream(sPath + fName, FileMode.Open, FileAccess.Read);
+                ACTTDigitalMemoryItemDVB tmpItem = new ACTTDigitalMemoryItemDVB();
+                Byte[] arrByte = new Byte[uiACTTDigitalMemoryItemDVBSize];
+                UInt16 j;
+                int i = 0;
+                while (fSrc.Length != 0)
+                {
+                    j = 0;
+                    int iReadDataLength = fSrc.Read(arrByte, 0, uiACTTDigitalMemoryItemDVBSize);
+                    if (iReadDataLength < uiACTTDigitalMemoryItemDVBSize)
+                        break;
+
+                    tmpItem.t_programNumber = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]);
+                    j += (ushort)2;
+                    tmpItem.t_videoPid = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]);
+                    j += 2;
+                    tmpItem.t_pcr = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_serviceId = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_eliminate = arrByte[j];
+                    j += 1;
+                    tmpItem.t_remember = arrByte[j];
+                    j += 1;
+                    tmpItem.t_antenna = arrByte[j];
+                    j += 1;
+                    tmpItem.t_type = arrByte[j];
+                    j += 1;
+                    tmpItem.t_modulationMode = arrByte[j]; ;
+                    j += 1;
+                    tmpItem.t_hidden = arrByte[j];
+                    j += 1;
+                    tmpItem.t_bandwidth = arrByte[j];
+                    j += 1;
+                    tmpItem.t_serviceType = arrByte[j];
+                    j += 1;
+                    tmpItem.t_videoEncodeType = arrByte[j];
+                    j += 1;
+                    tmpItem.t_serviceMark = arrByte[j];
+                    j += 1;
+                    tmpItem.t_dvbt_hierarchyPriority = arrByte[j];
+                    j += 1;
+                    tmpItem.t_exist = arrByte[j];
+                    j += 1;
+                    tmpItem.t_horizontalRes = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_verticalRes = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_scrambled = arrByte[j];
+                    j += 1;
+                    tmpItem.t_hideGuide = arrByte[j];
+                    j += 1;
+                    tmpItem.t_numericSelect = arrByte[j];
+                    j += 1;
+                    tmpItem.t_bHDSimulcast = arrByte[j];
+                    j += 1;
+                    tmpItem.t_symbolRate = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_hotelProgramType = arrByte[j];
+                    j += 1;
+                    tmpItem.t_locked = arrByte[j];
+                    j += 1;
+                    tmpItem.t_originNetId = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_networkId = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_lockedStartTime = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_lockedEndTime = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_providerNameIndex = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_ptc = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    tmpItem.t_frequency = GetPTCatFrequency(tmpItem.t_ptc, bIsAir);
+                    j += 2;
+                    tmpItem.t_lcn = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_hdSimulcastLcn = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_transportStreamId = ((arrByte[j + 3] & 0xFF) << 24) | ((arrByte[j + 2] & 0xFF) << 16) | ((arrByte[j + 1] & 0xFF) << 8) | arrByte[j];
+                    j += 4;
+                    tmpItem.t_multiChannelLangCode = ((uint)(arrByte[j + 3] & 0xFF) << 24) | ((uint)(arrByte[j + 2] & 0xFF) << 16) | ((uint)(arrByte[j + 1] & 0xFF) << 8) | (uint)arrByte[j];
+                    j += 4;
+                    tmpItem.t_fsatId = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_regionId = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]);
+                    j += 2;
+                    tmpItem.t_satelliteId = ((arrByte[j + 3] & 0xFF) << 24) | ((arrByte[j + 2] & 0xFF) << 16) | ((arrByte[j + 1] & 0xFF) << 8) | arrByte[j];
+                    j += 4;
+
+                    Byte[] ucChannelName = new Byte[100];
+                    for (ushort z = 0; z < 100; z += 2)
                     {
-                        if (item.ptc == uiPtc)
+                        ucChannelName[z] = arrByte[j + z + 1];
+                        ucChannelName[z + 1] = arrByte[j + z];
+                    }
+                    char[] tempName = Encoding.Unicode.GetChars(ucChannelName);
+                    tmpItem.t_channelName = new string(tempName);
+
+                    j += 100;
+
+                    char[] tempMutliName = new char[(int)EChannelNameLength.MULTI_CHANNEL_NAME_LENGTH];
+                    for (int z = 0; z < (int)EChannelNameLength.MULTI_CHANNEL_NAME_LENGTH; z++)
+                    {
+                        tempMutliName[z] = (char)(arrByte[j + z]);
+                    }
+                    tmpItem.t_multiChannelName = new string(tempMutliName);
+
+                    j += 100;
+
+                    char[] tempServiceName = new char[((int)EChannelNameLength.SHORT_SERVICE_NAME_LENGTH) / 2];
+                    UInt16 k = 0;
+                    for (UInt16 z = 0; k < ((int)EChannelNameLength.SHORT_SERVICE_NAME_LENGTH) / 2; z += 2)
+                    {
+                        tempServiceName[k] = (char)(arrByte[j + z + 1]);
+                        k++;
+                    }
+                    tmpItem.t_shortServiceName = (new string(tempServiceName)).TrimEnd((char)0x00);
+
+                    j += (ushort)(int)EChannelNameLength.SHORT_SERVICE_NAME_LENGTH;
+                    tmpItem.t_definedResolution = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_dvbt_PLP_Id = ((arrByte[j + 3] & 0xFF) << 24) | ((arrByte[j + 2] & 0xFF) << 16) | ((arrByte[j + 1] & 0xFF) << 8) | arrByte[j];
+                    j += 4;
+                    tmpItem.t_defaultAuthIndex = ((uint)(arrByte[j + 3] & 0xFF) << 24) | ((uint)(arrByte[j + 2] & 0xFF) << 16) | ((uint)(arrByte[j + 1] & 0xFF) << 8) | (uint)arrByte[j];
+                    j += 4;
+                    tmpItem.t_favorite = 0;
+                    tmpItem.t_favoritesOrder = new int[5];
+                    for (int z = 0; z < 5; z++)
+                    {
+                        tmpItem.t_favoritesOrder[z] = ((arrByte[j + 3] & 0xFF) << 24) | ((arrByte[j + 2] & 0xFF) << 16) | ((arrByte[j + 1] & 0xFF) << 8) | arrByte[j];
+                        j += 4;
+                        if (z < 3)
                         {
-                            fFreq = item.freq;
-                            return true;
+                            if (tmpItem.t_favoritesOrder[z] != 0)
+                            {
+                                Byte favBit = (Byte)(1 << (2 - z));
+                                tmpItem.t_favorite |= favBit;
+                            }
                         }
-                        else
-                            return false;
                     }
-                    );
-                }
-            }
-            return fFreq;
-        }
-        private bool LoadFile_HotelCh(string sPath)
-        {
-            FileStream fsHotelCh = null;
-            try
-            {
-                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.Open, FileAccess.Read);
-                GenreTv graTv = new GenreTv();
-                byte[] readBuffer = new byte[uiSizeGenreTv];
-                UInt16 uiIndex = 0;
-                for (UInt16 i = 0; fsHotelCh.Length != 0; i += uiSizeGenreTv)
-                {
-                    uiIndex = 0;
-                    Array.Clear(readBuffer, 0, readBuffer.Length);
-                    int nread = fsHotelCh.Read(readBuffer, 0, uiSizeGenreTv);
-                    if (nread < uiSizeGenreTv)
+
+                    tmpItem.t_hotelBank = arrByte[j];
+                    j += 1;
+                    tmpItem.t_favorite = tmpItem.t_hotelBank;
+
+                    tmpItem.t_dummy_char = arrByte[j];
+                    j += 1;
+                    tmpItem.t_dummy_short = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+                    tmpItem.t_refreshRate = (ushort)(((arrByte[j + 1] & 0xFF) << 8) | arrByte[j]); ;
+                    j += 2;
+
+                    tmpItem.t_adultService = arrByte[j];
+                    j += 1;
+
+                    tmpItem.crc = arrByte[j];
+                    j += 1;
+
+                    if (tmpItem.t_exist == 0)
                     {
-                        break;
+                        continue;
                     }
-                    graTv.T_channelType = readBuffer[uiIndex];
-                    uiIndex += 1;
-                    graTv.T_ptc = (UInt16)((UInt16)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (UInt16)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 2;
-                    graTv.T_TSId = (Int32)((Int32)(readBuffer[uiIndex + 3] & 0xFF) << 24 | (Int32)(readBuffer[uiIndex + 2] & 0xFF) << 16 | (Int32)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (Int32)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 4;
-                    graTv.T_TTPN = (UInt16)((UInt16)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (UInt16)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 2;
-                    graTv.T_Dummy = (UInt16)((UInt16)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (UInt16)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 2;
-                    graTv.T_refCount = readBuffer[uiIndex];
-                    uiIndex += 1;
-                    graTv.T_Genre = (Int32)((Int32)(readBuffer[uiIndex + 3] & 0xFF) << 24 | (Int32)(readBuffer[uiIndex + 2] & 0xFF) << 16 | (Int32)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (Int32)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 4;
-                    graTv.T_countryList = new byte[20];
-                    for (UInt16 j = 0; j < 20; j++)
+
+                    if (tmpItem.t_eliminate == 1)
                     {
-                        graTv.T_countryList[j] = readBuffer[uiIndex + j];
+                        continue;
                     }
-                    uiIndex += 20;
-                    if (graTv.T_refCount != 0)
+                    Byte cks = ParseBinaryFile.CalculateCRC(arrByte, uiACTTDigitalMemoryItemDVBSize);
+                    if (cks != tmpItem.crc)
                     {
-                        int iSrcAir = GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIR_EXTSRC");
-                        int iSrcCable = GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CABLE_EXTSRC");
-
-                        if ((graTv.T_channelType == iSrcAir) || (graTv.T_channelType == iSrcCable))
-                            graTv.T_ptc = graTv.T_TTPN;
-
-                        list_GenreChannel.Add(graTv);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-            finally
-            {
-                if (fsHotelCh != null)
-                    fsHotelCh.Close();
-            }
-            return true;
-
-        }
-        private bool LoadFile_HotelCh2016(string sPath)
-        {
-            FileStream fsHotelCh = null;
-            try
-            {
-                ushort HOTELCH_SIZE_2016 = 66;
-                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.Open, FileAccess.Read);
-                GenreTv graTv = new GenreTv();
-                byte[] readBuffer = new byte[HOTELCH_SIZE_2016];
-                UInt16 uiIndex = 0;
-                for (UInt16 i = 0; fsHotelCh.Length != 0; i += HOTELCH_SIZE_2016)
-                {
-                    uiIndex = 0;
-                    Array.Clear(readBuffer, 0, readBuffer.Length);
-                    int nread = fsHotelCh.Read(readBuffer, 0, HOTELCH_SIZE_2016);
-                    if (nread < HOTELCH_SIZE_2016)
-                    {
-                        break;
-                    }
-                    graTv.T_channelType = readBuffer[uiIndex];
-                    uiIndex += 1;
-                    graTv.T_ptc = (UInt16)((UInt16)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (UInt16)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 2;
-                    graTv.T_TSId = (Int32)((Int32)(readBuffer[uiIndex + 3] & 0xFF) << 24 | (Int32)(readBuffer[uiIndex + 2] & 0xFF) << 16 | (Int32)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (Int32)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 4;
-                    graTv.T_TTPN = (UInt16)((UInt16)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (UInt16)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 2;
-                    graTv.T_Dummy = (UInt16)((UInt16)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (UInt16)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 2;
-                    graTv.T_refCount = readBuffer[uiIndex];
-                    uiIndex += 1;
-                    graTv.T_Genre = (Int32)((Int32)(readBuffer[uiIndex + 3] & 0xFF) << 24 | (Int32)(readBuffer[uiIndex + 2] & 0xFF) << 16 | (Int32)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (Int32)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 4;
-                    graTv.T_countryList = new byte[50];
-                    for (UInt16 j = 0; j < 50; j++)
-                    {
-                        graTv.T_countryList[j] = readBuffer[uiIndex + j];
-                    }
-                    uiIndex += 50;
-                    if (graTv.T_refCount != 0)
-                    {
-                        int iSrcAir = GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIR_EXTSRC");
-                        int iSrcCable = GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CABLE_EXTSRC");
-
-                        if ((graTv.T_channelType == iSrcAir) || (graTv.T_channelType == iSrcCable))
-                            graTv.T_ptc = graTv.T_TTPN;
-
-                        list_GenreChannel.Add(graTv);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-            finally
-            {
-                if (fsHotelCh != null)
-                    fsHotelCh.Close();
-            }
-            return true;
-
-        }
-        private bool LoadFile_HotelCh2017(string sPath)
-        {
-            FileStream fsHotelCh = null;
-            try
-            {
-                ushort HOTELCH_SIZE_2017 = 116;
-                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.Open, FileAccess.Read);
-                GenreTv graTv = new GenreTv();
-                byte[] readBuffer = new byte[HOTELCH_SIZE_2017];
-                UInt16 uiIndex = 0;
-                for (UInt16 i = 0; fsHotelCh.Length != 0; i += HOTELCH_SIZE_2017)
-                {
-                    uiIndex = 0;
-                    Array.Clear(readBuffer, 0, readBuffer.Length);
-                    int nread = fsHotelCh.Read(readBuffer, 0, HOTELCH_SIZE_2017);
-                    if (nread < HOTELCH_SIZE_2017)
-                    {
-                        break;
-                    }
-                    graTv.T_channelType = readBuffer[uiIndex];
-                    uiIndex += 1;
-                    graTv.T_ptc = (UInt16)((UInt16)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (UInt16)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 2;
-                    graTv.T_TSId = (Int32)((Int32)(readBuffer[uiIndex + 3] & 0xFF) << 24 | (Int32)(readBuffer[uiIndex + 2] & 0xFF) << 16 | (Int32)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (Int32)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 4;
-                    graTv.T_TTPN = (UInt16)((UInt16)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (UInt16)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 2;
-                    graTv.T_Dummy = (UInt16)((UInt16)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (UInt16)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 2;
-                    graTv.T_refCount = readBuffer[uiIndex];
-                    uiIndex += 1;
-                    graTv.T_Genre = (Int32)((Int32)(readBuffer[uiIndex + 3] & 0xFF) << 24 | (Int32)(readBuffer[uiIndex + 2] & 0xFF) << 16 | (Int32)(readBuffer[uiIndex + 1] & 0xFF) << 8 | (Int32)(readBuffer[uiIndex] & 0xFF));
-                    uiIndex += 4;
-                    graTv.T_countryList = new byte[100];
-                    for (UInt16 j = 0; j < 100; j++)
-                    {
-                        graTv.T_countryList[j] = readBuffer[uiIndex + j];
-                    }
-                    uiIndex += 100;
-                    if (graTv.T_refCount != 0)
-                    {
-                        int iSrcAir = GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIR_EXTSRC");
-                        int iSrcCable = GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CABLE_EXTSRC");
-
-                        if ((graTv.T_channelType == iSrcAir) || (graTv.T_channelType == iSrcCable))
-                            graTv.T_ptc = graTv.T_TTPN;
-
-                        list_GenreChannel.Add(graTv);
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-            finally
-            {
-                if (fsHotelCh != null)
-                    fsHotelCh.Close();
-            }
-            return true;
-
-        }
-        private bool Save_HotelCh(string sPath)
-        {
-            FileStream fsHotelCh = null;
-            try
-            {
-                if (list_GenreChannel.Count <= 0)
-                {
-                    if (File.Exists(sPath + "/HotelCh"))
-                    {
-                        File.Delete(sPath + "/HotelCh");
-                    }
-                    return true;
-                }
-                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.OpenOrCreate);
-
-                if ((fsHotelCh.CanWrite == false) || (list_GenreChannel.Count > (Int32)(MAX_PROGRAM_COUNT) * 5))
-                {
-                    Console.WriteLine("File Operation: Write Failed in HotelCh \n");
-                    return false;
-                }
-                fsHotelCh.SetLength(0);
-                GenreTv graTv = new GenreTv();
-                byte[] writeBuffer = new byte[uiSizeGenreTv];
-                UInt16 uiIndex = 0;
-                for (int i = 0; i < list_GenreChannel.Count; i++)
-                {
-                    uiIndex = 0;
-                    graTv = list_GenreChannel[i];
-
-                    int iSrcAir = GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIR_EXTSRC");
-                    int iSrcCable = GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CABLE_EXTSRC");
-
-                    if ((graTv.T_channelType == (byte)iSrcAir) || (graTv.T_channelType == (byte)iSrcCable))
-                        graTv.T_ptc = 69;
-
-                    writeBuffer[uiIndex] = graTv.T_channelType;
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (Byte)(graTv.T_ptc & 0xFF);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (Byte)((graTv.T_ptc & 0xFF00) >> 8);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (Byte)(graTv.T_TSId & 0xFF);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (Byte)((graTv.T_TSId & 0xFF00) >> 8);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (Byte)((graTv.T_TSId & 0xFF0000) >> 16);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (Byte)((graTv.T_TSId & 0xFF000000) >> 24);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (Byte)(graTv.T_TTPN & 0xFF);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (Byte)((graTv.T_TTPN & 0xFF00) >> 8);
-                    uiIndex += 1;
-                    if (graTv.T_Dummy == 0x00)
-                    {
-                        writeBuffer[uiIndex] = (Byte)((graTv.T_TTPN) | 0xFF);
-                        uiIndex += 1;
-                        writeBuffer[uiIndex] = (Byte)((graTv.T_TTPN) | 0xFF);
-                        uiIndex += 1;
+                        throw new TVAppException("Error: DVB Channel File data is not valid");
                     }
                     else
                     {
-                        writeBuffer[uiIndex] = (Byte)(graTv.T_Dummy & 0xFF);
-                        uiIndex += 1;
-                        writeBuffer[uiIndex] = (Byte)((graTv.T_Dummy & 0xFF00) >> 8);
-                        uiIndex += 1;
-                    }
-                    writeBuffer[uiIndex] = graTv.T_refCount;
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (Byte)((graTv.T_Genre & 0xFF));
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (Byte)((graTv.T_Genre & 0xFF00) >> 8);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (Byte)((graTv.T_Genre & 0xFF0000) >> 16);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (Byte)((graTv.T_Genre & 0xFF000000) >> 24);
-                    uiIndex += 1;
-                    for (int j = 0; j < 20; j++)
-                    {
-                        if (graTv.T_countryList != null)
-                            writeBuffer[uiIndex + j] = graTv.T_countryList[j];
+                        if (bIsAir)
+                        {
+                            list_for_ui_AirD.Add(tmpItem);
+                        }
                         else
-                            writeBuffer[uiIndex + j] = 255;
+                        {
+                            list_for_ui_CableD.Add(tmpItem);
+                        }
                     }
-                    uiIndex += 20;
-                    if (uiIndex == uiSizeGenreTv)
-                    {
-                        fsHotelCh.Write(writeBuffer, 0, uiSizeGenreTv);
-                    }
+                    i += uiACTTDigitalMemoryItemDVBSize;
                 }
-
+            }
+            catch (NullReferenceException nre)
+            {
+                throw new TVAppException(nre.ToString());
             }
             catch (Exception ex)
             {
@@ -599,127 +550,22 @@ namespace HotelBackendTool.BLL.Parser.Channel
             }
             finally
             {
-                if (fsHotelCh != null)
-                    fsHotelCh.Close();
+                if (fSrc != null)
+                {
+                    fSrc.Close();
+                    fSrc.Dispose();
+                }
             }
-            return true;
 
+            return true;
         }
-        private bool Save_HotelCh2016(string sPath)
+
+        private bool Save_AirDigital(String sPath, Byte bType)
         {
-            FileStream fsHotelCh = null;
-            try
-            {
-                ushort HOTELCH_SIZE_2016 = 66;
-                if (list_GenreChannel.Count <= 0)
-                {
-                    if (File.Exists(sPath + "/HotelCh"))
-                    {
-                        File.Delete(sPath + "/HotelCh");
-                    }
-                    return true;
-                }
-                fsHotelCh = new FileStream(sPath + "/HotelCh", FileMode.OpenOrCreate);
-
-                if ((fsHotelCh.CanWrite == false) || (list_GenreChannel.Count > (Int32)(MAX_PROGRAM_COUNT) * 5))
-                {
-                    Console.WriteLine("File Operation: Write Failed in HotelCh \n");
-                    return false;
-                }
-                fsHotelCh.SetLength(0);
-                GenreTv graTv = new GenreTv();
-                byte[] writeBuffer = new byte[HOTELCH_SIZE_2016];
-                UInt16 uiIndex = 0;
-                for (int i = 0; i < list_GenreChannel.Count; i++)
-                {
-                    uiIndex = 0;
-                    graTv = list_GenreChannel[i];
-
-                    int iSrcAir = GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIR_EXTSRC");
-                    int iSrcCable = GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CABLE_EXTSRC");
-
-                    if ((graTv.T_channelType == (byte)iSrcAir) || (graTv.T_channelType == (byte)iSrcCable))
-                        graTv.T_ptc = 69;
-
-                    writeBuffer[uiIndex] = graTv.T_channelType;
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (byte)(graTv.T_ptc & 0xFF);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (byte)((graTv.T_ptc & 0xFF00) >> 8);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (byte)(graTv.T_TSId & 0xFF);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (byte)((graTv.T_TSId & 0xFF00) >> 8);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (byte)((graTv.T_TSId & 0xFF0000) >> 16);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (byte)((graTv.T_TSId & 0xFF000000) >> 24);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (byte)(graTv.T_TTPN & 0xFF);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (byte)((graTv.T_TTPN & 0xFF00) >> 8);
-                    uiIndex += 1;
-                    byte iSrcAirtel = (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_AIRTEL");
-                    if (graTv.T_channelType == iSrcAirtel)
-                    {
-                        writeBuffer[uiIndex] = (byte)(graTv.T_Dummy & 0xFF);
-                        uiIndex += 1;
-                        writeBuffer[uiIndex] = (byte)((graTv.T_Dummy & 0xFF00) >> 8);
-                        uiIndex += 1;
-                    }
-                    else
-                    {
-                        if (graTv.T_Dummy == 0x00)
-                        {
-                            writeBuffer[uiIndex] = (byte)((graTv.T_TTPN) | 0xFF);
-                            uiIndex += 1;
-                            writeBuffer[uiIndex] = (byte)((graTv.T_TTPN) | 0xFF);
-                            uiIndex += 1;
-                        }
-                        else
-                        {
-                            writeBuffer[uiIndex] = (byte)(graTv.T_Dummy & 0xFF);
-                            uiIndex += 1;
-                            writeBuffer[uiIndex] = (byte)((graTv.T_Dummy & 0xFF00) >> 8);
-                            uiIndex += 1;
-                        }
-                    }
-                    writeBuffer[uiIndex] = graTv.T_refCount;
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (byte)((graTv.T_Genre & 0xFF));
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (byte)((graTv.T_Genre & 0xFF00) >> 8);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (byte)((graTv.T_Genre & 0xFF0000) >> 16);
-                    uiIndex += 1;
-                    writeBuffer[uiIndex] = (byte)((graTv.T_Genre & 0xFF000000) >> 24);
-                    uiIndex += 1;
-                    for (int j = 0; j < 50; j++)
-                    {
-                        if (graTv.T_countryList != null)
-                            writeBuffer[uiIndex + j] = graTv.T_countryList[j];
-                        else
-                            writeBuffer[uiIndex + j] = 255;
-                    }
-                    uiIndex += 50;
-                    if (uiIndex == HOTELCH_SIZE_2016)
-                    {
-                        fsHotelCh.Write(writeBuffer, 0, HOTELCH_SIZE_2016);
-                    }
-                }
-
-            }
-            catch (Exception ex)
-            {
-                throw ex;
-            }
-            finally
-            {
-                if (fsHotelCh != null)
-                    fsHotelCh.Close();
-            }
-            return true;
-
+            bool bRtn = false;
+            bRtn = Save_AirDigital_2011(sPath, bType);
+            return bRtn;
         }
+        #endregion
     }
 }
