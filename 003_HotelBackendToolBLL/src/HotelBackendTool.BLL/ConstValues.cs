@@ -240,19 +240,19 @@ namespace HotelBackendTool.BLL
                 if (File.Exists(xmlPath))
                 {
                     StaticMembers.ClonePath = binPath;
-                    Entity.TVConfig.Configuration obj1 = BLL.Parser.Channel.ParseBinaryFile.GetDeserialInfo(xmlPath);
+                    Entity.TVConfig.Configuration hotelDataSet = BLL.Parser.Channel.ParseBinaryFile.GetDeserialInfo(xmlPath);
 
-                    if (obj1 != null)
+                    if (hotelDataSet != null)
                     {
-                        if (obj1.SSDAT != null && obj1.SSDAT != string.Empty)
+                        if (hotelDataSet.SSDAT != null && hotelDataSet.SSDAT != string.Empty)
                         {
-                            StaticMembers.SSDATPath = obj1.SSDAT.Substring(0, obj1.SSDAT.LastIndexOf("/"));
+                            StaticMembers.SSDATPath = hotelDataSet.SSDAT.Substring(0, hotelDataSet.SSDAT.LastIndexOf("/"));
                         }
                         Init(StaticMembers.TVModelName, StaticMembers.Region);
                         instanceBinary = getBinParserInstance();
                         instanceBinary.PopulateChannelDictAsPeryear();
                         instanceBinary.Load_DafaultPTCFreq();
-                        instanceBinary.GenerateBinFromXml(obj1, xmlPath, binPath);
+                        instanceBinary.GenerateBinFromXml(hotelDataSet, xmlPath, binPath);
                     }
                 }
             }
@@ -332,10 +332,10 @@ namespace HotelBackendTool.BLL
 */
         public static int GenerateTVClone(string inputClonePath, string outputPath, string groupID, string versionID, string strAllData)
         {
-            Formatter.Generate obj1 = new Formatter.Generate();
+            Formatter.Generate generate = new Formatter.Generate();
             if (Directory.Exists(inputClonePath) && Directory.Exists(outputPath))
             {
-                 obj1.MergeClonefilestoTV(inputClonePath, outputPath,groupID,versionID, strAllData);
+                 generate.MergeClonefilestoTV(inputClonePath, outputPath,groupID,versionID, strAllData);
             }
             else
             {

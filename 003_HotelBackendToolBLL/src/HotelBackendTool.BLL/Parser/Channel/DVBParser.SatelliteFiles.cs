@@ -275,8 +275,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     {
                         buff_temp_1[j] = (char)btSatelliteBuf[i + j*2];
                     }
-                    String str1 = new String(buff_temp_1);
-                    satInfo.t_sSatname = str1.TrimEnd('\x0');
+                    satInfo.t_sSatname = new String(buff_temp_1).TrimEnd('\x0');
                     i += 64;
                     i += (UInt16)(uiTTSatInfoSize - i);
 
@@ -495,8 +494,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                     {
                         buff_temp_1[j] = (char)btServiceProdBuf[i + j * 2 + 1];
                     }
-                    String str1 = new String(buff_temp_1);
-                    mem_item_struct.t_sSrvProName = str1.TrimEnd('\x0');
+                    mem_item_struct.t_sSrvProName = new String(buff_temp_1).TrimEnd('\x0');
                     i += (UInt16)EChannelNameLength.ECHANNEL_NAME_LENGTH;
 
                     if (null != list_ServiceProvider)

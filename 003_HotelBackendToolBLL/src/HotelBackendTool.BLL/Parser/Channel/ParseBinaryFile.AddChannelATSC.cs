@@ -60,7 +60,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                             {
                                 t_analog_member_mem.t_ptc = (byte)ch.ptcNumber;
                             }
-                            t_analog_member_mem.t_channelName = (object)ch.channelName != null ? ChangeChannelstringtounicode(ch.channelName) : string.Empty;
+                            t_analog_member_mem.t_channelName = ch.channelName != null ? ChangeChannelstringtounicode(ch.channelName) : string.Empty;
                         }
                         if (!string.IsNullOrEmpty(ch.programType)) t_analog_member_mem.t_hotelProgramType = byte.Parse(ch.programType);
 
@@ -169,7 +169,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                             {
                                 t_atsc_digital_member_mem.t_type = (byte)GetValFrmChnlDictAsPerYear(StaticMembers.Year, "CHANNEL_TYPE_CDTV");
                             }
-                            t_atsc_digital_member_mem.t_channelName = (object)ch.channelName != null ? ch.channelName : string.Empty;
+                            t_atsc_digital_member_mem.t_channelName = ch.channelName != null ? ch.channelName : string.Empty;
                             if (ch.bandwidth != null)
                             {
                                 t_atsc_digital_member_mem.t_bandwidth = (byte)ch.bandwidth;
@@ -193,7 +193,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                             if (ch.plpid != null && ch.plpid != String.Empty)
                                 t_atsc_digital_member_mem.t_dvbt_PLP_Id = Convert.ToInt32(ch.plpid);
                             if (ch.ptcNumber != null) t_atsc_digital_member_mem.t_ptc = (ushort)ch.ptcNumber;
-                            t_atsc_digital_member_mem.t_channelName = (object)ch.channelName != null ? ch.channelName : string.Empty;
+                            t_atsc_digital_member_mem.t_channelName = ch.channelName != null ? ch.channelName : string.Empty;
                             if (ch.programNumber != null) ch.number = ch.programNumber.Value;
                             if (ch.antennaType == EAntennaType.Air.GetHashCode())
                             {
@@ -322,7 +322,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                             {
                                 t_atsc_digital_member_mem_sat.t_favoritesOrder[j] = 0;
                             }
-                            t_atsc_digital_member_mem_sat.t_channelName = (object)ch.channelName != null ? ch.channelName : string.Empty;
+                            t_atsc_digital_member_mem_sat.t_channelName = ch.channelName != null ? ch.channelName : string.Empty;
                             if (ch.programNumber != null)
                             {
                                 t_atsc_digital_member_mem_sat.t_programNumber = (ushort)ch.programNumber;
@@ -500,7 +500,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                             {
                                 t_atsc_digital_member_mem_sat.t_favoritesOrder[j] = 0;
                             }
-                            t_atsc_digital_member_mem_sat.t_channelName = (object)ch.channelName != null ? ch.channelName : string.Empty;
+                            t_atsc_digital_member_mem_sat.t_channelName = ch.channelName != null ? ch.channelName : string.Empty;
                             if (ch.programNumber != null)
                             {
                                 t_atsc_digital_member_mem_sat.t_programNumber = (ushort)ch.programNumber;
@@ -577,7 +577,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                             if (!string.IsNullOrEmpty(ch.url)) t_ip_member_mem_dvb.t_url = ch.url;
                             t_ip_member_mem_dvb.t_hotelProgramType = 1;
                             t_ip_member_mem_dvb.t_exist = 1;
-                            t_ip_member_mem_dvb.t_channelName = (object)ch.channelName != null ? ch.channelName : string.Empty;
+                            t_ip_member_mem_dvb.t_channelName = ch.channelName != null ? ch.channelName : string.Empty;
                             if (ch.ptcNumber != null)
                             {
                                 t_ip_member_mem_dvb.t_ptc = (ushort)ch.ptcNumber.Value;
@@ -600,7 +600,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                         t_extusbsource_member_mem.t_favoritesOrder = new int[5];
                         for (int i = 0; i < 5; i++) t_extusbsource_member_mem.t_favoritesOrder[i] = 0;
                         t_extusbsource_member_mem.t_favorite = ch.favorite.GetValueOrDefault();
-                        t_extusbsource_member_mem.t_channelName = (object)ch.channelName != null ? ChangeChannelstringtounicode(ch.channelName) : string.Empty;
+                        t_extusbsource_member_mem.t_channelName = ch.channelName != null ? ChangeChannelstringtounicode(ch.channelName) : string.Empty;
                         ExtName = SetExtSource(ch.extName);
                         t_extusbsource_member_mem.t_ptc = (ushort)GetValFrmChnlSrcAsPerYear(StaticMembers.Year, "SOURCE_TYPE_" + ExtName).GetHashCode();
                         t_extusbsource_member_mem.t_programNumber = t_extusbsource_member_mem.t_ptc;
@@ -664,7 +664,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
 
 
                         T_analog_member_mem.t_programNumber = 0;
-                        T_analog_member_mem.t_channelName = (object)ch.channelName != null ? ChangeChannelstringtounicode(ch.channelName) : string.Empty;
+                        T_analog_member_mem.t_channelName = ch.channelName != null ? ChangeChannelstringtounicode(ch.channelName) : string.Empty;
 
                         if (ch.ptcNumber != null)
                         {
@@ -738,7 +738,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                             if (!string.IsNullOrEmpty(ch.url)) T_ip_member_mem_atsc.t_url = ch.url;
                             T_ip_member_mem_atsc.t_hotelProgramType = 1;
                             T_ip_member_mem_atsc.t_exist = 1;
-                            T_ip_member_mem_atsc.t_channelName = (object)ch.channelName != null ? ch.channelName : string.Empty;
+                            T_ip_member_mem_atsc.t_channelName = ch.channelName != null ? ch.channelName : string.Empty;
                             if (ch.ptcNumber != null)
                             {
                                 T_ip_member_mem_atsc.t_ptc = (ushort)ch.ptcNumber.Value;
@@ -794,7 +794,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                             T_atsc_digital_member_mem_atsc.t_rememberedbySI = '1';
                             T_atsc_digital_member_mem_atsc.t_serviceType = 1;
                             T_atsc_digital_member_mem_atsc.t_frequency = 0;
-                            T_atsc_digital_member_mem_atsc.t_channelName = (object)ch.channelName != null ? ch.channelName : string.Empty;
+                            T_atsc_digital_member_mem_atsc.t_channelName = ch.channelName != null ? ch.channelName : string.Empty;
                             if (ch.programNumber != null)
                             {
                                 T_atsc_digital_member_mem_atsc.t_programNumber = (ushort)ch.programNumber;
@@ -853,7 +853,7 @@ namespace HotelBackendTool.BLL.Parser.Channel
                         {
                             t_extusbsource_member_mem.t_major = (ushort)ch.majorNumber;
                         }
-                        t_extusbsource_member_mem.t_channelName = (object)ch.channelName != null ? ChangeChannelstringtounicode(ch.channelName) : string.Empty;
+                        t_extusbsource_member_mem.t_channelName = ch.channelName != null ? ChangeChannelstringtounicode(ch.channelName) : string.Empty;
 
                         if (ch.antennaType == EAntennaType.Air.GetHashCode())
                         {
